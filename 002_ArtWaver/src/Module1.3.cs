@@ -1,0 +1,1313 @@
+using System;
+using System.Runtime.CompilerServices;
+using System.Runtime.InteropServices;
+using std;
+using Gdiplus;
+using ArtWaver;
+
+internal partial class Module1
+{
+    /// <summary>
+    /// End iterator: the container at +0, the end pointer at +4. A begin pointer past the end is
+    /// reported as invalid.
+    /// </summary>
+    internal static unsafe cn* adm(ce* self, cn* dest)
+    {
+        eLayer* layer = (eLayer*)(*(int*)((byte*)self + 8));
+        *(int*)dest = 0;
+        if ((uint)(*(int*)((byte*)self + 4)) > (uint)layer)
+        {
+            _invalid_parameter_noinfo();
+        }
+        *(int*)dest = (int)self;
+        *(int*)((byte*)dest + 4) = (int)layer;
+        return dest;
+    }
+
+    /// <summary>
+    /// Returns the time since the previous call to ads and stores the new count at +8, so
+    /// successive calls give lap times. The double at +0 turns counter ticks into time units, and
+    /// +16 is scratch space for the raw count.
+    /// </summary>
+    internal static unsafe double ads(sQPFTimer* self)
+    {
+        long lp;
+        sQPFTimer* _lp = (sQPFTimer*)((byte*)self + 16);
+        QueryPerformanceCounter((_LARGE_INTEGER*)_lp);
+        lp = *(long*)_lp;
+        // Take the difference of the raw 64-bit counts before converting to double, so precision
+        // is not lost on a large absolute count.
+        double lreturn = (double)(lp - *(long*)((byte*)self + 8)) * *(double*)self;
+        *(long*)((byte*)self + 8) = lp;
+        return lreturn;
+    }
+
+    /// <summary>
+    /// Absolute time since the counter's origin. Unlike ads, it leaves the stored count at +8
+    /// untouched, so it does not disturb lap timing.
+    /// </summary>
+    internal static unsafe double adt(sQPFTimer* self)
+    {
+        sQPFTimer* lp = (sQPFTimer*)((byte*)self + 16);
+        QueryPerformanceCounter((_LARGE_INTEGER*)lp);
+        return (double)*(long*)lp * *(double*)self;
+    }
+
+    [SpecialName]
+    internal static unsafe SizeF* aea(SizeF* self, SizeF* size)
+    {
+        *(float*)self = *(float*)size;
+        *(float*)((byte*)self + 4) = *(float*)((byte*)size + 4);
+        return self;
+    }
+
+    [SpecialName]
+    internal static unsafe Size* aeb(Size* self, Size* size)
+    {
+        *(int*)self = *(int*)size;
+        *(int*)((byte*)self + 4) = *(int*)((byte*)size + 4);
+        return self;
+    }
+
+    [SpecialName]
+    internal static unsafe PointF* aec(PointF* self, PointF* point)
+    {
+        *(float*)self = *(float*)point;
+        *(float*)((byte*)self + 4) = *(float*)((byte*)point + 4);
+        return self;
+    }
+
+    [SpecialName]
+    internal static unsafe Point* aed(Point* self, Point* point)
+    {
+        *(int*)self = *(int*)point;
+        *(int*)((byte*)self + 4) = *(int*)((byte*)point + 4);
+        return self;
+    }
+
+    /// <summary>
+    /// The handle is zeroed first, so a failed clone leaves a null handle while the status at +4
+    /// records the failure.
+    /// </summary>
+    [SpecialName]
+    internal static unsafe StringFormat* aee(StringFormat* self, StringFormat* source)
+    {
+        *(int*)self = 0;
+        *(int*)((byte*)self + 4) = (int)GdipCloneStringFormat(*(int*)source, (GpStringFormat**)self);
+        return self;
+    }
+
+    internal static unsafe void aeg(GraphicsPath* self, GpPath* nativePath)
+    {
+        *(int*)self = (int)nativePath;
+    }
+
+    /// <summary>
+    /// Only a non-zero status is recorded at +4, so a later success does not clear an earlier
+    /// error.
+    /// </summary>
+    internal static unsafe Status aeh(GraphicsPath* self, Status status)
+    {
+        if ((int)status != 0)
+        {
+            *(int*)((byte*)self + 4) = (int)status;
+            return status;
+        }
+        return (Status)0;
+    }
+
+    [SpecialName]
+    internal static unsafe ea* aek(ea* self, ea* other)
+    {
+        return self;
+    }
+
+    /// <summary>
+    /// Bit 0 of flags decides whether the memory is freed after the destructor has run. Without it,
+    /// only the destructor runs.
+    /// </summary>
+    internal static unsafe void* ael(w* self, uint flags)
+    {
+        bbx(self);
+        if ((flags & 1) != 0)
+        {
+            delete((void*)self);
+        }
+        return self;
+    }
+
+    internal static unsafe void* aem(ad* self, uint flags)
+    {
+        agk(self);
+        if ((flags & 1) != 0)
+        {
+            delete((void*)self);
+        }
+        return self;
+    }
+
+    internal static unsafe aa* aep(eh._Node* _Pnode)
+    {
+        return (aa*)((byte*)_Pnode + 12);
+    }
+
+    /// <summary>
+    /// The node comes from aey. The iterator's container is set only after the null check.
+    /// </summary>
+    internal static unsafe ag.iterator* aer(ag* self, ag.iterator* dest, aa* _Keyval)
+    {
+        eh._Node* _Node = aey(self, _Keyval);
+        *(int*)dest = 0;
+        *(int*)((byte*)dest + 4) = (int)_Node;
+        if (self == null)
+        {
+            _invalid_parameter_noinfo();
+        }
+        *(int*)dest = (int)self;
+        return dest;
+    }
+
+    [return: MarshalAs(UnmanagedType.U1)]
+    internal static unsafe bool aes(ah* self, aa* _Left, aa* _Right)
+    {
+        return bch(_Left, _Right);
+    }
+
+    internal static unsafe eq* aev(eh._Node* _Pnode)
+    {
+        return (eq*)((byte*)_Pnode + 12);
+    }
+
+    internal static unsafe uint aew(ag* self)
+    {
+        return (uint)(*(int*)((byte*)self + 8));
+    }
+
+    internal static unsafe aa* aez(eq* _Val)
+    {
+        return (aa*)_Val;
+    }
+
+    internal static unsafe ag.iterator* afa(ag.iterator* self)
+    {
+        *(int*)self = 0;
+        *(int*)((byte*)self + 4) = 0;
+        return self;
+    }
+
+    internal static unsafe ag.iterator* afb(ag.iterator* self)
+    {
+        afj((ag.const_iterator*)self);
+        return self;
+    }
+
+    internal static unsafe uint afd(ag* self)
+    {
+        return 97612893u;
+    }
+
+    internal static unsafe ag.const_iterator* aff(ag.const_iterator* self)
+    {
+        *(int*)self = 0;
+        *(int*)((byte*)self + 4) = 0;
+        return self;
+    }
+
+    internal static unsafe ag.const_iterator* afg(ag.const_iterator* self)
+    {
+        afj(self);
+        return self;
+    }
+
+    internal static unsafe uint afi(ea* self)
+    {
+        return 97612893u;
+    }
+
+    internal static unsafe eo* afm(eo* self)
+    {
+        *(int*)self = 0;
+        return self;
+    }
+
+    internal static unsafe void afn(ej* self, eh._Node* _Ptr, uint count)
+    {
+        delete((void*)_Ptr);
+    }
+
+    internal static unsafe void delete(void* ptr, void* place)
+    {
+    }
+
+    internal static unsafe void* @new(uint size, void* _Where)
+    {
+        return _Where;
+    }
+
+    internal static unsafe eh._Node** afs(eh._Node* _Pnode)
+    {
+        return (eh._Node**)((byte*)_Pnode + 4);
+    }
+
+    internal static unsafe sbyte* aft(eh._Node* _Pnode)
+    {
+        return (sbyte*)((byte*)_Pnode + 56);
+    }
+
+    internal static unsafe eh._Node** afu(ag* self)
+    {
+        return (eh._Node**)(*(int*)((byte*)self + 4));
+    }
+
+    internal static unsafe eh._Node** afv(eh._Node* _Pnode)
+    {
+        return (eh._Node**)_Pnode;
+    }
+
+    internal static unsafe eh._Node** afw(ag* self)
+    {
+        return (eh._Node**)(*(int*)((byte*)self + 4) + 4);
+    }
+
+    /// <summary>
+    /// The node is stored before the container check, and the container is stored after it.
+    /// </summary>
+    internal static unsafe ag.iterator* afa(ag.iterator* self, eh._Node* _Pnode, ag* _Plist)
+    {
+        *(int*)self = 0;
+        *(int*)((byte*)self + 4) = (int)_Pnode;
+        if (_Plist == null)
+        {
+            _invalid_parameter_noinfo();
+        }
+        *(int*)self = (int)_Plist;
+        return self;
+    }
+
+    internal static unsafe ag.const_iterator* aff(ag.const_iterator* self, eh._Node* _Pnode, ag* _Plist)
+    {
+        *(int*)self = 0;
+        *(int*)((byte*)self + 4) = (int)_Pnode;
+        if (_Plist == null)
+        {
+            _invalid_parameter_noinfo();
+        }
+        *(int*)self = (int)_Plist;
+        return self;
+    }
+
+    internal static unsafe eh._Node** afx(eh._Node* _Pnode)
+    {
+        return (eh._Node**)((byte*)_Pnode + 8);
+    }
+
+    internal static unsafe sbyte* afy(eh._Node* _Pnode)
+    {
+        return (sbyte*)((byte*)_Pnode + 57);
+    }
+
+    internal static unsafe eh._Node** afz(ag* self)
+    {
+        return (eh._Node**)(*(int*)((byte*)self + 4) + 8);
+    }
+
+    internal static unsafe void aga(eq* self)
+    {
+        bcc((aa*)self);
+    }
+
+    internal static unsafe eh._Node* agb(ag.const_iterator* self)
+    {
+        return (eh._Node*)(*(int*)((byte*)self + 4));
+    }
+
+    /// <summary>
+    /// Comparing iterators from different containers, or an unbound one with a null container,
+    /// raises an invalid-parameter report before the node pointers are compared.
+    /// </summary>
+    [return: MarshalAs(UnmanagedType.U1)]
+    internal static unsafe bool agc(ag.const_iterator* self, ag.const_iterator* _Right)
+    {
+        uint num = (uint)(*(int*)self);
+        if (num == 0 || (int)num != *(int*)_Right)
+        {
+            _invalid_parameter_noinfo();
+        }
+        return *(int*)((byte*)self + 4) == *(int*)((byte*)_Right + 4);
+    }
+
+    [return: MarshalAs(UnmanagedType.U1)]
+    internal static unsafe bool agd(ag.const_iterator* self, ag.const_iterator* _Right)
+    {
+        uint num = (uint)(*(int*)self);
+        if (num == 0 || (int)num != *(int*)_Right)
+        {
+            _invalid_parameter_noinfo();
+        }
+        return *(int*)((byte*)self + 4) != *(int*)((byte*)_Right + 4);
+    }
+
+    internal static unsafe ag.iterator* age(ag.iterator* self)
+    {
+        agg((ag.const_iterator*)self);
+        return self;
+    }
+
+    internal static unsafe ag.const_iterator* agf(ag.const_iterator* self)
+    {
+        agg(self);
+        return self;
+    }
+
+    internal static unsafe ag.iterator* agi(ag* self, ag.iterator* dest)
+    {
+        *(int*)((byte*)dest + 4) = *(int*)((byte*)self + 4);
+        *(int*)dest = (int)self;
+        return dest;
+    }
+
+    /// <summary>
+    /// Frees a subtree. Each node's +8 branch is handled recursively, while the +0 chain is
+    /// followed in the loop, so the recursion only goes as deep as the +8 links. The +0 link is
+    /// read before the node is destroyed and deleted. Nodes with the flag at +57 set mark the end
+    /// and are never freed.
+    /// </summary>
+    internal static unsafe void agp(ag* self, eh._Node* _Rootnode)
+    {
+        eh._Node* ptr = _Rootnode;
+        if (*(sbyte*)((byte*)_Rootnode + 57) == 0)
+        {
+            ag* plist = (ag*)((byte*)self + 1);
+            do
+            {
+                agp(self, (eh._Node*)(*(int*)((byte*)ptr + 8)));
+                ptr = (eh._Node*)(*(int*)ptr);
+                agq((ej*)plist, _Rootnode);
+                delete((void*)_Rootnode);
+                _Rootnode = ptr;
+            }
+            while (*(sbyte*)((byte*)ptr + 57) == 0);
+        }
+    }
+
+    internal static unsafe void agq(ej* self, eh._Node* _Ptr)
+    {
+        eq* ptr = (eq*)((byte*)_Ptr + 12);
+        bcc((aa*)ptr);
+    }
+
+    internal static unsafe void agr(eh._Node* _Ptr)
+    {
+        eq* ptr = (eq*)((byte*)_Ptr + 12);
+        bcc((aa*)ptr);
+    }
+
+    internal static unsafe void* ags(eh._Node* self, uint flags)
+    {
+        eq* ptr = (eq*)((byte*)self + 12);
+        bcc((aa*)ptr);
+        if ((flags & 1) != 0)
+        {
+            delete((void*)self);
+        }
+        return self;
+    }
+
+    internal static unsafe void agt(eh._Node* self)
+    {
+        eq* ptr = (eq*)((byte*)self + 12);
+        bcc((aa*)ptr);
+    }
+
+    internal static unsafe void agu(sbyte* _Left, sbyte* _Right)
+    {
+        sbyte tmp = *_Left;
+        *_Left = *_Right;
+        *_Right = tmp;
+    }
+
+    internal static unsafe void agv(ek* self, eh._Node** _Ptr)
+    {
+    }
+
+    internal static unsafe void agw(eh._Node** _Ptr)
+    {
+    }
+
+    /// <summary>
+    /// Builds the empty container: a head node whose three links at +0, +4 and +8 all point to
+    /// itself, with its +57 flag set, and a count at +8 of zero. Other code stops at nodes with
+    /// that flag.
+    /// </summary>
+    internal static unsafe ag* agy(ag* self, ah* _Parg, ea* _Al)
+    {
+        ah parg = *_Parg;
+        eh._Node* head = afe(self);
+        *(int*)((byte*)self + 4) = (int)head;
+        *(sbyte*)((byte*)head + 57) = 1;
+        *(int*)((byte*)head + 4) = (int)head;
+        *(int*)head = (int)head;
+        *(int*)((byte*)head + 8) = (int)head;
+        *(int*)((byte*)self + 8) = 0;
+        return self;
+    }
+
+    internal static unsafe ei* agz(ei* self, ah* _Parg, ea* _Al)
+    {
+        ah parg = *_Parg;
+        return self;
+    }
+
+    internal static unsafe em* aha(em* self, ah* _Parg, ea* _Al)
+    {
+        ah parg = *_Parg;
+        return self;
+    }
+
+    internal static unsafe eh* ahb(eh* self, ah* _Parg, ea* _Al)
+    {
+        ah parg = *_Parg;
+        return self;
+    }
+
+    internal static unsafe ep* ahc(ep* self, ah _Parg)
+    {
+        return self;
+    }
+
+    internal static unsafe ej* ahd(ej* self, ea* other)
+    {
+        return self;
+    }
+
+    internal static unsafe ek* ahe(ek* self, ea* other)
+    {
+        return self;
+    }
+
+    internal static unsafe void ahg(ek* self, eh._Node** _Ptr, eh._Node** _Val)
+    {
+        if (_Ptr != null)
+        {
+            *(int*)_Ptr = *(int*)_Val;
+        }
+    }
+
+    internal static unsafe void ahh(eh._Node** _Ptr, eh._Node** _Val)
+    {
+        if (_Ptr != null)
+        {
+            *(int*)_Ptr = *(int*)_Val;
+        }
+    }
+
+    internal static unsafe ea* aek(ea* self)
+    {
+        return self;
+    }
+
+    internal static unsafe SWFBlock_s* ahi(SWFBlock* self)
+    {
+        return null;
+    }
+
+    /// <summary>
+    /// The Ming movie handle sits at +4 of the wrapper. Every movie call passes that handle, not
+    /// the wrapper.
+    /// </summary>
+    internal static unsafe void ahs(SWFMovie* self, float rate)
+    {
+        SWFMovie_setRate(*(int*)((byte*)self + 4), rate);
+    }
+
+    internal static unsafe void aht(SWFMovie* self, float x, float y)
+    {
+        SWFMovie_setDimension(*(int*)((byte*)self + 4), x, y);
+    }
+
+    /// <summary>
+    /// The sound stream wrapper also keeps its Ming handle at +4.
+    /// </summary>
+    internal static unsafe void ahu(SWFMovie* self, SWFSoundStream* sound)
+    {
+        SWFMovie_setSoundStream(*(int*)((byte*)self + 4), *(int*)((byte*)sound + 4));
+    }
+
+    internal static unsafe void ahw(SWFMovie* self)
+    {
+        SWFMovie_nextFrame(*(int*)((byte*)self + 4));
+    }
+
+    /// <summary>
+    /// The compression level is a global Ming setting, so it is set only around SWFMovie_save and
+    /// the previous level is put back afterwards; later saves elsewhere keep their own level. The
+    /// value returned is whatever SWFMovie_save returns.
+    /// </summary>
+    internal static unsafe int ahx(SWFMovie* self, char* filename, int level)
+    {
+        int currLevel = Ming_setSWFCompression(level);
+        int blockSize = (int)SWFMovie_save(*(int*)((byte*)self + 4), filename);
+        Ming_setSWFCompression(currLevel);
+        return blockSize;
+    }
+
+    internal static unsafe SWFBlock_s* ahz(SWFBitmap* self)
+    {
+        return (SWFBlock_s*)(*(int*)((byte*)self + 4));
+    }
+
+    /// <summary>
+    /// Largest power of two not above x. Example: 5 doubles through 2, 4, 8 and stops at 8,
+    /// returning 4; 8 returns 8. x = 0 skips the loop and returns 0.
+    /// </summary>
+    internal unsafe static uint aif(uint x)
+    {
+        uint result = 1;
+
+        if (x >= 1)
+        {
+            do
+            {
+                result <<= 1;
+            }
+            while (x >= result);
+        }
+
+        return result >> 1;
+    }
+
+    /// <summary>
+    /// Smallest power of two not below x, found by smearing the top set bit of x-1 into every lower
+    /// bit. Example: 5 becomes 4, then 7, then 8; 8 stays 8. x = 0 wraps to 0xFFFFFFFF and then
+    /// back to 0, and any x above 2^31 also gives 0.
+    /// </summary>
+    internal unsafe static uint aig(uint x)
+    {
+        uint result = x - 1;
+        result |= (result >> 1);
+        result |= (result >> 2);
+        result |= (result >> 4);
+        result |= (result >> 8);
+        return ((result >> 16) | result) + 1;
+    }
+
+    /// <summary>
+    /// GDI+ is started only by the first live helper and stopped by the last one (aii), counted in
+    /// tq. The four fields written first are the startup input: version 1, then no debug callback
+    /// and both suppress flags off.
+    /// </summary>
+    internal static unsafe gdiplus_helper* aih(gdiplus_helper* self)
+    {
+        *(int*)self = 1;
+        *(int*)((byte*)self + 4) = 0;
+        *(int*)((byte*)self + 8) = 0;
+        *(int*)((byte*)self + 12) = 0;
+        if (tq == 0)
+        {
+            // The startup token is written at +16 and read back by aii for GdiplusShutdown.
+            GdiplusStartup((uint*)((byte*)self + 16), (GdiplusStartupInput*)self, 0);
+        }
+        tq++;
+        return self;
+    }
+
+    internal static unsafe void aii(gdiplus_helper* self)
+    {
+        tq--;
+        if (tq == 0)
+        {
+            GdiplusShutdown((uint)(*(int*)((byte*)self + 16)));
+        }
+    }
+
+    [return: MarshalAs(UnmanagedType.U1)]
+    internal static unsafe bool aip(CScene* self)
+    {
+        return *(int*)((byte*)self + 192) > 0;
+    }
+
+    [return: MarshalAs(UnmanagedType.U1)]
+    internal static unsafe bool aiq(CScene* self)
+    {
+        int value;
+        if (0 == *(int*)((byte*)self + 112))
+        {
+            value = 0;
+        }
+        else
+        {
+            value = 1;
+        }
+        return value != 0;
+    }
+
+    /// <summary>
+    /// Centres the zoomed scene in a Width x Height view and stores left, top, right and bottom at
+    /// +176..+188. The percentage at +24 scales the size at +72/+76. Example: an 800x600 view with
+    /// a 400x300 scene at 100 gives 200, 150, 600, 450. When the scaled scene is larger than the
+    /// view, left and top go negative.
+    /// </summary>
+    internal static unsafe void aiv(CScene* self, uint Width, uint Height)
+    {
+        float l;
+        float t;
+        float r;
+        float b;
+        float scale = (float)(*(double*)((byte*)self + 24) / 100.0);
+        r = (float)((float)(uint)(*(int*)((byte*)self + 72)) * (double)scale);
+        b = (float)((float)(uint)(*(int*)((byte*)self + 76)) * (double)scale);
+        l = (float)Width;
+        *(float*)((byte*)self + 176) = (float)(((double)l - r) * 0.5);
+        t = (float)Height;
+        *(float*)((byte*)self + 180) = (float)(((double)t - b) * 0.5);
+        *(float*)((byte*)self + 184) = (float)(((double)l + r) * 0.5);
+        *(float*)((byte*)self + 188) = (float)(((double)t + b) * 0.5);
+    }
+
+    /// <summary>
+    /// Layer count. The layer vector starts at +8 in the scene, and each layer is 52 bytes. A null
+    /// begin means no layers.
+    /// </summary>
+    internal static unsafe uint aiy(CScene* self)
+    {
+        uint result = (uint)(*(int*)((byte*)self + 8 + 4));
+        int result2;
+        if (result == 0)
+        {
+            result2 = 0;
+        }
+        else
+        {
+            result2 = (*(int*)((byte*)self + 8 + 8) - (int)result) / 52;
+        }
+        return (uint)result2;
+    }
+
+    /// <summary>
+    /// An index out of range raises an invalid-parameter report. The +8 inside the chosen 52-byte
+    /// layer is what bcg receives.
+    /// </summary>
+    internal static unsafe void aje(CScene* self, uint index, w* name)
+    {
+        bool inRange = false;
+        uint result = (uint)(*(int*)((byte*)self + 8 + 4));
+        if (result != 0)
+        {
+            int count = (*(int*)((byte*)self + 8 + 8) - (int)result) / 52;
+            inRange = index < (uint)count;
+        }
+        if (!inRange)
+        {
+            _invalid_parameter_noinfo();
+        }
+        bcg((int)(index * 52) + *(int*)((byte*)self + 8 + 4) + 8, name);
+    }
+
+    /// <summary>
+    /// Same bounds check as aje. The four floats found through aen at +36 in the layer are copied
+    /// into dest, so the caller does not keep a pointer into the layer.
+    /// </summary>
+    internal static unsafe sVector4* ajh(CScene* self, sVector4* dest, uint layer_index, aa* name)
+    {
+        sVector4* voidPtr;
+        bool inRange = false;
+        uint result = (uint)(*(int*)((byte*)self + 8 + 4));
+        if (result != 0)
+        {
+            int count = (*(int*)((byte*)self + 8 + 8) - (int)result) / 52;
+            inRange = layer_index < (uint)count;
+        }
+        if (!inRange)
+        {
+            _invalid_parameter_noinfo();
+        }
+        voidPtr = aen((int)(layer_index * 52) + *(int*)((byte*)self + 8 + 4) + 36, name);
+        *(float*)dest = *(float*)voidPtr;
+        *(float*)((byte*)dest + 4) = *(float*)((byte*)voidPtr + 4);
+        *(float*)((byte*)dest + 8) = *(float*)((byte*)voidPtr + 8);
+        *(float*)((byte*)dest + 12) = *(float*)((byte*)voidPtr + 12);
+        return dest;
+    }
+
+    [SpecialName]
+    internal unsafe static ad* agx(ad* self, ad* other)
+    {
+        agy((ag*)self, (ag*)other);
+        return self;
+    }
+
+    /// <summary>
+    /// A value of -1 at +32 reads as false; any other value reads as true.
+    /// </summary>
+    [return: MarshalAs(UnmanagedType.U1)]
+    internal static unsafe bool ajs(CScene* self)
+    {
+        bool result;
+        if (*(int*)((byte*)self + 32) != -1)
+        {
+            result = true;
+        }
+        else
+        {
+            result = false;
+        }
+        return result;
+    }
+
+    internal static unsafe void akb(CScene* self)
+    {
+    }
+
+    internal static unsafe void akc(CScene* self)
+    {
+    }
+
+    /// <summary>
+    /// The native graphics object is always deleted. The wrapper itself goes back through GdipFree
+    /// only when bit 0 of flags is set.
+    /// </summary>
+    internal static unsafe void* aki(Gdiplus.Graphics* self, uint flags)
+    {
+        GdipDeleteGraphics(*(int*)self);
+        if ((flags & 1) != 0)
+        {
+            GdipFree((void*)self);
+        }
+        return self;
+    }
+
+    internal static unsafe gr* akm(gr* self)
+    {
+        *(int*)((byte*)self + 4) = 0;
+        *(int*)((byte*)self + 8) = 0;
+        *(int*)((byte*)self + 12) = 0;
+        return self;
+    }
+
+    internal static unsafe void akn(gr* self)
+    {
+        alo(self);
+    }
+
+    /// <summary>
+    /// Copy-assigns a vector of 28-byte elements. Self-assignment does nothing, and an empty source
+    /// just clears. Otherwise there are three cases, from cheapest to dearest: the source fits in
+    /// the current size, fits in the capacity, or needs a fresh block.
+    /// </summary>
+    internal static unsafe gr* ako(gr* self, gr* _Right)
+    {
+        if (self != _Right)
+        {
+            uint _Left = (uint)(*(int*)((byte*)_Right + 4));
+            int rightLast = 0;
+            int n = 0;
+            if (_Left != 0)
+            {
+                rightLast = *(int*)((byte*)_Right + 8);
+                n = (rightLast - (int)_Left) / 28;
+            }
+            if (n == 0)
+            {
+                all(self);
+            }
+            else
+            {
+                uint b = (uint)(*(int*)((byte*)self + 4));
+                int size;
+                if (b == 0)
+                {
+                    size = 0;
+                }
+                else
+                {
+                    size = (*(int*)((byte*)self + 8) - (int)b) / 28;
+                }
+                // When the source fits in the current size, copy it over the front and destroy the
+                // surplus elements left between the new end and the old end.
+                if ((uint)n <= (uint)size)
+                {
+                    w* first = any(_Left, rightLast, b);
+                    w* t = (w*)(*(int*)((byte*)self + 8));
+                    if (first != t)
+                    {
+                        do
+                        {
+                            bbx(first);
+                            first = (w*)((byte*)first + 28);
+                        }
+                        while (first != t);
+                    }
+                    uint owner = (uint)(*(int*)((byte*)_Right + 4));
+                    int rightCount;
+                    if (owner == 0)
+                    {
+                        rightCount = 0;
+                    }
+                    else
+                    {
+                        rightCount = (*(int*)((byte*)_Right + 8) - (int)owner) / 28;
+                    }
+                    *(int*)((byte*)self + 8) = rightCount * 28 + *(int*)((byte*)self + 4);
+                }
+                else
+                {
+                    int capacity;
+                    if (b == 0)
+                    {
+                        capacity = 0;
+                    }
+                    else
+                    {
+                        capacity = (*(int*)((byte*)self + 12) - (int)b) / 28;
+                    }
+                    // When it fits in the capacity, copy over the existing elements first, then
+                    // construct the rest in place after the old end. Example: size 2 and capacity
+                    // 5 with a 4-element source means 2 copies and 2 constructions.
+                    if ((uint)n <= (uint)capacity)
+                    {
+                        w* last = (w*)(alj(self) * 28u + _Left);
+                        any(_Left, last, b);
+                        *(int*)((byte*)self + 8) = (int)anz(self, last, *(int*)((byte*)_Right + 8), *(int*)((byte*)self + 8));
+                    }
+                    else
+                    {
+                        // When the capacity is too small, every element is destroyed and the block
+                        // freed before the new allocation, so old and new storage never coexist.
+                        if (b != 0)
+                        {
+                            w* end = (w*)(*(int*)((byte*)self + 8));
+                            w* item = (w*)b;
+                            if (item != end)
+                            {
+                                do
+                                {
+                                    bbx(item);
+                                    item = (w*)((byte*)item + 28);
+                                }
+                                while (item != end);
+                            }
+                            delete((void*)(*(int*)((byte*)self + 4)));
+                        }
+                        // alm allocates exactly the source count, so the capacity after this
+                        // equals the size.
+                        if (alm(self, alj(_Right)))
+                        {
+                            *(int*)((byte*)self + 8) = (int)anz(self, *(int*)((byte*)_Right + 4), *(int*)((byte*)_Right + 8), *(int*)((byte*)self + 4));
+                        }
+                    }
+                }
+            }
+        }
+        return self;
+    }
+
+    /// <summary>
+    /// Begin iterator; the same begin-not-after-end check as adm.
+    /// </summary>
+    internal static unsafe gq* akp(gr* self, gq* dest)
+    {
+        w* first = (w*)(*(int*)((byte*)self + 4));
+        *(int*)dest = 0;
+        if ((uint)first > (uint)(*(int*)((byte*)self + 8)))
+        {
+            _invalid_parameter_noinfo();
+        }
+        *(int*)dest = (int)self;
+        *(int*)((byte*)dest + 4) = (int)first;
+        return dest;
+    }
+
+    internal static unsafe gq* akq(gr* self, gq* dest)
+    {
+        w* first = (w*)(*(int*)((byte*)self + 8));
+        *(int*)dest = 0;
+        if ((uint)(*(int*)((byte*)self + 4)) > (uint)first)
+        {
+            _invalid_parameter_noinfo();
+        }
+        *(int*)dest = (int)self;
+        *(int*)((byte*)dest + 4) = (int)first;
+        return dest;
+    }
+
+    internal static unsafe ce* aks(ce* self)
+    {
+        *(int*)((byte*)self + 4) = 0;
+        *(int*)((byte*)self + 8) = 0;
+        *(int*)((byte*)self + 12) = 0;
+        return self;
+    }
+
+    internal static unsafe void akt(ce* self)
+    {
+        alz(self);
+    }
+
+    /// <summary>
+    /// Empty when no block exists or when begin equals end.
+    /// </summary>
+    [return: MarshalAs(UnmanagedType.U1)]
+    internal static unsafe bool aku(ce* self)
+    {
+        int result;
+        uint count = (uint)(*(int*)((byte*)self + 4));
+        if (count == 0 || (*(int*)((byte*)self + 8) - (int)count) / 52 == 0)
+        {
+            result = 1;
+        }
+        else
+        {
+            result = 0;
+        }
+        return result != 0;
+    }
+
+    /// <summary>
+    /// Same bounds check as the scene accessors. It returns the address of the element inside the
+    /// vector, which stays valid only while the vector is not reallocated.
+    /// </summary>
+    internal static unsafe eLayer* bgq(ce* self, uint _Pos)
+    {
+        bool inRange = false;
+        uint count = (uint)(*(int*)((byte*)self + 4));
+        if (count != 0)
+        {
+            int count2 = (*(int*)((byte*)self + 8) - (int)count) / 52;
+            inRange = _Pos < (uint)count2;
+        }
+        if (!inRange)
+        {
+            _invalid_parameter_noinfo();
+        }
+        return (eLayer*)((int)(_Pos * 52) + *(int*)((byte*)self + 4));
+    }
+
+    internal static unsafe ha* ala(ha* self, IEffect* ptr)
+    {
+        *(int*)self = (int)ptr;
+        return self;
+    }
+
+    internal static unsafe IEffect* alc(ha* self)
+    {
+        return (IEffect*)(*(int*)self);
+    }
+
+    internal static unsafe hb* ald(hb* self)
+    {
+        *(int*)((byte*)self + 4) = 0;
+        *(int*)((byte*)self + 8) = 0;
+        *(int*)((byte*)self + 12) = 0;
+        return self;
+    }
+
+    /// <summary>
+    /// The elements are plain pointers, so only the block is freed. All three pointers are then
+    /// cleared, so a second call does nothing.
+    /// </summary>
+    internal static unsafe void ale(hb* self)
+    {
+        uint owner = (uint)(*(int*)((byte*)self + 4));
+        if (owner != 0)
+        {
+            delete((void*)owner);
+        }
+        *(int*)((byte*)self + 4) = 0;
+        *(int*)((byte*)self + 8) = 0;
+        *(int*)((byte*)self + 12) = 0;
+    }
+
+    [return: MarshalAs(UnmanagedType.U1)]
+    internal static unsafe bool alh(hc* self, hc* _Right)
+    {
+        uint num = (uint)(*(int*)self);
+        if (num == 0 || (int)num != *(int*)_Right)
+        {
+            _invalid_parameter_noinfo();
+        }
+        return *(int*)((byte*)self + 4) != *(int*)((byte*)_Right + 4);
+    }
+
+    /// <summary>
+    /// Capacity, measured to the block's limit at +12. alj measures to the used end at +8 instead.
+    /// </summary>
+    internal static unsafe uint ali(gr* self)
+    {
+        uint result = (uint)(*(int*)((byte*)self + 4));
+        int result2;
+        if (result == 0)
+        {
+            result2 = 0;
+        }
+        else
+        {
+            result2 = (*(int*)((byte*)self + 12) - (int)result) / 28;
+        }
+        return (uint)result2;
+    }
+
+    /// <summary>
+    /// Size. A null begin means no block has been allocated, which counts as 0.
+    /// </summary>
+    internal static unsafe uint alj(gr* self)
+    {
+        uint result = (uint)(*(int*)((byte*)self + 4));
+        int result2;
+        if (result == 0)
+        {
+            result2 = 0;
+        }
+        else
+        {
+            result2 = (*(int*)((byte*)self + 8) - (int)result) / 28;
+        }
+        return (uint)result2;
+    }
+
+    /// <summary>
+    /// The three pointers are cleared before anything else, so a zero request leaves an empty
+    /// vector with no block and returns false.
+    /// </summary>
+    [return: MarshalAs(UnmanagedType.U1)]
+    internal static unsafe bool alm(gr* self, uint _Capacity)
+    {
+        *(int*)((byte*)self + 4) = 0;
+        *(int*)((byte*)self + 8) = 0;
+        *(int*)((byte*)self + 12) = 0;
+        if (_Capacity == 0)
+        {
+            return false;
+        }
+        // 153391689 * 28 = 4294967292, just under 2^32. Larger counts are handed to amt before the
+        // byte size below is computed.
+        if (153391689u < _Capacity)
+        {
+            amt();
+        }
+        w* first = amu((hd*)self, _Capacity);
+        *(int*)((byte*)self + 4) = (int)first;
+        *(int*)((byte*)self + 8) = (int)first;
+        *(int*)((byte*)self + 12) = (int)((int)_Capacity * 28 + (nint)first);
+        return true;
+    }
+
+    internal static unsafe void aln(gr* self, w* _First, w* _Last)
+    {
+        w* ptr = _First;
+        if (_First != _Last)
+        {
+            do
+            {
+                bbx(ptr);
+                ptr = (w*)((byte*)ptr + 28);
+            }
+            while (ptr != _Last);
+        }
+    }
+
+    /// <summary>
+    /// Destroys each 28-byte element, then frees the block. The cleared pointers make a repeated
+    /// call do nothing.
+    /// </summary>
+    internal static unsafe void alo(gr* self)
+    {
+        w* owner;
+        w* last;
+        uint count = (uint)(*(int*)((byte*)self + 4));
+        if (count != 0)
+        {
+            last = (w*)(*(int*)((byte*)self + 8));
+            owner = (w*)count;
+            if (owner != last)
+            {
+                do
+                {
+                    bbx(owner);
+                    owner = (w*)((byte*)owner + 28);
+                }
+                while (owner != last);
+            }
+            delete((void*)(*(int*)((byte*)self + 4)));
+        }
+        *(int*)((byte*)self + 4) = 0;
+        *(int*)((byte*)self + 8) = 0;
+        *(int*)((byte*)self + 12) = 0;
+    }
+
+    internal static unsafe hj* alq(hj* self, hd* _Al)
+    {
+        return self;
+    }
+
+    internal static unsafe hd* alr(hd* self)
+    {
+        return self;
+    }
+
+    [SpecialName]
+    internal static unsafe hd* alr(hd* self, hd* other)
+    {
+        return self;
+    }
+
+    internal static unsafe void als(hd* self, w* _Ptr, uint count)
+    {
+        delete((void*)_Ptr);
+    }
+
+    internal static unsafe ea* alt(ag* self, ea* dest)
+    {
+        return dest;
+    }
+
+    internal static unsafe ah* alu(ag* self, ah* dest)
+    {
+        return dest;
+    }
+
+    internal static unsafe uint alw(ce* self)
+    {
+        uint result = (uint)(*(int*)((byte*)self + 4));
+        int result2;
+        if (result == 0)
+        {
+            result2 = 0;
+        }
+        else
+        {
+            result2 = (*(int*)((byte*)self + 12) - (int)result) / 52;
+        }
+        return (uint)result2;
+    }
+
+    [return: MarshalAs(UnmanagedType.U1)]
+    internal static unsafe bool alx(ce* self, uint _Capacity)
+    {
+        *(int*)((byte*)self + 4) = 0;
+        *(int*)((byte*)self + 8) = 0;
+        *(int*)((byte*)self + 12) = 0;
+        if (_Capacity == 0)
+        {
+            return false;
+        }
+        // 82595524 * 52 = 4294967248, just under 2^32. Larger counts go to amw before sizing.
+        if (82595524u < _Capacity)
+        {
+            amw();
+        }
+        eLayer* first = amy((hf*)self, _Capacity);
+        *(int*)((byte*)self + 4) = (int)first;
+        *(int*)((byte*)self + 8) = (int)first;
+        *(int*)((byte*)self + 12) = (int)((int)_Capacity * 52 + (nint)first);
+        return true;
+    }
+
+    internal static unsafe void aly(ce* self, eLayer* _First, eLayer* _Last)
+    {
+        eLayer* ptr = _First;
+        if (_First != _Last)
+        {
+            do
+            {
+                aqc((hf*)self, ptr);
+                ptr = (eLayer*)((byte*)ptr + 52);
+            }
+            while (ptr != _Last);
+        }
+    }
+
+    /// <summary>
+    /// Same teardown as alo for 52-byte layers, with each element released through aqc.
+    /// </summary>
+    internal static unsafe void alz(ce* self)
+    {
+        eLayer* owner;
+        eLayer* last;
+        uint count = (uint)(*(int*)((byte*)self + 4));
+        if (count != 0)
+        {
+            last = (eLayer*)(*(int*)((byte*)self + 8));
+            owner = (eLayer*)count;
+            if (owner != last)
+            {
+                do
+                {
+                    aqc((hf*)self, owner);
+                    owner = (eLayer*)((byte*)owner + 52);
+                }
+                while (owner != last);
+            }
+            delete((void*)(*(int*)((byte*)self + 4)));
+        }
+        *(int*)((byte*)self + 4) = 0;
+        *(int*)((byte*)self + 8) = 0;
+        *(int*)((byte*)self + 12) = 0;
+    }
+
+    internal static unsafe hk* amc(hk* self, hf* _Al)
+    {
+        return self;
+    }
+
+    internal static unsafe hf* amd(hf* self)
+    {
+        return self;
+    }
+
+    [SpecialName]
+    internal static unsafe hf* amd(hf* self, hf* other)
+    {
+        return self;
+    }
+
+    internal static unsafe uint ame(cf* self)
+    {
+        uint result = (uint)(*(int*)((byte*)self + 4));
+        int result2;
+        if (result == 0)
+        {
+            result2 = 0;
+        }
+        else
+        {
+            result2 = (*(int*)((byte*)self + 12) - (int)result) / 28;
+        }
+        return (uint)result2;
+    }
+
+    /// <summary>
+    /// Same-container check as in agc, then the distance in 52-byte elements. Example: a byte gap
+    /// of 156 gives 3.
+    /// </summary>
+    internal static unsafe int ami(cn* self, co* _Right)
+    {
+        uint num = (uint)(*(int*)self);
+        if (num == 0 || (int)num != *(int*)_Right)
+        {
+            _invalid_parameter_noinfo();
+        }
+        return (*(int*)((byte*)self + 4) - *(int*)((byte*)_Right + 4)) / 52;
+    }
+
+    [return: MarshalAs(UnmanagedType.U1)]
+    internal static unsafe bool amj(hb* self, uint _Capacity)
+    {
+        *(int*)((byte*)self + 4) = 0;
+        *(int*)((byte*)self + 8) = 0;
+        *(int*)((byte*)self + 12) = 0;
+        if (_Capacity == 0)
+        {
+            return false;
+        }
+        // 1073741823 * 4 = 4294967292, just under 2^32. Larger counts go to ang before sizing.
+        if (1073741823u < _Capacity)
+        {
+            ang();
+        }
+        SWFDisplayItem** first = ani((hh*)self, _Capacity);
+        *(int*)((byte*)self + 4) = (int)first;
+        *(int*)((byte*)self + 8) = (int)first;
+        *(int*)((byte*)self + 12) = (int)((int)_Capacity * 4 + (nint)first);
+        return true;
+    }
+}
