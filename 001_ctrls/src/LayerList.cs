@@ -221,6 +221,7 @@ namespace ctrls
             {
                 RebuildBackGroundImages();
             }
+            base.OnResize(e);
         }
 
         protected override void OnDrawItem(System.Windows.Forms.DrawItemEventArgs e)
@@ -282,6 +283,25 @@ namespace ctrls
 
             
 
+        }
+
+        /// <summary>
+        /// A press in a row's eye box (the 19x19 box 23 px from the right) toggles the item's Visible.
+        /// </summary>
+        protected override void OnMouseDown(MouseEventArgs e)
+        {
+            base.OnMouseDown(e);
+            int index = IndexFromPoint(e.Location);
+            if (index < 0)
+                return;
+            Rectangle rect = GetItemRectangle(index);
+            if (new Rectangle(rect.Right - 23, rect.Top + 3, 20, 20).Contains(e.Location))
+            {
+                LayerItem item = (LayerItem)Items[index];
+                item.Visible = !item.Visible;
+                Invalidate(rect);
+                raise_ItemVisbleChanged(this, new VisibleEventArgs(item.Visible, index));
+            }
         }
         protected override void Dispose (bool disposing)
         {

@@ -67,7 +67,7 @@ namespace ctrls
             Graphics g = CreateGraphics();
             Rectangle parentRect = new Rectangle(0, 0, Width, Height);
             PaintEventArgs printevent = new PaintEventArgs(g, parentRect);
-            RaisePaintEvent(this, printevent);
+            OnPaint(printevent);
             g.Dispose();
 		}
         public XYRoll()
@@ -170,10 +170,10 @@ namespace ctrls
 		{
 		}
 		void XYRoll_Enter(object sender, EventArgs e)
-		{	paintMe();
+		{	Invalidate();
 		}
 		void XYRoll_Leave(object sender, EventArgs e)
-		{	paintMe();
+		{	Invalidate();
 		}
 		void XYRoll_MouseDown(object sender, MouseEventArgs e)
 		{

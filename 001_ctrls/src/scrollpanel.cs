@@ -143,11 +143,11 @@ namespace ctrls
 			j=top-Height;
 			if(j!=0)
 			{
-				sbV.Visible=false;
+				sbV.Visible=true;
 			}
 			else
 			{
-				sbV.Visible=true;
+				sbV.Visible=false;
 			}
 			sbV.Minimum=0;
 			sbV.Value=0;

@@ -106,7 +106,7 @@ namespace ctrls
 			this.tbValue.AutoSize = false;
 			this.tbValue.LargeChange = 1;
 			this.tbValue.Location = new System.Drawing.Point(-4, 20);
-			this.tbValue.Maximum = 100;
+			this.tbValue.Maximum = 1000;
 			this.tbValue.Name = "tbValue";
 			this.tbValue.Size = new System.Drawing.Size(99, 21);
 			this.tbValue.TabIndex = 2;

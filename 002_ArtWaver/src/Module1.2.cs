@@ -396,8 +396,8 @@ internal unsafe partial class Module1
                 RegistryKey registryKey = appKey.CreateSubKey("open");
                 registryKey.SetValue("file", OpenFile);
             }
-            Module1.SetForegroundWindow(runningInstance.MainWindowHandle);
-            Module1.ShowWindow(runningInstance.MainWindowHandle, 3);
+            Module1.SetForegroundWindow((HWND__*)runningInstance.MainWindowHandle);
+            Module1.ShowWindow((HWND__*)runningInstance.MainWindowHandle, 3);
             return false;
         }
         return true;
@@ -502,7 +502,7 @@ internal unsafe partial class Module1
             // The flag is set before entering the critical section. Unlock and DestroyLocker only
             // leave when the flag is 1, so a locker that never locked does not release.
             InterlockedExchange(locked, 1);
-            EnterCriticalSection(*(int*)self);
+            EnterCriticalSection((_RTL_CRITICAL_SECTION*)*(int*)self);
         }
         return self;
     }
@@ -515,7 +515,7 @@ internal unsafe partial class Module1
         if (0 == *locked)
         {
             InterlockedExchange(locked, 1);
-            EnterCriticalSection(*(int*)self);
+            EnterCriticalSection((_RTL_CRITICAL_SECTION*)*(int*)self);
         }
     }
 
@@ -525,7 +525,7 @@ internal unsafe partial class Module1
         if (1 == *locked)
         {
             InterlockedExchange(locked, 0);
-            LeaveCriticalSection(*(int*)self);
+            LeaveCriticalSection((_RTL_CRITICAL_SECTION*)*(int*)self);
         }
     }
 
@@ -537,7 +537,7 @@ internal unsafe partial class Module1
         if (1 == *locked)
         {
             InterlockedExchange(locked, 0);
-            LeaveCriticalSection(*(int*)self);
+            LeaveCriticalSection((_RTL_CRITICAL_SECTION*)*(int*)self);
         }
     }
 

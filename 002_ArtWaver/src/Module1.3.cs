@@ -93,7 +93,7 @@ internal partial class Module1
     internal static unsafe StringFormat* aee(StringFormat* self, StringFormat* source)
     {
         *(int*)self = 0;
-        *(int*)((byte*)self + 4) = (int)GdipCloneStringFormat(*(int*)source, (GpStringFormat**)self);
+        *(int*)((byte*)self + 4) = (int)GdipCloneStringFormat((GpStringFormat*)*(int*)source, (GpStringFormat**)self);
         return self;
     }
 
@@ -517,12 +517,12 @@ internal partial class Module1
     /// </summary>
     internal static unsafe void ahs(SWFMovie* self, float rate)
     {
-        SWFMovie_setRate(*(int*)((byte*)self + 4), rate);
+        SWFMovie_setRate((SWFMovie_s*)*(int*)((byte*)self + 4), rate);
     }
 
     internal static unsafe void aht(SWFMovie* self, float x, float y)
     {
-        SWFMovie_setDimension(*(int*)((byte*)self + 4), x, y);
+        SWFMovie_setDimension((SWFMovie_s*)*(int*)((byte*)self + 4), x, y);
     }
 
     /// <summary>
@@ -530,12 +530,12 @@ internal partial class Module1
     /// </summary>
     internal static unsafe void ahu(SWFMovie* self, SWFSoundStream* sound)
     {
-        SWFMovie_setSoundStream(*(int*)((byte*)self + 4), *(int*)((byte*)sound + 4));
+        SWFMovie_setSoundStream((SWFMovie_s*)*(int*)((byte*)self + 4), (SWFSoundStream_s*)*(int*)((byte*)sound + 4));
     }
 
     internal static unsafe void ahw(SWFMovie* self)
     {
-        SWFMovie_nextFrame(*(int*)((byte*)self + 4));
+        SWFMovie_nextFrame((SWFMovie_s*)*(int*)((byte*)self + 4));
     }
 
     /// <summary>
@@ -546,7 +546,7 @@ internal partial class Module1
     internal static unsafe int ahx(SWFMovie* self, char* filename, int level)
     {
         int currLevel = Ming_setSWFCompression(level);
-        int blockSize = (int)SWFMovie_save(*(int*)((byte*)self + 4), filename);
+        int blockSize = (int)SWFMovie_save((SWFMovie_s*)*(int*)((byte*)self + 4), filename);
         Ming_setSWFCompression(currLevel);
         return blockSize;
     }
@@ -605,7 +605,7 @@ internal partial class Module1
         if (tq == 0)
         {
             // The startup token is written at +16 and read back by aii for GdiplusShutdown.
-            GdiplusStartup((uint*)((byte*)self + 16), (GdiplusStartupInput*)self, 0);
+            GdiplusStartup((uint*)((byte*)self + 16), (GdiplusStartupInput*)self, null);
         }
         tq++;
         return self;
@@ -732,7 +732,7 @@ internal partial class Module1
     [SpecialName]
     internal unsafe static ad* agx(ad* self, ad* other)
     {
-        agy((ag*)self, (ag*)other);
+        agy((ag*)self, (ah*)other, (ea*)other);
         return self;
     }
 
@@ -768,7 +768,7 @@ internal partial class Module1
     /// </summary>
     internal static unsafe void* aki(Gdiplus.Graphics* self, uint flags)
     {
-        GdipDeleteGraphics(*(int*)self);
+        GdipDeleteGraphics((GpGraphics*)*(int*)self);
         if ((flags & 1) != 0)
         {
             GdipFree((void*)self);

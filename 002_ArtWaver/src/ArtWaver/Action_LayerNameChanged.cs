@@ -17,6 +17,17 @@ namespace ArtWaver
 
 		protected unsafe NativeWideString* m_NewName;
 
+		/// <summary>
+		/// Keeps the layer's present name as the old one and NewName as the new one.
+		/// </summary>
+		public unsafe Action_LayerNameChanged(UndoRedoManager Manager, int LayerIndex, string NewName) : base(Manager)
+		{
+			this.m_LayerIndex = LayerIndex;
+			this.m_OldName = (NativeWideString*) _Utils.NewWideString(_Utils.LayerName(Manager.Scene, LayerIndex));
+			this.m_NewName = (NativeWideString*) _Utils.NewWideString(NewName);
+			this.m_ActionName = Manager.ResManager.GetString(this.GetType().Name);
+		}
+
 		protected override unsafe void UndoSetControlValue()
 		{
 			TextBox textBox = this.m_pManager.GetLayerNameTextBox() as TextBox;

@@ -74,6 +74,49 @@ namespace ArtWaver
 			Utils.FullCollect();
 		}
 
+		/// <summary>
+		/// Adds a step after the current one, dropping (and freeing) the undone steps past it. The
+		/// step is applied first when DoOnRegister says so; a step the current one merges with is
+		/// freed instead of kept.
+		/// </summary>
+		public void RegisterAction(Action_Base Action)
+		{
+			while (this.m_Actions.Count > this.m_iCurrentAction + 1)
+			{
+				this.m_Actions[this.m_Actions.Count - 1].Free();
+				this.m_Actions.RemoveAt(this.m_Actions.Count - 1);
+			}
+			if (Action.DoOnRegister)
+			{
+				Action.Redo();
+			}
+			if (this.m_iCurrentAction >= 0 && this.m_Actions[this.m_iCurrentAction].Merge(Action))
+			{
+				Action.Free();
+				return;
+			}
+			this.m_Actions.Add(Action);
+			this.m_iCurrentAction = this.m_Actions.Count - 1;
+		}
+
+		public void Undo()
+		{
+			if (this.m_iCurrentAction >= 0)
+			{
+				this.m_Actions[this.m_iCurrentAction].Undo();
+				this.m_iCurrentAction--;
+			}
+		}
+
+		public void Redo()
+		{
+			if (this.m_iCurrentAction + 1 < this.m_Actions.Count)
+			{
+				this.m_iCurrentAction++;
+				this.m_Actions[this.m_iCurrentAction].Redo();
+			}
+		}
+
 		public static UndoRedoManager Instance
 		{
 			get

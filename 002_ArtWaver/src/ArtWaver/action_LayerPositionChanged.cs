@@ -13,6 +13,13 @@ namespace ArtWaver
 
 		protected int m_NewPosition;
 
+		public Action_LayerPositionChanged(UndoRedoManager Manager, int OldPosition, int NewPosition) : base(Manager)
+		{
+			this.m_OldPosition = OldPosition;
+			this.m_NewPosition = NewPosition;
+			this.m_ActionName = Manager.ResManager.GetString(this.GetType().Name);
+		}
+
 		protected override void UndoSetControlValue()
 		{
 			LayerList list =this.m_pManager.GetLayersListBox() as LayerList;

@@ -4,8 +4,7 @@ using System.Drawing;
 using System.Windows.Forms;
 
 
-using ArtWaver.Properties;
-using ArtWaver.ctrls;
+using ctrls;
 
 namespace ArtWaver
 {
@@ -362,7 +361,7 @@ namespace ArtWaver
 				// Redo rather than separately.
 				m_DoOnRegister = true;
 				// The current mask is dumped before any change, so Undo can restore it.
-				m_OldMask = m_pManager.MaskDumper.DumpSourceMask(m_LayerIndex, 0);
+				m_OldMask = m_pManager.MaskDumper.DumpSourceMask(m_LayerIndex, null);
 				// The imported file is owned by this step from here on and is deleted when the
 				// step is freed.
 				m_NewMask = new FileInfo(MaskFile);
@@ -394,13 +393,13 @@ namespace ArtWaver
 
 		override public void Undo()
 		{
-			ApplyImage(m_OldMask, 0);
+			ApplyImage(m_OldMask, null);
 			m_pManager.MaskDumper.ForceReset();
 		}
 
 		override public void Redo()
 		{
-			ApplyImage(m_NewMask, 0);
+			ApplyImage(m_NewMask, null);
 			m_pManager.MaskDumper.ForceReset();
 		}
 
@@ -434,7 +433,7 @@ namespace ArtWaver
 			try
 			{
 				m_DoOnRegister = true;
-				m_OldMask = m_pManager.MaskDumper.DumpSourceMask(m_LayerIndex, 0);
+				m_OldMask = m_pManager.MaskDumper.DumpSourceMask(m_LayerIndex, null);
 				bSuccess = true;
 			}
 			finally
@@ -455,7 +454,7 @@ namespace ArtWaver
 		/// </summary>
 		override public void Undo()
 		{
-			ApplyImage(m_OldMask, 0);
+			ApplyImage(m_OldMask, null);
 			m_pManager.MaskDumper.ForceReset();
 		}
 
@@ -489,7 +488,7 @@ namespace ArtWaver
 			try
 			{
 				m_DoOnRegister = true;
-				m_OldMask = m_pManager.MaskDumper.DumpSourceMask(m_LayerIndex, 0);
+				m_OldMask = m_pManager.MaskDumper.DumpSourceMask(m_LayerIndex, null);
 				bSuccess = true;
 			}
 			finally
@@ -510,7 +509,7 @@ namespace ArtWaver
 		/// </summary>
 		override public void Undo()
 		{
-			ApplyImage(m_OldMask, 0);
+			ApplyImage(m_OldMask, null);
 			m_pManager.MaskDumper.ForceReset();
 		}
 

@@ -1,0 +1,312 @@
+using System;
+using System.IO;
+using System.Collections.Generic;
+using System.Runtime.InteropServices;
+using System.Windows.Forms;
+using std;
+using ArtWaver;
+
+/// <summary>
+/// The scene, a block of native memory from Module1.@new (32-bit fields at fixed offsets):
+/// +8   the layer vector (std.ce: begin at +4, end at +8, capacity end at +12 of it) of 52-byte
+///      eLayer elements: +0 filter index into Module1.Filters, +4 visible (1/0), +8 name (28-byte
+///      wide string, w), +36 parameter map (name to sVector4), +48 mask (GC handle of an 8-bit
+///      style System.Drawing.Bitmap at the picture's size, white = effect on, black = off)
+/// +24  zoom percent (double)
+/// +32  picture: GC handle of the loaded System.Drawing.Bitmap, -1 = no picture
+/// +72  picture width, +76 picture height
+/// +112 nonzero once the engine is up (ain)
+/// +176..+188 view rectangle: left, top, right, bottom (floats, written by aiv)
+/// +192 mask display: above zero while the selected layer's mask is shown tinted (aip)
+/// +196 selected layer, -1 = none
+/// </summary>
+public struct CScene { }
+
+internal unsafe partial class Module1
+{
+    internal const uint SceneSize = 200;
+
+    /// <summary>
+    /// The effects that layers can use, read by ain from filters/ beside the program.
+    /// </summary>
+    internal static List<Filter> Filters = new List<Filter>();
+
+    [STAThread]
+    internal static void Main(string[] args)
+    {
+        string openFile = null;
+        // Mono's registry starts without the Software key that PrepareRun opens.
+        Microsoft.Win32.Registry.CurrentUser.CreateSubKey("Software").Close();
+        if (!PrepareRun(args, ref openFile))
+        {
+            return;
+        }
+        Application.EnableVisualStyles();
+        SettingsHolder.Instance.ResStrings = GetBuildResourceStringManager();
+        using (RegDialog notice = new RegDialog())
+        {
+            notice.ShowDialog();
+        }
+        CScene* scene = NewScene();
+        try
+        {
+            Application.Run(new MainForm(scene, openFile));
+        }
+        finally
+        {
+            DeleteScene(scene);
+        }
+    }
+
+    internal static CScene* NewScene()
+    {
+        CScene* scene = (CScene*)@new(SceneSize);
+        new Span<byte>(scene, (int)SceneSize).Clear();
+        return scene;
+    }
+
+    /// <summary>
+    /// Frees the layers, the picture and the scene block itself.
+    /// </summary>
+    internal static void DeleteScene(CScene* scene)
+    {
+        akt((ce*)((byte*)scene + 8));
+        SetScenePicture(scene, null);
+        delete(scene);
+    }
+
+    /// <summary>
+    /// Starts the engine on a zero-filled scene: no picture, no layers, zoom 100 %, masks shown.
+    /// Returns 0, or 2 when the filters that layers need are missing (RunError2).
+    /// </summary>
+    internal static int ain(CScene* self)
+    {
+        aks((ce*)((byte*)self + 8));
+        *(double*)((byte*)self + 24) = 100.0;
+        *(int*)((byte*)self + 32) = -1;
+        *(int*)((byte*)self + 192) = 1;
+        *(int*)((byte*)self + 196) = -1;
+        if (!LoadFilters(Path.Combine(Path.GetDirectoryName(Application.ExecutablePath), "filters")))
+        {
+            return 2;
+        }
+        *(int*)((byte*)self + 112) = 1;
+        return 0;
+    }
+
+    internal static bool LoadFilters(string folder)
+    {
+        if (!Directory.Exists(folder))
+        {
+            return false;
+        }
+        Filters.Clear();
+        string[] files = Directory.GetFiles(folder, "*.flt");
+        Array.Sort(files, StringComparer.Ordinal);
+        foreach (string file in files)
+        {
+            Filters.Add(Filter.Load(file));
+        }
+        return Filters.Count > 0;
+    }
+
+    internal static System.Drawing.Bitmap ScenePicture(CScene* self)
+    {
+        int handle = *(int*)((byte*)self + 32);
+        return handle == -1 ? null : (System.Drawing.Bitmap)GCHandle.FromIntPtr((IntPtr)handle).Target;
+    }
+
+    /// <summary>
+    /// Replaces the picture (null for none) and its size fields.
+    /// </summary>
+    internal static void SetScenePicture(CScene* self, System.Drawing.Bitmap picture)
+    {
+        int handle = *(int*)((byte*)self + 32);
+        if (handle != -1 && handle != 0)
+        {
+            GCHandle.FromIntPtr((IntPtr)handle).Free();
+        }
+        *(int*)((byte*)self + 32) = picture == null ? -1 : (int)GCHandle.ToIntPtr(GCHandle.Alloc(picture));
+        *(int*)((byte*)self + 72) = picture == null ? 0 : picture.Width;
+        *(int*)((byte*)self + 76) = picture == null ? 0 : picture.Height;
+    }
+
+    internal static w* NewWideString(string text)
+    {
+        w* result = (w*)@new(28u);
+        ConstructEmptyString(result, 2);
+        AssignWideString(result, text);
+        return result;
+    }
+
+    internal static aa* NewNarrowString(string text)
+    {
+        aa* result = (aa*)@new(28u);
+        ConstructEmptyString(result, 1);
+        AssignNarrowString(result, text);
+        return result;
+    }
+
+    /// <summary>
+    /// An empty parameter map in a 12-byte block of its own.
+    /// </summary>
+    internal static ad* NewMap()
+    {
+        ad* map = (ad*)@new(12u);
+        ah order;
+        ea allocator;
+        agy((ag*)map, &order, &allocator);
+        return map;
+    }
+
+    internal static void SetMapValue(ad* map, string name, sVector4* value)
+    {
+        aa* key = NewNarrowString(name);
+        *aen((int)map, key) = *value;
+        bcc(key);
+        delete(key);
+    }
+
+    /// <summary>
+    /// Sets every entry of from into map.
+    /// </summary>
+    internal static void CopyMap(ad* map, ad* from)
+    {
+        ag.const_iterator it;
+        eh._Node* head = (eh._Node*)*(int*)((byte*)from + 4);
+        aff(&it, (eh._Node*)*(int*)head, (ag*)from);
+        for (; agb(&it) != head; afj(&it))
+        {
+            *aen((int)map, (aa*)((byte*)agb(&it) + 12)) = *(sVector4*)((byte*)agb(&it) + 40);
+        }
+    }
+
+    internal static string LayerName(CScene* scene, int index)
+    {
+        return WideToString((w*)((byte*)bgq((ce*)((byte*)scene + 8), (uint)index) + 8));
+    }
+
+    internal static System.Drawing.Bitmap LayerMask(CScene* scene, int index)
+    {
+        int handle = *(int*)((byte*)bgq((ce*)((byte*)scene + 8), (uint)index) + 48);
+        return (System.Drawing.Bitmap)GCHandle.FromIntPtr((IntPtr)handle).Target;
+    }
+
+    internal static void SetLayerMask(CScene* scene, int index, System.Drawing.Bitmap mask)
+    {
+        int* handle = (int*)((byte*)bgq((ce*)((byte*)scene + 8), (uint)index) + 48);
+        if (*handle != 0)
+        {
+            GCHandle.FromIntPtr((IntPtr)(*handle)).Free();
+        }
+        *handle = (int)GCHandle.ToIntPtr(GCHandle.Alloc(mask));
+    }
+
+    /// <summary>
+    /// A mask at the picture's size, all white (effect on everywhere) or with the file's image
+    /// scaled onto it.
+    /// </summary>
+    internal static System.Drawing.Bitmap NewMask(CScene* scene, FileInfo image)
+    {
+        System.Drawing.Bitmap mask = new System.Drawing.Bitmap(Math.Max(1, *(int*)((byte*)scene + 72)), Math.Max(1, *(int*)((byte*)scene + 76)), System.Drawing.Imaging.PixelFormat.Format32bppArgb);
+        using (System.Drawing.Graphics g = System.Drawing.Graphics.FromImage(mask))
+        {
+            g.Clear(System.Drawing.Color.White);
+            if (image != null)
+            {
+                using (System.Drawing.Bitmap from = new System.Drawing.Bitmap(image.FullName))
+                {
+                    g.DrawImage(from, new System.Drawing.Rectangle(0, 0, mask.Width, mask.Height));
+                }
+            }
+        }
+        return mask;
+    }
+
+    /// <summary>
+    /// Opens a gap of one layer at index in the layer vector (growing its block when full) and
+    /// returns the raw element there.
+    /// </summary>
+    internal static byte* InsertLayerSlot(ce* layers, uint index)
+    {
+        uint count = LayerCount(layers);
+        if (count == alw(layers))
+        {
+            byte* old = (byte*)*(int*)((byte*)layers + 4);
+            uint capacity = Math.Max(4u, count * 2u);
+            byte* block = (byte*)@new(capacity * 52u);
+            if (old != null)
+            {
+                Buffer.MemoryCopy(old, block, count * 52u, count * 52u);
+                delete(old);
+            }
+            *(int*)((byte*)layers + 4) = (int)block;
+            *(int*)((byte*)layers + 12) = (int)(block + capacity * 52u);
+        }
+        byte* begin = (byte*)*(int*)((byte*)layers + 4);
+        Buffer.MemoryCopy(begin + index * 52u, begin + (index + 1u) * 52u, (count - index) * 52u, (count - index) * 52u);
+        *(int*)((byte*)layers + 8) = (int)(begin + (count + 1u) * 52u);
+        return begin + index * 52u;
+    }
+
+    /// <summary>
+    /// Puts a layer into the scene at index: filter, visibility, a copy of the name and of the
+    /// parameters, and a mask made from the file (or all white without one).
+    /// </summary>
+    internal static void NotifyLayerAdd(CScene* scene, uint index, int filter, NameString* name, bool visible, map_string_string* parameters, FileInfo mask)
+    {
+        byte* layer = InsertLayerSlot((ce*)((byte*)scene + 8), index);
+        *(int*)layer = filter;
+        *(int*)(layer + 4) = visible ? 1 : 0;
+        ConstructEmptyString(layer + 8, 2);
+        AssignWideString((w*)(layer + 8), (w*)name);
+        ah order;
+        ea allocator;
+        agy((ag*)(layer + 36), &order, &allocator);
+        CopyMap((ad*)(layer + 36), (ad*)parameters);
+        *(int*)(layer + 48) = 0;
+        SetLayerMask(scene, (int)index, NewMask(scene, mask));
+    }
+
+    internal static void NotifyLayerDelete(CScene* scene, uint index)
+    {
+        ce* layers = (ce*)((byte*)scene + 8);
+        byte* layer = (byte*)bgq(layers, index);
+        uint count = LayerCount(layers);
+        aqc((hf*)layers, (eLayer*)layer);
+        Buffer.MemoryCopy(layer + 52, layer, (count - index - 1u) * 52u, (count - index - 1u) * 52u);
+        *(int*)((byte*)layers + 8) -= 52;
+    }
+
+    internal static void NotifyParamChanged(CScene* scene, uint layer, ParamString* name, sVector4* value)
+    {
+        *aen((int)((byte*)bgq((ce*)((byte*)scene + 8), layer) + 36), (aa*)name) = *value;
+    }
+
+    internal static void NotifyLayerVisible(CScene* scene, uint layer, bool visible)
+    {
+        *(int*)((byte*)bgq((ce*)((byte*)scene + 8), layer) + 4) = visible ? 1 : 0;
+    }
+
+    /// <summary>
+    /// Takes the layer at from out of the vector and puts it back at to, the layers between
+    /// shifting by one.
+    /// </summary>
+    internal static void MoveLayer(CScene* scene, uint from, uint to)
+    {
+        ce* layers = (ce*)((byte*)scene + 8);
+        byte* source = (byte*)bgq(layers, from);
+        byte* target = (byte*)bgq(layers, to);
+        byte* saved = stackalloc byte[52];
+        Buffer.MemoryCopy(source, saved, 52, 52);
+        if (from < to)
+        {
+            Buffer.MemoryCopy(source + 52, source, (to - from) * 52u, (to - from) * 52u);
+        }
+        else
+        {
+            Buffer.MemoryCopy(target, target + 52, (from - to) * 52u, (from - to) * 52u);
+        }
+        Buffer.MemoryCopy(saved, target, 52, 52);
+    }
+}

@@ -1,0 +1,515 @@
+using System;
+using System.Runtime.InteropServices;
+using System.Threading;
+using std;
+using ArtWaver;
+
+
+internal enum __enative_startup_state
+{
+    __uninitialized,
+    __initializing,
+    __initialized
+}
+
+/// <summary>
+/// Members that only the decompiled helpers use: the C runtime start-up state and the native
+/// containers' element functions. Strings are the 28-byte native strings (+4 the inline buffer or
+/// the heap pointer, +20 the length, +24 the capacity); maps are trees of 60-byte nodes (+0 left,
+/// +4 parent, +8 right, +12 the 28-byte key, +40 the sVector4 value, +56 colour, +57 head flag)
+/// whose 12-byte header holds the head node at +4 and the count at +8.
+/// </summary>
+internal unsafe partial class Module1
+{
+    internal static uint __native_dllmain_reason = uint.MaxValue;
+    internal static uint __native_vcclrit_reason = uint.MaxValue;
+    internal static __enative_startup_state __native_startup_state;
+    internal static delegate*<void>* __onexitbegin_app_domain;
+    internal static delegate*<void>* __onexitend_app_domain;
+    internal static uint __exit_list_size_app_domain;
+    internal static delegate*<void>* lt;
+    internal static delegate*<void>* ls;
+    internal static uint lr;
+    internal static int ki;
+    internal static int ks;
+    internal static int ld;
+    internal static int tq;
+    internal static bool kn;
+    internal static bool la;
+    internal static bool lb;
+    internal static bool lc;
+    internal static bool ll;
+    internal static g.Progress.State kl;
+    internal static g.Progress.State kq;
+    internal static g.Progress.State kv;
+    internal static g.Progress.State ky;
+
+    internal static bool yg()
+    {
+        return __native_startup_state == __enative_startup_state.__initialized;
+    }
+
+    internal static bool yh()
+    {
+        return AppDomain.CurrentDomain.IsDefaultAppDomain();
+    }
+
+    internal static void yk()
+    {
+        _initatexit_m();
+        lc = true;
+        ll = true;
+        __native_startup_state = __enative_startup_state.__initialized;
+    }
+
+    internal static void yy(g.LanguageSupport* self)
+    {
+        InitializeDefaultAppDomain(self);
+        InitializeUninitializer(self);
+        _initatexit_app_domain();
+        RegisterAppDomainExit();
+        ks = 1;
+        lb = true;
+    }
+
+    internal static void zb()
+    {
+        NativeExitCallback(null);
+    }
+
+    internal static bool zn()
+    {
+        return kn;
+    }
+
+    internal static void zm()
+    {
+        kn = true;
+    }
+
+    internal static void zr()
+    {
+        _exit_callback();
+    }
+
+    internal static void zz(g.o* self, object value)
+    {
+        *(int*)self = (int)GCHandle.ToIntPtr(GCHandle.Alloc(value));
+    }
+
+    internal static void bbo(string message, Exception inner)
+    {
+        throw new TypeInitializationException(message, inner);
+    }
+
+    internal static void bbq(Exception inner, Exception nested)
+    {
+        throw new AggregateException(inner, nested);
+    }
+
+    internal static void bbr(EventHandler handler)
+    {
+        AppDomain.CurrentDomain.DomainUnload += handler;
+        AppDomain.CurrentDomain.ProcessExit += handler;
+    }
+
+    /// <summary>
+    /// Runs a list of exit functions from the last registered to the first.
+    /// </summary>
+    private static void RunExitList(delegate*<void>* begin, delegate*<void>* end)
+    {
+        while (end != begin)
+        {
+            end--;
+            (*end)();
+        }
+    }
+
+    internal static void _app_exit_callback()
+    {
+        if (__onexitbegin_app_domain != null)
+        {
+            RunExitList(__onexitbegin_app_domain, __onexitend_app_domain);
+            Marshal.FreeHGlobal((IntPtr)__onexitbegin_app_domain);
+            __onexitbegin_app_domain = __onexitend_app_domain = null;
+        }
+    }
+
+    internal static void _exit_callback()
+    {
+        if (lt != null)
+        {
+            RunExitList(lt, ls);
+            Marshal.FreeHGlobal((IntPtr)lt);
+            lt = ls = null;
+        }
+    }
+
+    internal static int _atexit_m_appdomain(delegate*<void> func)
+    {
+        uint used = (uint)(__onexitend_app_domain - __onexitbegin_app_domain);
+        if (__onexitbegin_app_domain == null || used == __exit_list_size_app_domain)
+        {
+            uint size = Math.Max(32u, __exit_list_size_app_domain * 2);
+            __onexitbegin_app_domain = (delegate*<void>*)Marshal.ReAllocHGlobal((IntPtr)__onexitbegin_app_domain, (IntPtr)(size * sizeof(IntPtr)));
+            __onexitend_app_domain = __onexitbegin_app_domain + used;
+            __exit_list_size_app_domain = size;
+        }
+        *__onexitend_app_domain++ = func;
+        return 0;
+    }
+
+    // Length errors of the vectors: the requested count would not fit in 32 bits.
+    internal static void abf() { throw new OutOfMemoryException("vector<string> too long"); }
+    internal static void amt() { throw new OutOfMemoryException("vector<wstring> too long"); }
+    internal static void amw() { throw new OutOfMemoryException("vector<eLayer> too long"); }
+    internal static void ang() { throw new OutOfMemoryException("vector<SWFDisplayItem*> too long"); }
+
+    internal static aa* abn(an* self, uint count) { return (aa*)@new(count * 28u); }
+    internal static w* amu(hd* self, uint count) { return (w*)@new(count * 28u); }
+    internal static eLayer* amy(hf* self, uint count) { return (eLayer*)@new(count * 52u); }
+    internal static SWFDisplayItem** ani(hh* self, uint count) { return (SWFDisplayItem**)@new(count * 4u); }
+
+    /// <summary>
+    /// Destroys one layer: its name, its parameter map and its mask (a GC handle at +48).
+    /// </summary>
+    internal static void aqc(hf* self, eLayer* layer)
+    {
+        bbx((w*)((byte*)layer + 8));
+        agk((ad*)((byte*)layer + 36));
+        if (*(int*)((byte*)layer + 48) != 0)
+        {
+            GCHandle.FromIntPtr((IntPtr)(*(int*)((byte*)layer + 48))).Free();
+            *(int*)((byte*)layer + 48) = 0;
+        }
+    }
+
+    // Native strings. The inline buffer holds 16 bytes: 15 narrow or 7 wide characters and the
+    // terminator; a longer text lives in a block from new whose address replaces the buffer.
+
+    private static void* StringBuffer(void* self, int charSize)
+    {
+        if (*(int*)((byte*)self + 24) >= 16 / charSize)
+        {
+            return (void*)*(int*)((byte*)self + 4);
+        }
+        return (byte*)self + 4;
+    }
+
+    private static void AssignChars(void* self, void* text, int length, int charSize)
+    {
+        void* old = *(int*)((byte*)self + 24) >= 16 / charSize ? (void*)*(int*)((byte*)self + 4) : null;
+        void* buffer = (byte*)self + 4;
+        int capacity = 16 / charSize - 1;
+        if (length > capacity)
+        {
+            buffer = @new((uint)((length + 1) * charSize));
+            capacity = length;
+        }
+        Buffer.MemoryCopy(text, buffer, length * charSize, length * charSize);
+        for (int i = 0; i < charSize; i++)
+        {
+            ((byte*)buffer)[length * charSize + i] = 0;
+        }
+        if (old != null)
+        {
+            delete(old);
+        }
+        if (buffer != (byte*)self + 4)
+        {
+            *(int*)((byte*)self + 4) = (int)buffer;
+        }
+        *(int*)((byte*)self + 20) = length;
+        *(int*)((byte*)self + 24) = capacity;
+    }
+
+    private static void DestroyChars(void* self, int charSize)
+    {
+        if (*(int*)((byte*)self + 24) >= 16 / charSize)
+        {
+            delete((void*)*(int*)((byte*)self + 4));
+        }
+        *(int*)((byte*)self + 24) = 16 / charSize - 1;
+        *(int*)((byte*)self + 20) = 0;
+        *(short*)((byte*)self + 4) = 0;
+    }
+
+    /// <summary>
+    /// Makes an empty string in raw memory (28 zero-filled or stale bytes).
+    /// </summary>
+    internal static void ConstructEmptyString(void* self, int charSize)
+    {
+        *(int*)self = 0;
+        *(int*)((byte*)self + 24) = 16 / charSize - 1;
+        *(int*)((byte*)self + 20) = 0;
+        *(short*)((byte*)self + 4) = 0;
+    }
+
+    internal static void bcc(aa* self) { DestroyChars(self, 1); }
+    internal static void bbx(w* self) { DestroyChars(self, 2); }
+    internal static sbyte* bca(aa* self) { return (sbyte*)StringBuffer(self, 1); }
+    internal static void bcg(int self, w* name) { AssignWideString((w*)self, name); }
+
+    /// <summary>
+    /// Ordinal less-than of two narrow strings, the parameter maps' key order.
+    /// </summary>
+    internal static bool bch(aa* left, aa* right)
+    {
+        return string.CompareOrdinal(NarrowToString(left), NarrowToString(right)) < 0;
+    }
+
+    internal static char* WideStringToChars(w* self) { return (char*)StringBuffer(self, 2); }
+    internal static void DestroyWideString(w* self) { bbx(self); }
+
+    internal static void AssignWideString(w* self, w* other)
+    {
+        if (self != other)
+        {
+            AssignChars(self, WideStringToChars(other), *(int*)((byte*)other + 20), 2);
+        }
+    }
+
+    internal static void AssignWideString(w* self, string text)
+    {
+        fixed (char* chars = text)
+        {
+            AssignChars(self, chars, text.Length, 2);
+        }
+    }
+
+    internal static void AssignNarrowString(aa* self, string text)
+    {
+        byte[] bytes = System.Text.Encoding.UTF8.GetBytes(text);
+        fixed (byte* chars = bytes)
+        {
+            AssignChars(self, chars, bytes.Length, 1);
+        }
+    }
+
+    internal static string NarrowToString(aa* self)
+    {
+        return new string(bca(self), 0, *(int*)((byte*)self + 20), System.Text.Encoding.UTF8);
+    }
+
+    internal static string WideToString(w* self)
+    {
+        return new string(WideStringToChars(self), 0, *(int*)((byte*)self + 20));
+    }
+
+    // C_Layer_Interface: the layer's name and parameter blocks the actions keep.
+    internal static char* CStr(NameString* name) { return WideStringToChars((w*)name); }
+    internal static void DeAlloc(NameString* name) { bbx((w*)name); }
+    internal static void Delete(void* block) { delete(block); }
+    internal static void ClearMap(map_string_string* map) { agk((ad*)map); }
+    internal static void ClearString(ParamString* name) { bcc((aa*)name); }
+
+    // Vectors of wide strings.
+
+    internal static void all(gr* self)
+    {
+        aln(self, (w*)*(int*)((byte*)self + 4), (w*)*(int*)((byte*)self + 8));
+        *(int*)((byte*)self + 8) = *(int*)((byte*)self + 4);
+    }
+
+    /// <summary>
+    /// Assigns [first, last) over the strings from dest on and returns the end of what it wrote.
+    /// </summary>
+    internal static w* any(uint first, int last, uint dest)
+    {
+        for (w* from = (w*)first; from != (w*)last; from = (w*)((byte*)from + 28), dest += 28)
+        {
+            AssignWideString((w*)dest, from);
+        }
+        return (w*)dest;
+    }
+
+    internal static w* any(uint first, w* last, uint dest) { return any(first, (int)last, dest); }
+
+    /// <summary>
+    /// Copy-constructs [first, last) into raw memory at dest and returns the new end.
+    /// </summary>
+    internal static w* anz(gr* self, int first, int last, int dest)
+    {
+        for (w* from = (w*)first; from != (w*)last; from = (w*)((byte*)from + 28), dest += 28)
+        {
+            ConstructEmptyString((void*)dest, 2);
+            AssignWideString((w*)dest, from);
+        }
+        return (w*)dest;
+    }
+
+    internal static w* anz(gr* self, w* first, int last, int dest) { return anz(self, (int)first, last, dest); }
+
+    // Parameter maps (a binary search tree under the head node; the head is every leaf's nil).
+
+    private static eh._Node* Left(eh._Node* node) { return (eh._Node*)*(int*)node; }
+    private static eh._Node* Parent(eh._Node* node) { return (eh._Node*)*(int*)((byte*)node + 4); }
+    private static eh._Node* Right(eh._Node* node) { return (eh._Node*)*(int*)((byte*)node + 8); }
+    private static bool IsNil(eh._Node* node) { return *(sbyte*)((byte*)node + 57) != 0; }
+    private static aa* Key(eh._Node* node) { return (aa*)((byte*)node + 12); }
+
+    internal static eh._Node* afe(ag* self)
+    {
+        eh._Node* node = (eh._Node*)@new(60u);
+        *(int*)node = 0;
+        *(int*)((byte*)node + 4) = 0;
+        *(int*)((byte*)node + 8) = 0;
+        *(sbyte*)((byte*)node + 56) = 1;
+        *(sbyte*)((byte*)node + 57) = 0;
+        return node;
+    }
+
+    /// <summary>
+    /// find: the node holding key, or the head when there is none.
+    /// </summary>
+    internal static eh._Node* aey(ag* self, aa* key)
+    {
+        eh._Node* head = (eh._Node*)*(int*)((byte*)self + 4);
+        eh._Node* best = head;
+        for (eh._Node* node = Parent(head); !IsNil(node);)
+        {
+            if (!bch(Key(node), key))
+            {
+                best = node;
+                node = Left(node);
+            }
+            else
+            {
+                node = Right(node);
+            }
+        }
+        return best == head || bch(key, Key(best)) ? head : best;
+    }
+
+    /// <summary>
+    /// operator[]: the value stored under key, inserted as zeros when missing. map is the address
+    /// of the 12-byte map header.
+    /// </summary>
+    internal static sVector4* aen(int map, aa* key)
+    {
+        ag* self = (ag*)map;
+        eh._Node* head = (eh._Node*)*(int*)((byte*)self + 4);
+        eh._Node* found = aey(self, key);
+        if (found == head)
+        {
+            eh._Node* parent = head;
+            bool addLeft = true;
+            for (eh._Node* node = Parent(head); !IsNil(node); node = addLeft ? Left(node) : Right(node))
+            {
+                parent = node;
+                addLeft = bch(key, Key(node));
+            }
+            found = afe(self);
+            *(int*)found = (int)head;
+            *(int*)((byte*)found + 4) = (int)parent;
+            *(int*)((byte*)found + 8) = (int)head;
+            ConstructEmptyString(Key(found), 1);
+            AssignChars(Key(found), bca(key), *(int*)((byte*)key + 20), 1);
+            ConstructVector4((sVector4*)((byte*)found + 40), 0f);
+            if (parent == head)
+            {
+                *(int*)((byte*)head + 4) = (int)found;
+                *(int*)head = (int)found;
+                *(int*)((byte*)head + 8) = (int)found;
+            }
+            else if (addLeft)
+            {
+                *(int*)parent = (int)found;
+                if (parent == Left(head))
+                {
+                    *(int*)head = (int)found;
+                }
+            }
+            else
+            {
+                *(int*)((byte*)parent + 8) = (int)found;
+                if (parent == Right(head))
+                {
+                    *(int*)((byte*)head + 8) = (int)found;
+                }
+            }
+            *(int*)((byte*)self + 8) += 1;
+        }
+        return (sVector4*)((byte*)found + 40);
+    }
+
+    /// <summary>
+    /// ++iterator: the next node in key order; past the last one it reaches the head.
+    /// </summary>
+    internal static void afj(ag.const_iterator* self)
+    {
+        eh._Node* node = agb(self);
+        if (IsNil(node))
+        {
+            _invalid_parameter_noinfo();
+            return;
+        }
+        if (!IsNil(Right(node)))
+        {
+            node = Right(node);
+            while (!IsNil(Left(node)))
+            {
+                node = Left(node);
+            }
+        }
+        else
+        {
+            eh._Node* parent;
+            while (!IsNil(parent = Parent(node)) && node == Right(parent))
+            {
+                node = parent;
+            }
+            node = parent;
+        }
+        *(int*)((byte*)self + 4) = (int)node;
+    }
+
+    /// <summary>
+    /// --iterator: the previous node in key order; from the head it goes to the last node.
+    /// </summary>
+    internal static void agg(ag.const_iterator* self)
+    {
+        eh._Node* node = agb(self);
+        if (IsNil(node))
+        {
+            node = Right(node);
+        }
+        else if (!IsNil(Left(node)))
+        {
+            node = Left(node);
+            while (!IsNil(Right(node)))
+            {
+                node = Right(node);
+            }
+        }
+        else
+        {
+            eh._Node* parent;
+            while (!IsNil(parent = Parent(node)) && node == Left(parent))
+            {
+                node = parent;
+            }
+            if (IsNil(parent))
+            {
+                _invalid_parameter_noinfo();
+            }
+            node = parent;
+        }
+        *(int*)((byte*)self + 4) = (int)node;
+    }
+
+    /// <summary>
+    /// Map destructor: frees every node, then the head.
+    /// </summary>
+    internal static void agk(ad* self)
+    {
+        eh._Node* head = (eh._Node*)*(int*)((byte*)self + 4);
+        if (head != null)
+        {
+            agp((ag*)self, Parent(head));
+            delete(head);
+        }
+        *(int*)((byte*)self + 4) = 0;
+        *(int*)((byte*)self + 8) = 0;
+    }
+}

@@ -1,0 +1,103 @@
+// Stand-in for the renderer. The original drew each layer's effect on the GPU; this draws the
+// scene with GDI+ instead: the picture at the view rectangle and, over it, each visible layer's
+// colour (its first colour parameter, else white) at its strength (its first numeric parameter
+// within its range) through its mask, pulsing with time when it has a second numeric parameter
+// (a speed in cycles per second). While mask display is on, the selected layer's mask shows as a
+// red tint where it lets the effect through. Exports ask it for frames of a given size and time.
+namespace ArtWaver
+{
+	using System;
+	using System.Drawing;
+	using System.Drawing.Drawing2D;
+	using System.Drawing.Imaging;
+
+	public static unsafe class Renderer
+	{
+		/// <summary>
+		/// Draws the scene into g: the picture (if any) fills view, the layers over it.
+		/// </summary>
+		public static void Draw(CScene* scene, Graphics g, RectangleF view, double time, bool showMask)
+		{
+			Bitmap picture = Module1.ScenePicture(scene);
+			if (picture == null)
+				return;
+			g.InterpolationMode = InterpolationMode.Bilinear;
+			g.DrawImage(picture, view);
+			uint count = Module1.aiy(scene);
+			int selected = *(int*)((byte*)scene + 196);
+			for (int i = 0; i < count; i++)
+			{
+				byte* layer = (byte*)Module1.bgq((std.ce*)((byte*)scene + 8), (uint)i);
+				Bitmap mask = Module1.LayerMask(scene, i);
+				if (*(int*)(layer + 4) != 0)
+					DrawMask(g, mask, view, LayerColor(scene, i, time));
+				if (showMask && i == selected)
+					DrawMask(g, mask, view, new sVector4 { x = 1f, w = 0.35f });
+			}
+		}
+
+		/// <summary>
+		/// One frame of the scene at width x height, time seconds into the animation.
+		/// </summary>
+		public static Bitmap Frame(CScene* scene, int width, int height, double time)
+		{
+			Bitmap frame = new Bitmap(width, height, PixelFormat.Format24bppRgb);
+			using (Graphics g = Graphics.FromImage(frame))
+			{
+				g.Clear(Color.Black);
+				Draw(scene, g, new RectangleF(0, 0, width, height), time, false);
+			}
+			return frame;
+		}
+
+		/// <summary>
+		/// The layer's colour with its strength at that time in w (0..1).
+		/// </summary>
+		public static sVector4 LayerColor(CScene* scene, int index, double time)
+		{
+			Filter filter = Module1.Filters[*(int*)Module1.bgq((std.ce*)((byte*)scene + 8), (uint)index)];
+			sVector4 color = new sVector4 { x = 1f, y = 1f, z = 1f, w = 1f };
+			float strength = 0.5f;
+			bool haveColor = false;
+			int numerics = 0;
+			foreach (FilterParam p in filter.Params)
+			{
+				sVector4 v;
+				std.aa* name = Module1.NewNarrowString(p.Name);
+				Module1.ajh(scene, &v, (uint)index, name);
+				Module1.bcc(name);
+				Module1.delete(name);
+				if (p.IsColor)
+				{
+					if (!haveColor)
+						color = v;
+					haveColor = true;
+				}
+				else if (numerics++ == 0)
+					strength = p.Max > p.Min ? (v.x - p.Min) / (p.Max - p.Min) : v.x;
+				else if (numerics == 2)
+					strength *= (float)(0.75 + 0.25 * Math.Sin(2 * Math.PI * v.x * time));
+			}
+			color.w *= Math.Max(0f, Math.Min(1f, strength));
+			return color;
+		}
+
+		/// <summary>
+		/// Draws the colour over view with, per pixel, alpha = colour.w times the mask's grey.
+		/// </summary>
+		private static void DrawMask(Graphics g, Bitmap mask, RectangleF view, sVector4 color)
+		{
+			ColorMatrix m = new ColorMatrix(new float[][] {
+				new float[] { 0, 0, 0, color.w, 0 },
+				new float[] { 0, 0, 0, 0, 0 },
+				new float[] { 0, 0, 0, 0, 0 },
+				new float[] { 0, 0, 0, 0, 0 },
+				new float[] { color.x, color.y, color.z, 0, 1 } });
+			using (ImageAttributes attributes = new ImageAttributes())
+			{
+				attributes.SetColorMatrix(m);
+				g.DrawImage(mask, Rectangle.Round(view), 0, 0, mask.Width, mask.Height, GraphicsUnit.Pixel, attributes);
+			}
+		}
+	}
+}

@@ -1,0 +1,72 @@
+using System;
+using System.Linq;
+using System.Windows.Forms;
+using Microsoft.Win32;
+using ArtWaver;
+using Tests.ctrls;
+
+namespace Tests.ArtWaver
+{
+	/// <summary>
+	/// The editor as Main starts it: a scene from the engine and the main window shown on it,
+	/// without the startup dialog (its registry value is false).
+	/// </summary>
+	unsafe class Editor : IDisposable
+	{
+		public CScene* Scene;
+		public MainForm Form;
+
+		public Editor()
+		{
+			Registry.CurrentUser.CreateSubKey("Software").CreateSubKey("ArtWaver").SetValue("startup", "false");
+			if (SettingsHolder.Instance.ResStrings == null)
+				SettingsHolder.Instance.ResStrings = Module1.GetBuildResourceStringManager();
+			Scene = Module1.NewScene();
+			Form = new MainForm(Scene, string.Empty);
+			Form.Show();
+			Application.DoEvents();
+		}
+
+		public object Call(string name, params object[] args)
+		{
+			return Ui.Call(Form, name, args);
+		}
+
+		public T Get<T>(string name)
+		{
+			return Ui.Get<T>(Form, name);
+		}
+
+		/// <summary>
+		/// Answers the next modal dialog of type T (a MessageBox when T is Form) with act as soon
+		/// as it shows.
+		/// </summary>
+		public static void OnModal<T>(Action<T> act) where T : Form
+		{
+			Timer timer = new Timer { Interval = 50 };
+			timer.Tick += (s, e) =>
+			{
+				T modal = Application.OpenForms.OfType<T>().FirstOrDefault(f => f.Modal && f.Visible);
+				if (modal == null)
+					return;
+				timer.Dispose();
+				act(modal);
+			};
+			timer.Start();
+		}
+
+		public static void Answer(DialogResult answer)
+		{
+			OnModal<Form>(f => f.DialogResult = answer);
+		}
+
+		public void Dispose()
+		{
+			Ui.Get<bool>(Form, "m_bIgnoreExitQuestion");
+			typeof(MainForm).GetField("m_bIgnoreExitQuestion", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(Form, true);
+			Form.Close();
+			Form.Dispose();
+			Module1.DeleteScene(Scene);
+		}
+	}
+}

@@ -1,0 +1,120 @@
+using System;
+using System.Drawing;
+using System.Threading;
+using System.Windows.Forms;
+using Microsoft.Win32;
+using Xunit;
+using ArtWaver;
+
+namespace Tests.ArtWaver
+{
+	public unsafe class StartTests
+	{
+		[Fact]
+		public void EngineStartsOnANewScene()
+		{
+			CScene* scene = Module1.NewScene();
+			Assert.Equal(0, Module1.ain(scene));
+			Assert.NotEqual(0, *(int*)((byte*)scene + 112));
+			Assert.Equal(-1, *(int*)((byte*)scene + 32));
+			Assert.Equal(-1, *(int*)((byte*)scene + 196));
+			Assert.Equal(100.0, *(double*)((byte*)scene + 24));
+			Assert.Equal(0u, Module1.aiy(scene));
+			Assert.NotEmpty(Module1.Filters);
+			Module1.DeleteScene(scene);
+		}
+
+		[Fact]
+		public void EngineNeedsFilters()
+		{
+			Assert.False(Module1.LoadFilters("no-such-folder"));
+		}
+
+		[Fact]
+		public void NativeBlocksLieBelow2GiBAndAreReused()
+		{
+			for (uint size = 1; size < 5000000; size *= 7)
+			{
+				byte* block = (byte*)Module1.@new(size);
+				Assert.True((ulong)block < 0x80000000ul && block != null);
+				block[size - 1] = 1;
+				Module1.delete(block);
+				Assert.True(block == Module1.@new(size));
+				Module1.delete(block);
+			}
+		}
+
+		[Fact]
+		public void ViewRectangleCentresTheZoomedPicture()
+		{
+			CScene* scene = Module1.NewScene();
+			Module1.ain(scene);
+			*(int*)((byte*)scene + 72) = 400;
+			*(int*)((byte*)scene + 76) = 300;
+			Module1.aiv(scene, 800, 600);
+			float* v = (float*)((byte*)scene + 176);
+			Assert.Equal(new[] { 200f, 150f, 600f, 450f }, new[] { v[0], v[1], v[2], v[3] });
+			*(double*)((byte*)scene + 24) = 400.0;
+			Module1.aiv(scene, 800, 600);
+			Assert.Equal(new[] { -400f, -300f, 1200f, 900f }, new[] { v[0], v[1], v[2], v[3] });
+			Module1.DeleteScene(scene);
+		}
+
+		[Fact]
+		public void LayersAreCountedAndRenamedInTheScene()
+		{
+			CScene* scene = Module1.NewScene();
+			Module1.ain(scene);
+			std.ad* parameters = Module1.NewMap();
+			for (uint i = 0; i < 3; i++)
+			{
+				std.w* name = Module1.NewWideString("layer " + i);
+				Module1.NotifyLayerAdd(scene, i, 0, (std.NameString*)name, true, (std.map_string_string*)parameters, null);
+				Module1.bbx(name);
+			}
+			Assert.Equal(3u, Module1.aiy(scene));
+			std.w* longName = Module1.NewWideString("a name longer than the inline buffer");
+			Module1.aje(scene, 1, longName);
+			Assert.Equal("a name longer than the inline buffer", Module1.LayerName(scene, 1));
+			Assert.Equal("layer 2", Module1.LayerName(scene, 2));
+			Module1.DeleteScene(scene);
+		}
+
+		[Fact]
+		public void MainWindowOpensWithEmptyViewAndClosesOnlyOnYes()
+		{
+			using (Editor editor = new Editor())
+			{
+				MainForm form = editor.Form;
+				Assert.True(editor.Get<Button>("bnImageOpenHelper").Visible);
+				ToolStripMenuItem undo = editor.Get<ToolStripMenuItem>("tsbUndo");
+				Assert.False(undo.Enabled);
+				Assert.Equal("Undo", undo.Text);
+				Assert.Equal("Redo", editor.Get<ToolStripButton>("bnRedo").Text);
+				Assert.True(editor.Get<ManualResetEvent>("EventLoaded").WaitOne(5000));
+				Assert.NotNull(editor.Get<NewLayerDialog>("fmNewLayer"));
+				Assert.StartsWith("Solleren ArtWaver RC2 :: noname.arw", form.Text);
+				Editor.Answer(DialogResult.No);
+				form.Close();
+				Assert.False(form.IsDisposed);
+				Editor.Answer(DialogResult.Yes);
+				form.Close();
+				Assert.True(form.IsDisposed);
+				Assert.False(editor.Get<Thread>("ThreadRender").IsAlive);
+			}
+		}
+
+		[Fact]
+		public void StartupDialogOffersActionsAndRemembersNotToShow()
+		{
+			using (Editor editor = new Editor())
+			{
+				Editor.OnModal<StartupDialog>(d => d.cbShow.Checked = false);
+				Editor.OnModal<StartupDialog>(d => d.Close());
+				editor.Call("startupdialogToolStripMenuItem_Click", null, null);
+				Assert.Equal("false", Registry.CurrentUser.OpenSubKey("Software").OpenSubKey("ArtWaver").GetValue("startup"));
+				Assert.Equal(0, editor.Get<StartupDialog>("SPDialog").action);
+			}
+		}
+	}
+}
