@@ -31,6 +31,12 @@ internal unsafe partial class Module1
     /// </summary>
     internal static List<Filter> Filters = new List<Filter>();
 
+    /// <summary>
+    /// Held while the scene's bitmaps are drawn, saved or replaced, since frames are drawn on the
+    /// window's thread and projects saved and opened on the background worker's.
+    /// </summary>
+    internal static readonly object SceneLock = new object();
+
     [STAThread]
     internal static void Main(string[] args)
     {
@@ -308,5 +314,138 @@ internal unsafe partial class Module1
             Buffer.MemoryCopy(target, target + 52, (from - to) * 52u, (from - to) * 52u);
         }
         Buffer.MemoryCopy(saved, target, 52, 52);
+    }
+
+    /// <summary>
+    /// Writes the scene as a project (.arw): "ARW1"; the picture as PNG (an Int32 length, then the
+    /// bytes; length 0 for none); an Int32 layer count; then for each layer in order its filter's
+    /// name, its own name (BinaryWriter strings), visibility (Boolean), an Int32 parameter count
+    /// with each parameter's name and the four Singles of its value, and its mask as PNG (Int32
+    /// length and bytes).
+    /// </summary>
+    internal static void SaveScene(CScene* scene, string file)
+    {
+        lock (SceneLock)
+        {
+            using (BinaryWriter writer = new BinaryWriter(File.Create(file)))
+            {
+                writer.Write(System.Text.Encoding.ASCII.GetBytes("ARW1"));
+                WritePng(writer, ScenePicture(scene));
+                uint count = aiy(scene);
+                writer.Write((int)count);
+                for (uint i = 0; i < count; i++)
+                {
+                    byte* layer = (byte*)bgq((ce*)((byte*)scene + 8), i);
+                    writer.Write(Filters[*(int*)layer].Name);
+                    writer.Write(LayerName(scene, (int)i));
+                    writer.Write(*(int*)(layer + 4) != 0);
+                    eh._Node* head = (eh._Node*)*(int*)(layer + 36 + 4);
+                    writer.Write(*(int*)(layer + 36 + 8));
+                    ag.const_iterator it;
+                    for (aff(&it, (eh._Node*)*(int*)head, (ag*)(layer + 36)); agb(&it) != head; afj(&it))
+                    {
+                        sVector4* v = (sVector4*)((byte*)agb(&it) + 40);
+                        writer.Write(NarrowToString((aa*)((byte*)agb(&it) + 12)));
+                        writer.Write(v->x);
+                        writer.Write(v->y);
+                        writer.Write(v->z);
+                        writer.Write(v->w);
+                    }
+                    WritePng(writer, LayerMask(scene, (int)i));
+                }
+            }
+        }
+    }
+
+    private static void WritePng(BinaryWriter writer, System.Drawing.Bitmap image)
+    {
+        MemoryStream png = new MemoryStream();
+        if (image != null)
+        {
+            image.Save(png, System.Drawing.Imaging.ImageFormat.Png);
+        }
+        writer.Write((int)png.Length);
+        writer.Write(png.ToArray());
+    }
+
+    private static System.Drawing.Bitmap ReadPng(BinaryReader reader)
+    {
+        int length = reader.ReadInt32();
+        if (length == 0)
+        {
+            return null;
+        }
+        using (System.Drawing.Bitmap png = new System.Drawing.Bitmap(new MemoryStream(reader.ReadBytes(length))))
+        {
+            return new System.Drawing.Bitmap(png);
+        }
+    }
+
+    private class ProjectLayer
+    {
+        public int Filter;
+        public string Name;
+        public bool Visible;
+        public List<KeyValuePair<string, sVector4>> Params = new List<KeyValuePair<string, sVector4>>();
+        public System.Drawing.Bitmap Mask;
+    }
+
+    /// <summary>
+    /// Replaces the scene's picture and layers with the project in the file (see SaveScene). The
+    /// whole file is read first: a file that is not a project, or names a filter that is not
+    /// installed, throws and leaves the scene as it was.
+    /// </summary>
+    internal static void LoadScene(CScene* scene, string file)
+    {
+        System.Drawing.Bitmap picture;
+        List<ProjectLayer> layers = new List<ProjectLayer>();
+        using (BinaryReader reader = new BinaryReader(File.OpenRead(file)))
+        {
+            if (System.Text.Encoding.ASCII.GetString(reader.ReadBytes(4)) != "ARW1")
+            {
+                throw new InvalidDataException("not a project");
+            }
+            picture = ReadPng(reader);
+            for (int count = reader.ReadInt32(), i = 0; i < count; i++)
+            {
+                ProjectLayer layer = new ProjectLayer();
+                string filter = reader.ReadString();
+                layer.Filter = Filters.FindIndex(f => f.Name == filter);
+                if (layer.Filter == -1)
+                {
+                    throw new InvalidDataException("no filter " + filter);
+                }
+                layer.Name = reader.ReadString();
+                layer.Visible = reader.ReadBoolean();
+                for (int n = reader.ReadInt32(); n > 0; n--)
+                {
+                    string name = reader.ReadString();
+                    layer.Params.Add(new KeyValuePair<string, sVector4>(name, new sVector4 { x = reader.ReadSingle(), y = reader.ReadSingle(), z = reader.ReadSingle(), w = reader.ReadSingle() }));
+                }
+                layer.Mask = ReadPng(reader) ?? throw new InvalidDataException("no mask");
+                layers.Add(layer);
+            }
+        }
+        lock (SceneLock)
+        {
+            alz((ce*)((byte*)scene + 8));
+            SetScenePicture(scene, picture);
+            for (int i = 0; i < layers.Count; i++)
+            {
+                w* name = NewWideString(layers[i].Name);
+                ad* parameters = NewMap();
+                foreach (KeyValuePair<string, sVector4> p in layers[i].Params)
+                {
+                    sVector4 v = p.Value;
+                    SetMapValue(parameters, p.Key, &v);
+                }
+                NotifyLayerAdd(scene, (uint)i, layers[i].Filter, (NameString*)name, layers[i].Visible, (map_string_string*)parameters, null);
+                SetLayerMask(scene, i, layers[i].Mask);
+                bbx(name);
+                delete(name);
+                agk(parameters);
+                delete(parameters);
+            }
+        }
     }
 }

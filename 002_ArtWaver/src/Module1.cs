@@ -798,6 +798,7 @@ internal partial class Module1
 	/// <summary>
 	/// Must run before any other Ming call. A nonzero result means Ming could not start.
 	/// </summary>
+	[DllImport("awnative", CallingConvention = CallingConvention.Cdecl)]
 	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 	[SuppressUnmanagedCodeSecurity]
 	public static extern int Ming_init();
@@ -937,10 +938,12 @@ internal partial class Module1
 	[SuppressUnmanagedCodeSecurity]
 	public static extern unsafe int mbstowcs_s(uint* p0, char* p1, uint p2, sbyte* p3, uint p4);
 
+	[DllImport("awnative", CallingConvention = CallingConvention.Cdecl)]
 	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 	[SuppressUnmanagedCodeSecurity]
 	public static extern unsafe void destroySWFBitmap(SWFCharacter_s* p0);
 
+	[DllImport("awnative", CallingConvention = CallingConvention.Cdecl)]
 	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 	[SuppressUnmanagedCodeSecurity]
 	public static extern unsafe SWFJpegBitmap_s* newSWFJpegBitmap(_iobuf* p0);
@@ -964,10 +967,12 @@ internal partial class Module1
 	[SuppressUnmanagedCodeSecurity]
 	public static extern unsafe SWFDBLBitmap_s* newSWFDBLBitmap(_iobuf* p0);
 
+	[DllImport("awnative", CallingConvention = CallingConvention.Cdecl)]
 	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 	[SuppressUnmanagedCodeSecurity]
 	public static extern unsafe int SWFMovie_save(SWFMovie_s* p0, char* p1);
 
+	[DllImport("awnative", CallingConvention = CallingConvention.Cdecl)]
 	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 	[SuppressUnmanagedCodeSecurity]
 	public static extern int Ming_setSWFCompression(int p0);
@@ -975,6 +980,7 @@ internal partial class Module1
 	/// <summary>
 	/// Ends the current frame. Items added after this call appear from the next frame on.
 	/// </summary>
+	[DllImport("awnative", CallingConvention = CallingConvention.Cdecl)]
 	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 	[SuppressUnmanagedCodeSecurity]
 	public static extern unsafe void SWFMovie_nextFrame(SWFMovie_s* p0);
@@ -983,6 +989,7 @@ internal partial class Module1
 	/// Places p1 on the current frame and returns the display item, which can still be adjusted
 	/// before the frame is ended.
 	/// </summary>
+	[DllImport("awnative", CallingConvention = CallingConvention.Cdecl)]
 	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 	[SuppressUnmanagedCodeSecurity]
 	public static extern unsafe SWFDisplayItem_s* SWFMovie_add(SWFMovie_s* p0, SWFBlock_s* p1);
@@ -990,10 +997,12 @@ internal partial class Module1
 	/// <summary>
 	/// Attaches the soundtrack to the movie.
 	/// </summary>
+	[DllImport("awnative", CallingConvention = CallingConvention.Cdecl)]
 	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 	[SuppressUnmanagedCodeSecurity]
 	public static extern unsafe void SWFMovie_setSoundStream(SWFMovie_s* p0, SWFSoundStream_s* p1);
 
+	[DllImport("awnative", CallingConvention = CallingConvention.Cdecl)]
 	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 	[SuppressUnmanagedCodeSecurity]
 	public static extern unsafe void SWFMovie_setDimension(SWFMovie_s* p0, float p1, float p2);
@@ -1002,18 +1011,22 @@ internal partial class Module1
 	/// p1 is in frames per second. Together with the number of nextFrame calls it fixes the movie
 	/// length: 90 frames at 30 per second play for 3 s.
 	/// </summary>
+	[DllImport("awnative", CallingConvention = CallingConvention.Cdecl)]
 	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 	[SuppressUnmanagedCodeSecurity]
 	public static extern unsafe void SWFMovie_setRate(SWFMovie_s* p0, float p1);
 
+	[DllImport("awnative", CallingConvention = CallingConvention.Cdecl)]
 	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 	[SuppressUnmanagedCodeSecurity]
 	public static extern unsafe void destroySWFMovie(SWFMovie_s* p0);
 
+	[DllImport("awnative", CallingConvention = CallingConvention.Cdecl)]
 	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 	[SuppressUnmanagedCodeSecurity]
 	public static extern unsafe SWFMovie_s* newSWFMovie();
 
+	[DllImport("awnative", CallingConvention = CallingConvention.Cdecl)]
 	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 	[SuppressUnmanagedCodeSecurity]
 	public static extern unsafe void destroySWFSoundStream(SWFSoundStream_s* p0);
@@ -1030,6 +1043,7 @@ internal partial class Module1
 	/// <summary>
 	/// p0 must be an open file. A null pointer from a failed open must not be passed here.
 	/// </summary>
+	[DllImport("awnative", CallingConvention = CallingConvention.Cdecl)]
 	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 	[SuppressUnmanagedCodeSecurity]
 	public static extern unsafe SWFSoundStream_s* newSWFSoundStream(_iobuf* p0);

@@ -18,6 +18,12 @@ namespace ArtWaver
 		/// </summary>
 		public static void Draw(CScene* scene, Graphics g, RectangleF view, double time, bool showMask)
 		{
+			lock (Module1.SceneLock)
+				DrawLayers(scene, g, view, time, showMask);
+		}
+
+		private static void DrawLayers(CScene* scene, Graphics g, RectangleF view, double time, bool showMask)
+		{
 			Bitmap picture = Module1.ScenePicture(scene);
 			if (picture == null)
 				return;

@@ -16,13 +16,13 @@ namespace Tests.ArtWaver
 		public CScene* Scene;
 		public MainForm Form;
 
-		public Editor()
+		public Editor(string openfile = "")
 		{
 			Registry.CurrentUser.CreateSubKey("Software").CreateSubKey("ArtWaver").SetValue("startup", "false");
 			if (SettingsHolder.Instance.ResStrings == null)
 				SettingsHolder.Instance.ResStrings = Module1.GetBuildResourceStringManager();
 			Scene = Module1.NewScene();
-			Form = new MainForm(Scene, string.Empty);
+			Form = new MainForm(Scene, openfile);
 			Form.Show();
 			Application.DoEvents();
 		}
@@ -62,10 +62,12 @@ namespace Tests.ArtWaver
 
 		public void Dispose()
 		{
-			Ui.Get<bool>(Form, "m_bIgnoreExitQuestion");
-			typeof(MainForm).GetField("m_bIgnoreExitQuestion", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(Form, true);
-			Form.Close();
-			Form.Dispose();
+			// Closing the shown window disposes it, once.
+			if (!Form.IsDisposed)
+			{
+				typeof(MainForm).GetField("m_bIgnoreExitQuestion", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(Form, true);
+				Form.Close();
+			}
 			Module1.DeleteScene(Scene);
 		}
 	}

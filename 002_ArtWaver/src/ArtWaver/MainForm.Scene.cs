@@ -99,8 +99,8 @@ namespace ArtWaver
             {
                 int value = Math.Min(bar.Value, overflow);
                 bar.Minimum = 0;
-                bar.LargeChange = Math.Max(1, page);
-                bar.Maximum = overflow + bar.LargeChange - 1;
+                bar.Maximum = overflow + page - 1;
+                bar.LargeChange = page;
                 bar.Value = value;
             }
             else
@@ -353,89 +353,6 @@ namespace ArtWaver
                 image.Save(filename, ext == ".png" ? ImageFormat.Png : ImageFormat.Bmp);
         }
 
-        /// <summary>
-        /// After the CloseProjectConfirm question: no picture, no layers, no history.
-        /// </summary>
-        private void bnNew_Click(object sender, EventArgs e)
-        {
-            if (MessageBox.Show(ResourceString("CloseProjectConfirm"), ResourceString("WarningCaption"), MessageBoxButtons.YesNo, MessageBoxIcon.Asterisk) != DialogResult.Yes)
-                return;
-            ClearScene();
-            SettingsHolder.Instance.LastOpenedProject = string.Empty;
-            SetCaption(string.Empty);
-        }
-
-        private unsafe void ClearScene()
-        {
-            UndoRedoManager.Instance.ClearActions();
-            lbLayers.Items.Clear();
-            Module1.alz((std.ce*)((IntPtr)m_pScene + 8));
-            Module1.SetScenePicture(m_pScene, null);
-            lbLayers_SelectedIndexChanged(lbLayers, EventArgs.Empty);
-            SetupUndoRedoMenuItems();
-            SetupViewPanelButtons();
-            ComputeScrolling();
-        }
-
-        private void bnToImg_Click(object sender, EventArgs e)
-        {
-            throw new NotImplementedException("Exports: image, GIF, SWF, EXE and screensaver");
-        }
-
-        private void bnToGif_Click(object sender, EventArgs e)
-        {
-            throw new NotImplementedException("Exports: image, GIF, SWF, EXE and screensaver");
-        }
-
-        private void bnToSwf_Click(object sender, EventArgs e)
-        {
-            throw new NotImplementedException("Exports: image, GIF, SWF, EXE and screensaver");
-        }
-
-        private void bnToExe_Click(object sender, EventArgs e)
-        {
-            throw new NotImplementedException("Exports: image, GIF, SWF, EXE and screensaver");
-        }
-
-        private void operationIMG()
-        {
-            throw new NotImplementedException("Exports: image, GIF, SWF, EXE and screensaver");
-        }
-
-        private void operationGIF()
-        {
-            throw new NotImplementedException("Exports: image, GIF, SWF, EXE and screensaver");
-        }
-
-        private void operationSWF()
-        {
-            throw new NotImplementedException("Exports: image, GIF, SWF, EXE and screensaver");
-        }
-
-        private void operationEXE()
-        {
-            throw new NotImplementedException("Exports: image, GIF, SWF, EXE and screensaver");
-        }
-
-        private void operationSCR()
-        {
-            throw new NotImplementedException("Exports: image, GIF, SWF, EXE and screensaver");
-        }
-
-        private void operationOPEN(string filename)
-        {
-            throw new NotImplementedException("Projects: new, open, save, save as");
-        }
-
-        private void operationSAVE()
-        {
-            throw new NotImplementedException("Projects: new, open, save, save as");
-        }
-
-        private void UpdateAfterLoad()
-        {
-            throw new NotImplementedException("Projects: new, open, save, save as");
-        }
     }
 }
 

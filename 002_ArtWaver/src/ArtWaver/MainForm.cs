@@ -263,6 +263,8 @@ namespace ArtWaver
                 plView.plBox.MouseUp += new MouseEventHandler(plView_MouseUp);
                 plView.plBox.MouseMove += new MouseEventHandler(plView_MouseMove);
                 plView.plBox.MouseDown += new MouseEventHandler(plView_MouseDown);
+                plView.sbH.ValueChanged += new EventHandler(plView_Scroll);
+                plView.sbV.ValueChanged += new EventHandler(plView_Scroll);
 
                 plView.sbV.Enabled = false;
                 plView.sbH.Enabled = false;
@@ -744,6 +746,7 @@ namespace ArtWaver
         {
             if (m_WorkerOperation == WorkerOperation.OPERATION_SAVEAS)
                 SettingsHolder.Instance.LastOpenedProject = SettingsHolder.Instance.SaveFileName;
+            m_ProjectFile = SettingsHolder.Instance.LastOpenedProject;
             SetCaption(SettingsHolder.Instance.LastOpenedProject);
         }
 
@@ -765,7 +768,7 @@ namespace ArtWaver
 
         private void bnSave_Click(object sender, EventArgs e)
         {
-            if (string.IsNullOrEmpty(SettingsHolder.Instance.CurrentProject))
+            if (string.IsNullOrEmpty(SettingsHolder.Instance.LastOpenedProject))
             {
                 SaveFileDialog saveSceneDialog = CreateSaveSceneDialog();
                 if (saveSceneDialog.ShowDialog() == DialogResult.OK)
@@ -1125,7 +1128,7 @@ namespace ArtWaver
         {
             string path = Path.Combine(Application.StartupPath, "artwaver.chm");
             if (File.Exists(path))
-                Process.Start(path);
+                Viewer.Open(path);
             else
                 ShowWarnMessage("HelpNotFound");
         }
@@ -1134,7 +1137,7 @@ namespace ArtWaver
         {
             string path = Path.Combine(Application.StartupPath, "license.rtf");
             if (File.Exists(path))
-                Process.Start(path);
+                Viewer.Open(path);
             else
                 ShowWarnMessage("LicenseNotFound");
         }
@@ -1215,7 +1218,7 @@ namespace ArtWaver
             m_WorkerOperation = WorkerOperation.OPERATION_UPDATEFILTERS;
 
             int num = (int)PDialog.ShowDialog();
-            if (UPDialog.ShowDialog() != DialogResult.OK)
+            if (!UPDialog.HasUpdates() || UPDialog.ShowDialog() != DialogResult.OK)
                 return;
 
             m_WorkerOperation = WorkerOperation.OPERATION_LOADFILTERS;
@@ -1238,13 +1241,15 @@ namespace ArtWaver
                     samplesToolStripMenuItem_Click(samplesToolStripMenuItem, null);
                     break;
                 case 4:
-                    Process.Start(ResourceString("AWSite"));
+                    Viewer.Open(ResourceString("AWSite"));
                     break;
             }
         }
 
         private void pRegistration_Click(object sender, EventArgs e)
         {
+            using (RegDialog regDialog = new RegDialog())
+                regDialog.ShowDialog(this);
         }
 
         private void operationUPDATEFILTERS()

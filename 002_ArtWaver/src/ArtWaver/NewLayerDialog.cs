@@ -14,6 +14,8 @@ namespace ArtWaver
 		public Button bnOk;
 		public TreeView tvFilters;
 		protected CScene* m_pScene;
+		// Kept from the selection, which Mono clears when the dialog closes.
+		protected int m_FilterIndex = -1;
 
 		public NewLayerDialog(CScene* pScene, ResourceManager Resources)
 		{
@@ -47,8 +49,7 @@ namespace ArtWaver
 		{
 			get
 			{
-				TreeNode node = tvFilters.SelectedNode;
-				return node != null && node.Tag != null ? (int)node.Tag : -1;
+				return m_FilterIndex;
 			}
 		}
 
@@ -65,12 +66,14 @@ namespace ArtWaver
 				group.Nodes.Add(Module1.Filters[i].Name).Tag = i;
 			}
 			tvFilters.ExpandAll();
+			m_FilterIndex = -1;
 			bnOk.Enabled = false;
 		}
 
 		private void tvFilters_AfterSelect(object sender, TreeViewEventArgs e)
 		{
-			bnOk.Enabled = FilterIndex != -1;
+			m_FilterIndex = e.Node.Tag != null ? (int)e.Node.Tag : -1;
+			bnOk.Enabled = m_FilterIndex != -1;
 		}
 
 		private void tvFilters_NodeMouseDoubleClick(object sender, TreeNodeMouseClickEventArgs e)

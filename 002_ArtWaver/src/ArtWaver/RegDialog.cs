@@ -196,7 +196,7 @@ namespace ArtWaver
 
         private void linkLabel1_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
         {
-            Process.Start("https://www.plimus.com/jsp/buynow.jsp?contractId=YOUR_CONTRACT_ID");
+            Viewer.Open("https://www.plimus.com/jsp/buynow.jsp?contractId=YOUR_CONTRACT_ID");
         }
 
         private void button1_Click(object sender, EventArgs e)
@@ -229,6 +229,27 @@ namespace ArtWaver
             {
                 // On the finalizer path, components are managed objects and are left alone.
                 base.Dispose(false);
+            }
+        }
+    }
+
+    /// <summary>
+    /// Opens a document or an address in the desktop's viewer, as Process.Start(target) does on
+    /// Windows. Mono 6.8's shell execute finds xdg-open on PATH but then gives up without running
+    /// it (ShellExecuteEx_internal keeps the failure of its first try), so when Process.Start
+    /// fails, xdg-open is run by name.
+    /// </summary>
+    internal static class Viewer
+    {
+        public static void Open(string target)
+        {
+            try
+            {
+                Process.Start(target);
+            }
+            catch (Win32Exception)
+            {
+                Process.Start("xdg-open", "\"" + target + "\"");
             }
         }
     }

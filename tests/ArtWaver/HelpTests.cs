@@ -1,0 +1,251 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Threading;
+using System.Windows.Forms;
+using Xunit;
+using ArtWaver;
+using Tests.ctrls;
+
+namespace Tests.ArtWaver
+{
+	/// <summary>
+	/// The Help and Web menus: what they open goes through the viewer stand-ins in stubs/bin,
+	/// filter updates come from the stand-in server in stubs/update-server.
+	/// </summary>
+	public unsafe class HelpTests : IDisposable
+	{
+		static readonly string Here = Path.GetDirectoryName(typeof(HelpTests).Assembly.Location);
+		static readonly string Root = Path.GetFullPath(Path.Combine(Here, "..", "..", "..", ".."));
+		static readonly string Filters = Path.Combine(Here, "filters");
+		static readonly string[] Offered = { "aurora.flt", "neon.flt" };
+		readonly string opened = Path.Combine(Path.GetTempPath(), "artwaver-opened-" + Guid.NewGuid());
+		readonly Editor editor;
+		Process server;
+		string message;
+
+		public HelpTests()
+		{
+			string bin = Path.Combine(Root, "stubs", "bin");
+			string path = Environment.GetEnvironmentVariable("PATH");
+			if (!path.StartsWith(bin + ":"))
+				Environment.SetEnvironmentVariable("PATH", bin + ":" + path);
+			Environment.SetEnvironmentVariable("ARTWAVER_OPENED", opened);
+			editor = new Editor();
+		}
+
+		public void Dispose()
+		{
+			editor.Dispose();
+			if (server != null)
+				server.Kill();
+			foreach (string name in Offered)
+				File.Delete(Path.Combine(Filters, name));
+			Module1.LoadFilters(Filters);
+			File.Delete(opened);
+		}
+
+		static string Res(string name)
+		{
+			return SettingsHolder.Instance.ResStrings.GetString(name);
+		}
+
+		/// <summary>
+		/// The lines the viewer stand-ins recorded, once there are count of them (Process.Start
+		/// returns before the stand-in has run).
+		/// </summary>
+		string[] Opened(int count)
+		{
+			string[] lines = new string[0];
+			for (int i = 0; i < 100 && lines.Length < count; i++, Thread.Sleep(50))
+				lines = File.Exists(opened) ? File.ReadAllLines(opened) : lines;
+			return lines;
+		}
+
+		/// <summary>
+		/// Answers the next message box (passing over the progress dialog) and keeps its text.
+		/// </summary>
+		void AnswerMessage()
+		{
+			message = null;
+			Editor.OnModal<Form>(f =>
+			{
+				if (f is ProcessDialog)
+				{
+					AnswerMessage();
+					return;
+				}
+				message = f.GetType().Name == "MessageBoxForm" ? Ui.Get<string>(f, "msgbox_text") : f.GetType().Name;
+				f.DialogResult = DialogResult.OK;
+			});
+		}
+
+		void Startup(int action)
+		{
+			Editor.OnModal<StartupDialog>(d => d.Controls.OfType<Button>().First(b => (int)b.Tag == action).PerformClick());
+			editor.Call("startupdialogToolStripMenuItem_Click", null, EventArgs.Empty);
+		}
+
+		static int FreePort()
+		{
+			TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
+			listener.Start();
+			int port = ((IPEndPoint)listener.LocalEndpoint).Port;
+			listener.Stop();
+			return port;
+		}
+
+		void StartServer()
+		{
+			int port = FreePort();
+			string folder = Path.Combine(Root, "stubs", "update-server");
+			server = Process.Start(new ProcessStartInfo("python3", "-m http.server --bind 127.0.0.1 " + port + " --directory \"" + folder + "\"")
+			{
+				UseShellExecute = false,
+				RedirectStandardOutput = true,
+				RedirectStandardError = true
+			});
+			UpdateFiltersDialog.Server = "http://127.0.0.1:" + port + "/";
+			for (int i = 0; i < 100; i++, Thread.Sleep(100))
+			{
+				try
+				{
+					using (new TcpClient("127.0.0.1", port))
+						return;
+				}
+				catch (SocketException)
+				{
+				}
+			}
+		}
+
+		[Fact]
+		public void AboutShowsTheVersion()
+		{
+			string version = null;
+			Editor.OnModal<AboutDialog>(d =>
+			{
+				version = d.vlabel.Text;
+				d.DialogResult = DialogResult.OK;
+			});
+			editor.Call("aboutToolStripMenuItem_Click", null, EventArgs.Empty);
+			Assert.Equal("1.3", version);
+		}
+
+		[Fact]
+		public void HelpLicenseAndSamplesOpenInTheViewer()
+		{
+			string help = Path.Combine(Application.StartupPath, "artwaver.chm");
+			string license = Path.Combine(Application.StartupPath, "license.rtf");
+			string samples = Path.Combine(Application.StartupPath, "samples");
+			File.WriteAllText(help, "");
+			File.WriteAllText(license, "");
+			Directory.CreateDirectory(samples);
+			try
+			{
+				editor.Call("contentsToolStripMenuItem_Click", null, EventArgs.Empty);
+				Opened(1);
+				editor.Call("MainForm_KeyDown", null, new KeyEventArgs(Keys.F1));
+				Opened(2);
+				editor.Call("licenseToolStripMenuItem_Click", null, EventArgs.Empty);
+				Opened(3);
+				editor.Call("samplesToolStripMenuItem_Click", null, EventArgs.Empty);
+				Opened(4);
+				Startup(3);
+				Assert.Equal(new[] { "xdg-open " + help, "xdg-open " + help, "xdg-open " + license, "iexplore " + samples, "iexplore " + samples }, Opened(5));
+			}
+			finally
+			{
+				File.Delete(help);
+				File.Delete(license);
+				Directory.Delete(samples);
+			}
+		}
+
+		[Fact]
+		public void MissingHelpLicenseAndSamplesAreReported()
+		{
+			string[] handlers = { "contentsToolStripMenuItem_Click", "licenseToolStripMenuItem_Click", "samplesToolStripMenuItem_Click" };
+			string[] messages = { "HelpNotFound", "LicenseNotFound", "SamplesNotFound" };
+			for (int i = 0; i < handlers.Length; i++)
+			{
+				AnswerMessage();
+				editor.Call(handlers[i], null, EventArgs.Empty);
+				Assert.Equal(Res(messages[i]), message);
+			}
+			Assert.False(File.Exists(opened));
+		}
+
+		[Fact]
+		public void RegistrationShowsTheDemoNoticeWhoseLinkOpensThePurchasePage()
+		{
+			string demo = null;
+			Editor.OnModal<RegDialog>(d =>
+			{
+				Ui.Get<TextBox>(d, "tbSerial").Text = "1234-5678";
+				Ui.Get<Button>(d, "button2").PerformClick();
+				Ui.Call(d, "linkLabel1_LinkClicked", null, null);
+				demo = Ui.Get<Label>(d, "demolabel").Text;
+				Ui.Get<Button>(d, "button1").PerformClick();
+			});
+			editor.Call("pRegistration_Click", null, EventArgs.Empty);
+			Assert.Equal("DEMO VERSION", demo);
+			Assert.StartsWith("xdg-open https://", Opened(1).Single());
+		}
+
+		[Fact]
+		public void StartupActionFourOpensTheWebSite()
+		{
+			Startup(4);
+			Assert.Equal(new[] { "xdg-open " + Res("AWSite") }, Opened(1));
+		}
+
+		[Fact]
+		public void NewFiltersAreListedDownloadedAndOfferedForLayers()
+		{
+			StartServer();
+			string[] listed = null;
+			Editor.OnModal<UpdateFiltersDialog>(d =>
+			{
+				listed = d.clbFilters.Items.Cast<object>().Select(o => o.ToString()).ToArray();
+				d.clbFilters.SetItemChecked(0, true);
+				d.DialogResult = d.bnOk.Enabled ? DialogResult.OK : DialogResult.Cancel;
+			});
+			editor.Call("updateFiltersToolStripMenuItem_Click", null, EventArgs.Empty);
+			Assert.Equal(new[] { "aurora", "neon" }, listed);
+			Assert.True(File.Exists(Path.Combine(Filters, "aurora.flt")));
+			Assert.False(File.Exists(Path.Combine(Filters, "neon.flt")));
+			int aurora = Module1.Filters.FindIndex(f => f.Name == "Aurora");
+			Assert.Equal(3, Module1.Filters[aurora].Params.Count);
+			Editor.OnModal<NewLayerDialog>(d =>
+			{
+				d.tvFilters.SelectedNode = d.tvFilters.Nodes[Res("FilterGroup7")].Nodes.Cast<TreeNode>().First(n => n.Text == "Aurora");
+				d.DialogResult = DialogResult.OK;
+			});
+			editor.Call("PerformAddLayer", 0);
+			Assert.Equal(1u, Module1.aiy(editor.Scene));
+			Assert.Equal(aurora, *(int*)Module1.bgq((std.ce*)((byte*)editor.Scene + 8), 0));
+		}
+
+		[Fact]
+		public void NothingNewOrNoServerIsReportedAndChangesNothing()
+		{
+			StartServer();
+			foreach (string name in Offered)
+				File.Copy(Path.Combine(Root, "stubs", "update-server", name), Path.Combine(Filters, name));
+			Module1.LoadFilters(Filters);
+			foreach (string answer in new[] { "NoNewFilters", "UpdateServerDown" })
+			{
+				AnswerMessage();
+				editor.Call("updateFiltersToolStripMenuItem_Click", null, EventArgs.Empty);
+				Assert.Equal(Res(answer), message);
+				Assert.Equal(7, Module1.Filters.Count);
+				Assert.Equal(7, Directory.GetFiles(Filters, "*.flt").Length);
+				UpdateFiltersDialog.Server = "http://127.0.0.1:" + FreePort() + "/";
+			}
+		}
+	}
+}
