@@ -1,6 +1,7 @@
 // Native types that the decompiled code names but whose definitions were lost with the C++ half.
 // They are only handled through pointers at fixed 32-bit offsets, so each is a plain struct; the
-// few fields declared are the ones the code reads by name.
+// few fields declared are the ones the code reads by name, and the ones that are copied or made on
+// the stack have their native size.
 
 // One thing under several names: the 16-byte int rectangle (left, top, right, bottom), the layer
 // vector and the layer's wide-string name.
@@ -16,12 +17,19 @@ global using C_ActionManager = Module1;
 
 using System.Runtime.InteropServices;
 
+[StructLayout(LayoutKind.Sequential, Size = 16)]
+
 public struct ab { }
+[StructLayout(LayoutKind.Sequential, Size = 16)]
 public struct r { }
+[StructLayout(LayoutKind.Sequential, Size = 8)]
 public struct u { }
 public struct j { }
+[StructLayout(LayoutKind.Sequential, Size = 8)]
 public struct CLocker { }
+[StructLayout(LayoutKind.Sequential, Size = 20)]
 public struct gdiplus_helper { }
+[StructLayout(LayoutKind.Sequential, Size = 24)]
 public struct sQPFTimer { }
 public struct IEffect { }
 public struct _iobuf { }
@@ -60,6 +68,7 @@ public struct sVector4
 
 namespace ArtWaver
 {
+    [StructLayout(LayoutKind.Sequential, Size = 52)]
     public struct eLayer { }
     public struct sSceneRenderParams { }
     public struct sDcDrawParams { }
@@ -127,15 +136,22 @@ namespace std
     public struct _Container_base { }
     public struct _Iterator_base { }
     public struct _Nonscalar_ptr_iterator_tag { }
+    [StructLayout(LayoutKind.Sequential, Size = 28)]
     public struct aa { }
     public struct an { }
+    [StructLayout(LayoutKind.Sequential, Size = 16)]
     public struct ce { }
+    [StructLayout(LayoutKind.Sequential, Size = 16)]
     public struct cf { }
     public struct cg { }
+    [StructLayout(LayoutKind.Sequential, Size = 8)]
     public struct cj { }
+    [StructLayout(LayoutKind.Sequential, Size = 8)]
     public struct ck { }
     public struct cl { }
+    [StructLayout(LayoutKind.Sequential, Size = 8)]
     public struct cn { }
+    [StructLayout(LayoutKind.Sequential, Size = 8)]
     public struct co { }
     public struct cp { }
     public struct exception { }
@@ -151,7 +167,9 @@ namespace std
     public struct ad { }
     public struct ag
     {
+        [StructLayout(LayoutKind.Sequential, Size = 8)]
         public struct iterator { }
+        [StructLayout(LayoutKind.Sequential, Size = 8)]
         public struct const_iterator { }
     }
     public struct ah { }
@@ -167,15 +185,20 @@ namespace std
     public struct eo { }
     public struct ep { }
     public struct eq { }
+    [StructLayout(LayoutKind.Sequential, Size = 8)]
     public struct gq { }
+    [StructLayout(LayoutKind.Sequential, Size = 16)]
     public struct gr { }
     public struct ha { }
+    [StructLayout(LayoutKind.Sequential, Size = 16)]
     public struct hb { }
+    [StructLayout(LayoutKind.Sequential, Size = 8)]
     public struct hc { }
     public struct hd { }
     public struct hf { }
     public struct hh { }
     public struct hj { }
     public struct hk { }
+    [StructLayout(LayoutKind.Sequential, Size = 28)]
     public struct w { }
 }

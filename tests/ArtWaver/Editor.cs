@@ -37,6 +37,11 @@ namespace Tests.ArtWaver
 			return Ui.Get<T>(Form, name);
 		}
 
+		public void Set(string name, object value)
+		{
+			typeof(MainForm).GetField(name, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(Form, value);
+		}
+
 		/// <summary>
 		/// Answers the next modal dialog of type T (a MessageBox when T is Form) with act as soon
 		/// as it shows.
@@ -65,7 +70,7 @@ namespace Tests.ArtWaver
 			// Closing the shown window disposes it, once.
 			if (!Form.IsDisposed)
 			{
-				typeof(MainForm).GetField("m_bIgnoreExitQuestion", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(Form, true);
+				Set("m_bIgnoreExitQuestion", true);
 				Form.Close();
 			}
 			Module1.DeleteScene(Scene);

@@ -5,6 +5,7 @@ using System.Windows.Forms;
 using Xunit;
 using ArtWaver;
 using ctrls;
+using Tests.ctrls;
 
 namespace Tests.ArtWaver
 {
@@ -63,6 +64,180 @@ namespace Tests.ArtWaver
 				Assert.Equal(Color.White.ToArgb(), Module1.LayerMask(editor.Scene, 0).GetPixel(5, 5).ToArgb());
 				Assert.Equal(new Size(64, 48), Module1.LayerMask(editor.Scene, 0).Size);
 			}
+		}
+
+		static string[] Names(Editor editor)
+		{
+			string[] names = new string[Module1.aiy(editor.Scene)];
+			for (int i = 0; i < names.Length; i++)
+				names[i] = Module1.LayerName(editor.Scene, i);
+			return names;
+		}
+
+		static string[] Listed(Editor editor)
+		{
+			LayerList list = editor.Get<LayerList>("lbLayers");
+			string[] names = new string[list.Items.Count];
+			for (int i = 0; i < names.Length; i++)
+				names[i] = list.Items[i].ToString();
+			return names;
+		}
+
+		static void Undo(Editor editor) { editor.Call("tsbUndo_Click", null, null); }
+		static void Redo(Editor editor) { editor.Call("tsbRedo_Click", null, null); }
+
+		[Fact]
+		public void DeletedLayerComesBackWhole()
+		{
+			using (Editor editor = WithPicture())
+			{
+				AddLayer(editor, "Water", 0);
+				AddLayer(editor, "Fire", 1);
+				LayerList list = editor.Get<LayerList>("lbLayers");
+				list.SelectedIndex = 0;
+				((vec1editor)editor.Get<Control>("plEditor").Controls["valCtrl1"]).Value = 0.25;
+				editor.Call("showHideToolStripMenuItem_Click", null, null);
+				using (Graphics g = Graphics.FromImage(Module1.LayerMask(editor.Scene, 0)))
+					g.FillRectangle(Brushes.Black, 0, 0, 10, 10);
+				Editor.Answer(DialogResult.Yes);
+				editor.Call("bnDelLayer_Click", null, null);
+				Assert.Equal(new[] { "Fire" }, Names(editor));
+				Assert.Equal(new[] { "Fire" }, Listed(editor));
+				Assert.Equal("Undo: delete layer", editor.Get<ToolStripMenuItem>("tsbUndo").Text);
+				Undo(editor);
+				Assert.Equal(new[] { "Water", "Fire" }, Names(editor));
+				Assert.False(((LayerItem)list.Items[0]).Visible);
+				Assert.Equal(0, *(int*)((byte*)Module1.bgq((std.ce*)((byte*)editor.Scene + 8), 0) + 4));
+				Assert.Equal(Color.Black.ToArgb(), Module1.LayerMask(editor.Scene, 0).GetPixel(5, 5).ToArgb());
+				Assert.Equal(Color.White.ToArgb(), Module1.LayerMask(editor.Scene, 0).GetPixel(20, 20).ToArgb());
+				list.SelectedIndex = 0;
+				Assert.Equal(0.25, ((vec1editor)editor.Get<Control>("plEditor").Controls["valCtrl1"]).Value, 3);
+				Assert.Equal("Redo: delete layer", editor.Get<ToolStripMenuItem>("tsbRedo").Text);
+			}
+		}
+
+		[Fact]
+		public void DeleteWithoutSelectionOnlyWarns()
+		{
+			using (Editor editor = WithPicture())
+			{
+				bool warned = false;
+				Editor.OnModal<Form>(f => { warned = true; f.DialogResult = DialogResult.OK; });
+				editor.Call("bnDelLayer_Click", null, null);
+				Assert.True(warned);
+				Assert.False(editor.Get<ToolStripMenuItem>("tsbUndo").Enabled);
+			}
+		}
+
+		[Fact]
+		public void MovesKeepSceneAndListInOrderAndChainIntoOneStep()
+		{
+			using (Editor editor = WithPicture())
+			{
+				foreach (string filter in new[] { "Water", "Fire", "Fog" })
+					AddLayer(editor, filter, (int)Module1.aiy(editor.Scene));
+				LayerList list = editor.Get<LayerList>("lbLayers");
+				list.SelectedIndex = 0;
+				editor.Call("bnDown_Click", null, null);
+				editor.Call("bnDown_Click", null, null);
+				Assert.Equal(new[] { "Fire", "Fog", "Water" }, Names(editor));
+				Assert.Equal(Names(editor), Listed(editor));
+				editor.Set("m_DragingLayerIndex", 2);
+				editor.Call("MoveLayer", 2, 1);
+				Assert.Equal(new[] { "Fire", "Water", "Fog" }, Names(editor));
+				Undo(editor);
+				Assert.Equal(new[] { "Water", "Fire", "Fog" }, Names(editor));
+				Assert.Equal(Names(editor), Listed(editor));
+				Redo(editor);
+				Assert.Equal(new[] { "Fire", "Water", "Fog" }, Names(editor));
+				Assert.Equal(1, list.SelectedIndex);
+				editor.Call("bnUp_Click", null, null);
+				Assert.Equal(Names(editor), Listed(editor));
+			}
+		}
+
+		[Fact]
+		public void TypingRenamesAndOneLayersEditsUndoAtOnce()
+		{
+			using (Editor editor = WithPicture())
+			{
+				AddLayer(editor, "Water", 0);
+				AddLayer(editor, "Fire", 1);
+				TextBox name = editor.Get<TextBox>("tbLayerName");
+				name.Text = "S";
+				name.Text = "Sea";
+				Assert.Equal(new[] { "Water", "Sea" }, Names(editor));
+				Assert.Equal(Names(editor), Listed(editor));
+				editor.Get<LayerList>("lbLayers").SelectedIndex = 0;
+				name.Text = "Lake";
+				Undo(editor);
+				Assert.Equal(new[] { "Water", "Sea" }, Names(editor));
+				Undo(editor);
+				Assert.Equal(new[] { "Water", "Fire" }, Names(editor));
+				Assert.Equal(Names(editor), Listed(editor));
+				Assert.Equal("Water", name.Text);
+			}
+		}
+
+		[Fact]
+		public void EyeAndMenuHideTheLayerAndStopPainting()
+		{
+			using (Editor editor = WithPicture())
+			{
+				AddLayer(editor, "Water", 0);
+				LayerList list = editor.Get<LayerList>("lbLayers");
+				Rectangle row = list.GetItemRectangle(0);
+				Ui.Call(list, "OnMouseDown", new MouseEventArgs(MouseButtons.Left, 1, row.Right - 12, row.Top + 10, 0));
+				byte* layer = (byte*)Module1.bgq((std.ce*)((byte*)editor.Scene + 8), 0);
+				Assert.Equal(0, *(int*)(layer + 4));
+				editor.Call("plView_MouseDown", null, Ui.Left(30, 30));
+				Assert.False(editor.Get<bool>("m_bDrawingMask"));
+				editor.Call("showHideToolStripMenuItem_Click", null, null);
+				Assert.Equal(1, *(int*)(layer + 4));
+				Assert.True(((LayerItem)list.Items[0]).Visible);
+			}
+		}
+
+		[Fact]
+		public void EditorsSetParametersAndADragIsOneStep()
+		{
+			using (Editor editor = WithPicture())
+			{
+				AddLayer(editor, "Water", 0);
+				Control editors = editor.Get<Control>("plEditor");
+				vec1editor strength = (vec1editor)editors.Controls["valCtrl1"];
+				strength.Value = 0.7;
+				strength.Value = 0.9;
+				((coloreditor)editors.Controls["valCtrl0"]).Value = Color.FromArgb(255, 255, 0, 0);
+				Assert.Equal(0.9f, Param(editor, "Strength").x, 3);
+				Assert.Equal(1f, Param(editor, "Tint").x, 3);
+				Assert.Equal("Undo: change colour", editor.Get<ToolStripMenuItem>("tsbUndo").Text);
+				Undo(editor);
+				Assert.Equal(0.2f, Param(editor, "Tint").x, 3);
+				Undo(editor);
+				Assert.Equal(0.6f, Param(editor, "Strength").x, 3);
+				Assert.Equal(0.6, strength.Value, 3);
+				Undo(editor);
+				Undo(editor);
+				Assert.Equal(0u, Module1.aiy(editor.Scene));
+				Assert.False(editor.Get<ToolStripMenuItem>("tsbUndo").Enabled);
+				Redo(editor);
+				Redo(editor);
+				Assert.Equal(0.9f, Param(editor, "Strength").x, 3);
+				AddLayer(editor, "Fog", 1);
+				Assert.False(editor.Get<ToolStripMenuItem>("tsbRedo").Enabled);
+				Assert.Equal("Redo", editor.Get<ToolStripButton>("bnRedo").Text);
+			}
+		}
+
+		static sVector4 Param(Editor editor, string name)
+		{
+			sVector4 v;
+			std.aa* key = Module1.NewNarrowString(name);
+			Module1.ajh(editor.Scene, &v, 0, key);
+			Module1.bcc(key);
+			Module1.delete(key);
+			return v;
 		}
 	}
 }
