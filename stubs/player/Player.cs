@@ -151,7 +151,8 @@ namespace ArtWaverPlayer
 			m_FullScreen = appended.ScreenSaver;
 			Text = "ArtWaver";
 			BackColor = Color.Black;
-			DoubleBuffered = true;
+			// Not DoubleBuffered: Mono then shows a borderless window's 24-bit frames black. Each
+			// frame covers the window, so the background is left unpainted instead, not to flicker.
 			if (m_FullScreen)
 			{
 				FormBorderStyle = FormBorderStyle.None;
@@ -178,6 +179,12 @@ namespace ArtWaverPlayer
 			m_Frame = Renderer.Frame(m_Scene, ClientSize.Width, ClientSize.Height, m_Clock.Elapsed.TotalSeconds);
 			previous?.Dispose();
 			Invalidate();
+		}
+
+		protected override void OnPaintBackground(PaintEventArgs e)
+		{
+			if (m_Frame == null)
+				base.OnPaintBackground(e);
 		}
 
 		protected override void OnPaint(PaintEventArgs e)

@@ -43,15 +43,15 @@ namespace Tests.ArtWaver
 		}
 
 		/// <summary>
-		/// Answers the next modal dialog of type T (a MessageBox when T is Form) with act as soon
-		/// as it shows.
+		/// Answers the next modal dialog of type T (a MessageBox when T is Form; never the progress
+		/// dialog that runs the background work) with act as soon as it shows.
 		/// </summary>
 		public static void OnModal<T>(Action<T> act) where T : Form
 		{
 			Timer timer = new Timer { Interval = 50 };
 			timer.Tick += (s, e) =>
 			{
-				T modal = Application.OpenForms.OfType<T>().FirstOrDefault(f => f.Modal && f.Visible);
+				T modal = Application.OpenForms.OfType<T>().FirstOrDefault(f => f.Modal && f.Visible && (typeof(T) == typeof(ProcessDialog) || !(f is ProcessDialog)));
 				if (modal == null)
 					return;
 				timer.Dispose();

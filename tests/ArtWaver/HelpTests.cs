@@ -41,7 +41,10 @@ namespace Tests.ArtWaver
 		{
 			editor.Dispose();
 			if (server != null)
+			{
 				server.Kill();
+				server.WaitForExit(5000);
+			}
 			foreach (string name in Offered)
 				File.Delete(Path.Combine(Filters, name));
 			Module1.LoadFilters(Filters);
@@ -53,10 +56,7 @@ namespace Tests.ArtWaver
 			return SettingsHolder.Instance.ResStrings.GetString(name);
 		}
 
-		/// <summary>
-		/// The lines the viewer stand-ins recorded, once there are count of them (Process.Start
-		/// returns before the stand-in has run).
-		/// </summary>
+		// What the viewer stand-ins recorded, once count lines (Process.Start does not wait).
 		string[] Opened(int count)
 		{
 			string[] lines = new string[0];
@@ -65,9 +65,7 @@ namespace Tests.ArtWaver
 			return lines;
 		}
 
-		/// <summary>
-		/// Answers the next message box (passing over the progress dialog) and keeps its text.
-		/// </summary>
+		// Answers the next message box (passing over the progress dialog) and keeps its text.
 		void AnswerMessage()
 		{
 			message = null;
@@ -101,13 +99,13 @@ namespace Tests.ArtWaver
 		void StartServer()
 		{
 			int port = FreePort();
-			string folder = Path.Combine(Root, "stubs", "update-server");
-			server = Process.Start(new ProcessStartInfo("python3", "-m http.server --bind 127.0.0.1 " + port + " --directory \"" + folder + "\"")
-			{
-				UseShellExecute = false,
-				RedirectStandardOutput = true,
-				RedirectStandardError = true
-			});
+			ProcessStartInfo info = new ProcessStartInfo("python3", "-c \"import sys; print(sys.executable)\"") { UseShellExecute = false, RedirectStandardOutput = true, RedirectStandardError = true };
+			// python3 may be a launcher (pyenv's shim) that leaves the interpreter running as
+			// another process: the interpreter itself is started, so that Kill stops it.
+			using (Process probe = Process.Start(info))
+				info.FileName = probe.StandardOutput.ReadToEnd().Trim();
+			info.Arguments = "-m http.server --bind 127.0.0.1 " + port + " --directory \"" + Path.Combine(Root, "stubs", "update-server") + "\"";
+			server = Process.Start(info);
 			UpdateFiltersDialog.Server = "http://127.0.0.1:" + port + "/";
 			for (int i = 0; i < 100; i++, Thread.Sleep(100))
 			{

@@ -1,0 +1,139 @@
+using System;
+using System.Drawing;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using Microsoft.Win32;
+using Xunit;
+using ArtWaver;
+using ctrls;
+
+namespace Tests.ArtWaver
+{
+	public unsafe class ProjectTests
+	{
+		static string Temp(string name)
+		{
+			return Path.Combine(Path.GetTempPath(), name);
+		}
+
+		/// <summary>
+		/// A picture and three layers: the second hidden, the first with a painted mask, the third
+		/// with a changed parameter.
+		/// </summary>
+		static Editor Project()
+		{
+			Editor editor = LayerTests.WithPicture();
+			foreach (string filter in new[] { "Water", "Fire", "Fog" })
+				LayerTests.AddLayer(editor, filter, (int)Module1.aiy(editor.Scene));
+			LayerList list = editor.Get<LayerList>("lbLayers");
+			((vec1editor)editor.Get<Control>("plEditor").Controls["valCtrl1"]).Value = 0.35;
+			list.SelectedIndex = 1;
+			editor.Call("showHideToolStripMenuItem_Click", null, null);
+			editor.Get<TextBox>("tbLayerName").Text = "Flames";
+			using (Graphics g = Graphics.FromImage(Module1.LayerMask(editor.Scene, 0)))
+				g.FillRectangle(Brushes.Black, 3, 4, 10, 5);
+			return editor;
+		}
+
+		static string Describe(Editor editor)
+		{
+			string text = *(int*)((byte*)editor.Scene + 72) + "x" + *(int*)((byte*)editor.Scene + 76);
+			LayerList list = editor.Get<LayerList>("lbLayers");
+			for (int i = 0; i < Module1.aiy(editor.Scene); i++)
+			{
+				byte* layer = (byte*)Module1.bgq((std.ce*)((byte*)editor.Scene + 8), (uint)i);
+				text += "|" + Module1.LayerName(editor.Scene, i) + "," + Module1.Filters[*(int*)layer].Name + "," + *(int*)(layer + 4) + "," + list.Items[i] + "," + ((LayerItem)list.Items[i]).Visible;
+				foreach (FilterParam p in Module1.Filters[*(int*)layer].Params)
+				{
+					sVector4 v;
+					std.aa* key = Module1.NewNarrowString(p.Name);
+					Module1.ajh(editor.Scene, &v, (uint)i, key);
+					Module1.bcc(key);
+					text += "," + v.x + ";" + v.y + ";" + v.z + ";" + v.w;
+				}
+				Bitmap mask = Module1.LayerMask(editor.Scene, i);
+				for (int y = 0; y < mask.Height; y += 3)
+					for (int x = 0; x < mask.Width; x += 3)
+						text += mask.GetPixel(x, y).R == 0 ? "0" : "1";
+			}
+			return text + "|" + Module1.ScenePicture(editor.Scene).GetPixel(7, 7);
+		}
+
+		static void Save(Editor editor, string file)
+		{
+			SettingsHolder.Instance.LastOpenedProject = file;
+			editor.Call("bnSave_Click", null, null);
+		}
+
+		[Fact]
+		public void SavedProjectOpensTheSameAfterNew()
+		{
+			string file = Temp("aw-project.arw");
+			using (Editor editor = Project())
+			{
+				string before = Describe(editor);
+				Save(editor, file);
+				Assert.EndsWith(":: aw-project.arw", editor.Form.Text);
+				Editor.Answer(DialogResult.Yes);
+				editor.Call("bnNew_Click", null, null);
+				Assert.Equal(0u, Module1.aiy(editor.Scene));
+				Assert.Equal(-1, *(int*)((byte*)editor.Scene + 32));
+				Assert.False(editor.Get<ToolStripMenuItem>("tsbUndo").Enabled);
+				Assert.True(editor.Get<Button>("bnImageOpenHelper").Visible);
+				Assert.EndsWith(":: noname.arw", editor.Form.Text);
+				Editor.Answer(DialogResult.Yes);
+				DataObject data = new DataObject(DataFormats.FileDrop, new[] { file });
+				editor.Call("plView_DragDrop", null, new DragEventArgs(data, 0, 0, 0, DragDropEffects.All, DragDropEffects.All));
+				Assert.Equal(before, Describe(editor));
+				Assert.Equal(0, editor.Get<LayerList>("lbLayers").SelectedIndex);
+				Assert.False(editor.Get<ToolStripMenuItem>("tsbUndo").Enabled);
+				Assert.EndsWith(":: aw-project.arw", editor.Form.Text);
+			}
+			using (Editor started = new Editor(file))
+				Assert.Equal(3u, Module1.aiy(started.Scene));
+		}
+
+		[Fact]
+		public void TruncatedOrForeignFileLeavesTheProject()
+		{
+			string file = Temp("aw-whole.arw");
+			using (Editor editor = Project())
+			{
+				Save(editor, file);
+				string before = Describe(editor);
+				byte[] bytes = File.ReadAllBytes(file);
+				File.WriteAllBytes(Temp("aw-cut.arw"), new ArraySegment<byte>(bytes, 0, bytes.Length - 40).ToArray());
+				File.WriteAllText(Temp("aw-foreign.arw"), "PK this is something else");
+				foreach (string bad in new[] { "aw-cut.arw", "aw-foreign.arw" })
+				{
+					bool warned = false;
+					Editor.Answer(DialogResult.Yes);
+					Editor.OnModal<Form>(f => { warned = true; f.DialogResult = DialogResult.OK; });
+					editor.Call("LoadProjectOrImageFile", Temp(bad), true);
+					Assert.True(warned);
+					Assert.Equal(before, Describe(editor));
+					Assert.Equal(file, SettingsHolder.Instance.LastOpenedProject);
+				}
+				Assert.True(editor.Get<ToolStripMenuItem>("tsbUndo").Enabled);
+			}
+		}
+
+		[Fact]
+		public void SecondStartHandsTheFileToTheRunningCopy()
+		{
+			string file = Temp("aw-handoff.arw");
+			using (Editor first = Project())
+				Save(first, file);
+			using (Editor editor = new Editor())
+			{
+				RegistryKey key = Registry.CurrentUser.OpenSubKey("Software", true).OpenSubKey("ArtWaver", true);
+				key.CreateSubKey("open").SetValue("file", file);
+				Editor.Answer(DialogResult.Yes);
+				editor.Call("MainForm_Activated", null, null);
+				Assert.Equal(3u, Module1.aiy(editor.Scene));
+				Assert.Null(key.OpenSubKey("open"));
+			}
+		}
+	}
+}
