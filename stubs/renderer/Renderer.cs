@@ -3,7 +3,7 @@
 // colour (its first colour parameter, else white) at its strength (its first numeric parameter
 // within its range) through its mask, pulsing with time when it has a second numeric parameter
 // (a speed in cycles per second). While mask display is on, the selected layer's mask shows as a
-// red tint where it lets the effect through. Exports ask it for frames of a given size and time.
+// red tint where it holds the effect back. Exports ask it for frames of a given size and time.
 namespace ArtWaver
 {
 	using System;
@@ -36,9 +36,12 @@ namespace ArtWaver
 				byte* layer = (byte*)Module1.bgq((std.ce*)((byte*)scene + 8), (uint)i);
 				Bitmap mask = Module1.LayerMask(scene, i);
 				if (*(int*)(layer + 4) != 0)
-					DrawMask(g, mask, view, LayerColor(scene, i, time));
+				{
+					sVector4 color = LayerColor(scene, i, time);
+					DrawMask(g, mask, view, color, color.w, 0f);
+				}
 				if (showMask && i == selected)
-					DrawMask(g, mask, view, new sVector4 { x = 1f, w = 0.35f });
+					DrawMask(g, mask, view, new sVector4 { x = 1f }, -0.35f, 0.35f);
 			}
 		}
 
@@ -89,16 +92,18 @@ namespace ArtWaver
 		}
 
 		/// <summary>
-		/// Draws the colour over view with, per pixel, alpha = colour.w times the mask's grey.
+		/// Draws the colour over view with, per pixel, alpha = scale times the mask's grey plus
+		/// offset (the layer's strength where the mask lets it through; the display tint where it
+		/// does not).
 		/// </summary>
-		private static void DrawMask(Graphics g, Bitmap mask, RectangleF view, sVector4 color)
+		private static void DrawMask(Graphics g, Bitmap mask, RectangleF view, sVector4 color, float scale, float offset)
 		{
 			ColorMatrix m = new ColorMatrix(new float[][] {
-				new float[] { 0, 0, 0, color.w, 0 },
+				new float[] { 0, 0, 0, scale, 0 },
 				new float[] { 0, 0, 0, 0, 0 },
 				new float[] { 0, 0, 0, 0, 0 },
 				new float[] { 0, 0, 0, 0, 0 },
-				new float[] { color.x, color.y, color.z, 0, 1 } });
+				new float[] { color.x, color.y, color.z, offset, 1 } });
 			using (ImageAttributes attributes = new ImageAttributes())
 			{
 				attributes.SetColorMatrix(m);

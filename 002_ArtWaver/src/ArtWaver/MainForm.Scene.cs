@@ -16,6 +16,7 @@ namespace ArtWaver
     {
         protected int m_FramePending;
         protected Stopwatch m_RenderClock = Stopwatch.StartNew();
+        protected Point m_LastMaskPoint;
 
         /// <summary>
         /// Signals that the device is up and the engine loaded, then asks the window for a frame
@@ -273,7 +274,8 @@ namespace ArtWaver
 
         /// <summary>
         /// Paints the brush (white) or the eraser (black) into the selected layer's mask under the
-        /// pointer, and grows MaskDirtyRect by the painted area, clipped to the picture.
+        /// pointer, along the way from where the stroke last painted, and grows MaskDirtyRect by
+        /// the painted area, clipped to the picture.
         /// </summary>
         private unsafe void PerformMaskDraw(MouseEventArgs e)
         {
@@ -281,17 +283,24 @@ namespace ArtWaver
                 return;
             float* view = (float*)((IntPtr)m_pScene + 176);
             double zoom = *(double*)((IntPtr)m_pScene + 24) / 100.0;
-            int x = (int)((e.X - view[0]) / zoom);
-            int y = (int)((e.Y - view[1]) / zoom);
+            Point at = new Point((int)((e.X - view[0]) / zoom), (int)((e.Y - view[1]) / zoom));
+            Point from = m_bDrawMaskChangesApplied ? m_LastMaskPoint : at;
             int radius = (int)(BDialog.vcBrushSize.Value / 2.0);
             Bitmap mask = Module1.LayerMask(m_pScene, *(int*)((IntPtr)m_pScene + 196));
             ab area;
-            Module1.ConstructIntRect(&area, Math.Max(0, x - radius), Math.Max(0, y - radius), Math.Min(mask.Width, x + radius + 1), Math.Min(mask.Height, y + radius + 1));
+            Module1.ConstructIntRect(&area, Math.Max(0, Math.Min(at.X, from.X) - radius), Math.Max(0, Math.Min(at.Y, from.Y) - radius),
+                Math.Min(mask.Width, Math.Max(at.X, from.X) + radius + 1), Math.Min(mask.Height, Math.Max(at.Y, from.Y) + radius + 1));
+            m_LastMaskPoint = at;
             if (Module1.IntRectWidth(&area) <= 0 || Module1.IntRectHeight(&area) <= 0)
                 return;
             using (Graphics g = Graphics.FromImage(mask))
-            using (Brush brush = new SolidBrush(bnEraser.Checked ? Color.Black : Color.White))
-                g.FillEllipse(brush, x - radius, y - radius, 2 * radius + 1, 2 * radius + 1);
+            using (Pen pen = new Pen(bnEraser.Checked ? Color.Black : Color.White, 2 * radius + 1))
+            {
+                pen.StartCap = pen.EndCap = System.Drawing.Drawing2D.LineCap.Round;
+                g.FillEllipse(pen.Brush, at.X - radius, at.Y - radius, 2 * radius + 1, 2 * radius + 1);
+                if (from != at)
+                    g.DrawLine(pen, from, at);
+            }
             if (Module1.IntRectIsEmpty(MaskDirtyRect))
                 *MaskDirtyRect = area;
             else
