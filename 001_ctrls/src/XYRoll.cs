@@ -67,6 +67,7 @@ namespace ctrls
             Graphics g = CreateGraphics();
             Rectangle parentRect = new Rectangle(0, 0, Width, Height);
             PaintEventArgs printevent = new PaintEventArgs(g, parentRect);
+            // Mono's RaisePaintEvent does not paint, so the paint handler is run directly.
             OnPaint(printevent);
             g.Dispose();
 		}
@@ -169,6 +170,8 @@ namespace ctrls
 		void XYRoll_MouseLeave(object sender, EventArgs e)
 		{
 		}
+		// Mono raises Enter before the control has focus (and Leave while it still has it), so the
+		// pad is repainted once the focus has moved, picking the right image.
 		void XYRoll_Enter(object sender, EventArgs e)
 		{	Invalidate();
 		}
