@@ -331,12 +331,12 @@ item *SWFMovie_add(movie *m, void *block)
 	bitmap *b = block;
 	if (!m || !b || b->type != MING_BITMAP)
 		return NULL;
-	buf t = { 0 };
-	int bitmap_id = ++m->next_id, shape_id = ++m->next_id;
 	int32_t w = b->width * 20, h = b->height * 20;
 	int n = sbits(w) > sbits(h) ? sbits(w) : sbits(h);
 	if (n > 17)                    /* an edge holds at most 17 bits: 3276 pixels */
 		return NULL;
+	buf t = { 0 };
+	int bitmap_id = ++m->next_id, shape_id = ++m->next_id;
 
 	u16(&t, bitmap_id);
 	put(&t, b->jpeg, b->len);

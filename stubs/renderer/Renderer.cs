@@ -107,7 +107,9 @@ namespace ArtWaver
 			using (ImageAttributes attributes = new ImageAttributes())
 			{
 				attributes.SetColorMatrix(m);
-				g.DrawImage(mask, Rectangle.Round(view), 0, 0, mask.Width, mask.Height, GraphicsUnit.Pixel, attributes);
+				// The corner-points overload: libgdiplus stretches it on both axes alike.
+				Point[] corners = { Point.Round(view.Location), Point.Round(new PointF(view.Right, view.Top)), Point.Round(new PointF(view.Left, view.Bottom)) };
+				g.DrawImage(mask, corners, new Rectangle(0, 0, mask.Width, mask.Height), GraphicsUnit.Pixel, attributes);
 			}
 		}
 	}

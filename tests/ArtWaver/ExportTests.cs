@@ -89,6 +89,25 @@ namespace Tests.ArtWaver
 		}
 
 		[Fact]
+		public void FramesStretchTheMaskWithThePicture()
+		{
+			using (Editor editor = WithScene(40, 30))
+			{
+				using (Graphics g = Graphics.FromImage(Module1.LayerMask(editor.Scene, 0)))
+					g.FillRectangle(Brushes.Black, 0, 0, 20, 30);
+				using (Bitmap frame = Renderer.Frame(editor.Scene, 120, 30, 0))
+				{
+					Module1.NotifyLayerVisible(editor.Scene, 0, false);
+					using (Bitmap plain = Renderer.Frame(editor.Scene, 120, 30, 0))
+					{
+						Assert.Equal(plain.GetPixel(30, 15), frame.GetPixel(30, 15));
+						Assert.NotEqual(plain.GetPixel(100, 15), frame.GetPixel(100, 15));
+					}
+				}
+			}
+		}
+
+		[Fact]
 		public void SequenceNumbersFramesFromOnePaddedToTheCount()
 		{
 			using (Editor editor = WithScene(40, 30))

@@ -60,6 +60,30 @@ namespace ArtWaver
 		{
 			box.Value = Math.Max(box.Minimum, Math.Min(box.Maximum, value));
 		}
+
+		/// <summary>
+		/// Takes what is typed in each number box under parent as its value (within its limits):
+		/// Mono's NumericUpDown keeps typed text out of Value until Tab or Enter, so a click on
+		/// OK right after typing would lose it.
+		/// </summary>
+		public static void CommitTypedValues(Control parent)
+		{
+			foreach (Control control in parent.Controls)
+			{
+				NumericUpDown box = control as NumericUpDown;
+				decimal value;
+				if (box != null && decimal.TryParse(box.Text, out value))
+					box.Value = Math.Max(box.Minimum, Math.Min(box.Maximum, Math.Round(value, box.DecimalPlaces)));
+				CommitTypedValues(control);
+			}
+		}
+
+		protected override void OnFormClosing(FormClosingEventArgs e)
+		{
+			if (DialogResult == DialogResult.OK)
+				CommitTypedValues(this);
+			base.OnFormClosing(e);
+		}
 	}
 
 	/// <summary>

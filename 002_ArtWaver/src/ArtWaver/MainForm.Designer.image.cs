@@ -368,6 +368,13 @@ namespace ArtWaver
 			this.panel1.Enabled = this.cbSec.Checked;
 		}
 
+		protected override void OnFormClosing(FormClosingEventArgs e)
+		{
+			if (DialogResult == DialogResult.OK)
+				ExportOptionsDialog.CommitTypedValues(this);
+			base.OnFormClosing(e);
+		}
+
 		protected override void Dispose(bool disposing)
 		{
 			if (disposing)

@@ -806,6 +806,8 @@ namespace ArtWaver
 
         private void bnToScr_Click(object sender, EventArgs e)
         {
+            if (!CanExport())
+                return;
             if (SDialog == null)
             {
                 ScrDialog scrDialog = new ScrDialog();
