@@ -192,6 +192,24 @@ internal unsafe partial class Module1
         return WideToString((w*)((byte*)bgq((ce*)((byte*)scene + 8), (uint)index) + 8));
     }
 
+    internal static Filter LayerFilter(CScene* scene, int index)
+    {
+        return Filters[*(int*)bgq((ce*)((byte*)scene + 8), (uint)index)];
+    }
+
+    /// <summary>
+    /// The value of the layer's parameter of that name (ajh with a native key).
+    /// </summary>
+    internal static sVector4 LayerParam(CScene* scene, int index, string name)
+    {
+        sVector4 value;
+        aa* key = NewNarrowString(name);
+        ajh(scene, &value, (uint)index, key);
+        bcc(key);
+        delete(key);
+        return value;
+    }
+
     internal static System.Drawing.Bitmap LayerMask(CScene* scene, int index)
     {
         int handle = *(int*)((byte*)bgq((ce*)((byte*)scene + 8), (uint)index) + 48);

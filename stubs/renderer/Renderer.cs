@@ -64,18 +64,14 @@ namespace ArtWaver
 		/// </summary>
 		public static sVector4 LayerColor(CScene* scene, int index, double time)
 		{
-			Filter filter = Module1.Filters[*(int*)Module1.bgq((std.ce*)((byte*)scene + 8), (uint)index)];
+			Filter filter = Module1.LayerFilter(scene, index);
 			sVector4 color = new sVector4 { x = 1f, y = 1f, z = 1f, w = 1f };
 			float strength = 0.5f;
 			bool haveColor = false;
 			int numerics = 0;
 			foreach (FilterParam p in filter.Params)
 			{
-				sVector4 v;
-				std.aa* name = Module1.NewNarrowString(p.Name);
-				Module1.ajh(scene, &v, (uint)index, name);
-				Module1.bcc(name);
-				Module1.delete(name);
+				sVector4 v = Module1.LayerParam(scene, index, p.Name);
 				if (p.IsColor)
 				{
 					if (!haveColor)

@@ -209,13 +209,13 @@ namespace Tests.ArtWaver
 				strength.Value = 0.7;
 				strength.Value = 0.9;
 				((coloreditor)editors.Controls["valCtrl0"]).Value = Color.FromArgb(255, 255, 0, 0);
-				Assert.Equal(0.9f, Param(editor, "Strength").x, 3);
-				Assert.Equal(1f, Param(editor, "Tint").x, 3);
+				Assert.Equal(0.9f, Module1.LayerParam(editor.Scene, 0, "Strength").x, 3);
+				Assert.Equal(1f, Module1.LayerParam(editor.Scene, 0, "Tint").x, 3);
 				Assert.Equal("Undo: change colour", editor.Get<ToolStripMenuItem>("tsbUndo").Text);
 				Undo(editor);
-				Assert.Equal(0.2f, Param(editor, "Tint").x, 3);
+				Assert.Equal(0.2f, Module1.LayerParam(editor.Scene, 0, "Tint").x, 3);
 				Undo(editor);
-				Assert.Equal(0.6f, Param(editor, "Strength").x, 3);
+				Assert.Equal(0.6f, Module1.LayerParam(editor.Scene, 0, "Strength").x, 3);
 				Assert.Equal(0.6, strength.Value, 3);
 				Undo(editor);
 				Undo(editor);
@@ -223,21 +223,11 @@ namespace Tests.ArtWaver
 				Assert.False(editor.Get<ToolStripMenuItem>("tsbUndo").Enabled);
 				Redo(editor);
 				Redo(editor);
-				Assert.Equal(0.9f, Param(editor, "Strength").x, 3);
+				Assert.Equal(0.9f, Module1.LayerParam(editor.Scene, 0, "Strength").x, 3);
 				AddLayer(editor, "Fog", 1);
 				Assert.False(editor.Get<ToolStripMenuItem>("tsbRedo").Enabled);
 				Assert.Equal("Redo", editor.Get<ToolStripButton>("bnRedo").Text);
 			}
-		}
-
-		static sVector4 Param(Editor editor, string name)
-		{
-			sVector4 v;
-			std.aa* key = Module1.NewNarrowString(name);
-			Module1.ajh(editor.Scene, &v, 0, key);
-			Module1.bcc(key);
-			Module1.delete(key);
-			return v;
 		}
 	}
 }

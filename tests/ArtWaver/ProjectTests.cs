@@ -46,10 +46,7 @@ namespace Tests.ArtWaver
 				text += "|" + Module1.LayerName(editor.Scene, i) + "," + Module1.Filters[*(int*)layer].Name + "," + *(int*)(layer + 4) + "," + list.Items[i] + "," + ((LayerItem)list.Items[i]).Visible;
 				foreach (FilterParam p in Module1.Filters[*(int*)layer].Params)
 				{
-					sVector4 v;
-					std.aa* key = Module1.NewNarrowString(p.Name);
-					Module1.ajh(editor.Scene, &v, (uint)i, key);
-					Module1.bcc(key);
+					sVector4 v = Module1.LayerParam(editor.Scene, i, p.Name);
 					text += "," + v.x + ";" + v.y + ";" + v.z + ";" + v.w;
 				}
 				Bitmap mask = Module1.LayerMask(editor.Scene, i);

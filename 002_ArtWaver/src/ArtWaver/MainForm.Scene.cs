@@ -169,17 +169,13 @@ namespace ArtWaver
             m_bIgnoreLayerSelection = true;
             tbLayerName.Text = Module1.LayerName(m_pScene, index);
             m_bIgnoreLayerSelection = false;
-            Filter filter = Module1.Filters[*(int*)Module1.bgq((std.ce*)((IntPtr)m_pScene + 8), (uint)index)];
+            Filter filter = Module1.LayerFilter(m_pScene, index);
             llLType.Text = filter.Name;
             int top = 0;
             for (int i = 0; i < filter.Params.Count; i++)
             {
                 FilterParam p = filter.Params[i];
-                sVector4 v;
-                std.aa* name = Module1.NewNarrowString(p.Name);
-                Module1.ajh(m_pScene, &v, (uint)index, name);
-                Module1.bcc(name);
-                Module1.delete(name);
+                sVector4 v = Module1.LayerParam(m_pScene, index, p.Name);
                 Control editor;
                 if (p.IsColor)
                 {
@@ -215,7 +211,7 @@ namespace ArtWaver
                 return;
             Control editor = (Control)sender;
             int param = (int)editor.Tag;
-            string name = Module1.Filters[*(int*)Module1.bgq((std.ce*)((IntPtr)m_pScene + 8), (uint)layer)].Params[param].Name;
+            string name = Module1.LayerFilter(m_pScene, layer).Params[param].Name;
             Action_Base action;
             if (editor is ctrls.coloreditor)
                 action = new Action_ColorParamChanged(UndoRedoManager.Instance, layer, param, name, (editor as ctrls.coloreditor).Value);
