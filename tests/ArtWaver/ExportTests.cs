@@ -50,11 +50,6 @@ namespace Tests.ArtWaver
 			return editor;
 		}
 
-		static void Set(Editor editor, string field, object value)
-		{
-			typeof(MainForm).GetField(field, BindingFlags.NonPublic | BindingFlags.Instance).SetValue(editor.Form, value);
-		}
-
 		static void AssertSamePixels(Bitmap expected, Bitmap actual, int tolerance)
 		{
 			Assert.Equal(expected.Size, actual.Size);
@@ -75,7 +70,7 @@ namespace Tests.ArtWaver
 				dialog.nWidth.Value = 60;
 				dialog.nHeight.Value = 20;
 				dialog.nQuality.Value = 100;
-				Set(editor, "IMDialog", dialog);
+				editor.Set("IMDialog", dialog);
 				string file = SettingsHolder.Instance.SaveFileName = Temp(".jpg");
 				editor.Call("operationIMG");
 				using (Bitmap saved = new Bitmap(file))
@@ -118,7 +113,7 @@ namespace Tests.ArtWaver
 				dialog.cbSec.Checked = true;
 				dialog.nSeconds.Value = 1;
 				dialog.nFPS.Value = 12;
-				Set(editor, "IMDialog", dialog);
+				editor.Set("IMDialog", dialog);
 				string file = SettingsHolder.Instance.SaveFileName = Temp("shot.png");
 				string Numbered(string n) => file.Replace("shot.png", "shot" + n + ".png");
 				editor.Call("operationIMG");
@@ -145,7 +140,7 @@ namespace Tests.ArtWaver
 				dialog.nHeight.Value = 24;
 				dialog.nFPS.Value = 5;
 				dialog.nSeconds.Value = 2;
-				Set(editor, "GIFDialog", dialog);
+				editor.Set("GIFDialog", dialog);
 				string file = SettingsHolder.Instance.SaveFileName = Temp(".gif");
 				editor.Call("operationGIF");
 				using (SixLabors.ImageSharp.Image gif = SixLabors.ImageSharp.Image.Load(file))
@@ -217,7 +212,7 @@ namespace Tests.ArtWaver
 				dialog.nQuality.Value = 50;
 				dialog.nCompression.Value = 9;
 				dialog.tbSound.Text = mp3;
-				Set(editor, "SWFDialog", dialog);
+				editor.Set("SWFDialog", dialog);
 				string file = SettingsHolder.Instance.SaveFileName = Temp(".swf");
 				editor.Call("operationSWF");
 				var (signature, version, width, height, rate, frames, tags) = ParseSwf(File.ReadAllBytes(file));
@@ -272,7 +267,7 @@ namespace Tests.ArtWaver
 				dialog.nWidth.Value = 320;
 				dialog.nHeight.Value = 200;
 				dialog.nFPS.Value = 20;
-				Set(editor, "EDialog", dialog);
+				editor.Set("EDialog", dialog);
 				AppendedScene appended = ReadExport(editor, "operationEXE", Temp(".exe"));
 				Assert.Equal(new[] { 320, 200, 20 }, new[] { appended.Width, appended.Height, appended.FramesPerSecond });
 				Assert.False(appended.ScreenSaver);
@@ -286,7 +281,7 @@ namespace Tests.ArtWaver
 			{
 				ScrDialog dialog = new ScrDialog();
 				dialog.nFPS.Value = 7;
-				Set(editor, "SDialog", dialog);
+				editor.Set("SDialog", dialog);
 				AppendedScene appended = ReadExport(editor, "operationSCR", Temp(".scr"));
 				Assert.True(appended.ScreenSaver);
 				Assert.Equal(7, appended.FramesPerSecond);
