@@ -8,8 +8,12 @@ cd "$(dirname "$0")"
 export MONO_IOMAP=all
 dotnet build ArtWaver.sln -c Debug -nologo -v q
 [ "${1:-}" = build ] && exit 0
-cd tests/bin/Debug/net48
-# Mono keeps its registry under $HOME: the tests get one of their own.
-export HOME="$PWD/home" && mkdir -p "$HOME"
+# Each run tests a copy of the output folder with a registry ($HOME, where Mono keeps it) and a
+# temporary folder of its own, so that runs at the same time share no filters, keys or files.
+run=$(mktemp -d)
+trap 'rm -rf "$run"' EXIT
+cp -a tests/bin/Debug/net48/. "$run"
+cd "$run"
+export HOME="$run/home" TMPDIR="$run/tmp" && mkdir -p "$HOME" "$TMPDIR"
 cmd="mono xunit.console.exe ArtWaver.Tests.dll -parallel none -noshadow"
 if [ -n "${DISPLAY:-}" ]; then $cmd; else xvfb-run -a -s "-screen 0 1280x1024x24" $cmd; fi

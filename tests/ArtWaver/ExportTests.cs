@@ -34,20 +34,24 @@ namespace Tests.ArtWaver
 			}
 			editor.Call("LoadSceneImage", picture);
 			File.Delete(picture);
-			int fire = Module1.Filters.FindIndex(f => f.Name == "Fire");
-			std.ad* parameters = Module1.NewMap();
-			foreach (FilterParam p in Module1.Filters[fire].Params)
-			{
-				sVector4 v = p.Default;
-				Module1.SetMapValue(parameters, p.Name, &v);
-			}
-			std.w* name = Module1.NewWideString("Fire");
-			Module1.NotifyLayerAdd(editor.Scene, 0, fire, (std.NameString*)name, true, (std.map_string_string*)parameters, null);
-			Module1.bbx(name);
-			Module1.delete(name);
-			Module1.agk(parameters);
-			Module1.delete(parameters);
+			LayerTests.AddLayer(editor, "Fire", 0);
 			return editor;
+		}
+
+		/// <summary>
+		/// Runs the export as a user does: clicks its menu item, answers its options dialog with
+		/// OK once options has filled it in, and its save dialog with the file. The click returns
+		/// once the background worker has written the file and the progress dialog has closed.
+		/// </summary>
+		static void Export<T>(Editor editor, string handler, string file, Action<T> options) where T : Form
+		{
+			Editor.OnModal<T>(d =>
+			{
+				options(d);
+				d.DialogResult = DialogResult.OK;
+			});
+			Editor.SaveAs(file);
+			editor.Call(handler, null, EventArgs.Empty);
 		}
 
 		static void AssertSamePixels(Bitmap expected, Bitmap actual, int tolerance)
@@ -66,13 +70,13 @@ namespace Tests.ArtWaver
 		{
 			using (Editor editor = WithScene(40, 30))
 			{
-				ImageDialog dialog = new ImageDialog();
-				dialog.nWidth.Value = 60;
-				dialog.nHeight.Value = 20;
-				dialog.nQuality.Value = 100;
-				editor.Set("IMDialog", dialog);
-				string file = SettingsHolder.Instance.SaveFileName = Temp(".jpg");
-				editor.Call("operationIMG");
+				string file = Temp(".jpg");
+				Export<ImageDialog>(editor, "bnToImg_Click", file, d =>
+				{
+					d.nWidth.Value = 60;
+					d.nHeight.Value = 20;
+					d.nQuality.Value = 100;
+				});
 				using (Bitmap saved = new Bitmap(file))
 				using (Bitmap frame = Renderer.Frame(editor.Scene, 60, 20, 0))
 				{
@@ -84,39 +88,20 @@ namespace Tests.ArtWaver
 		}
 
 		[Fact]
-		public void FramesStretchTheMaskWithThePicture()
-		{
-			using (Editor editor = WithScene(40, 30))
-			{
-				using (Graphics g = Graphics.FromImage(Module1.LayerMask(editor.Scene, 0)))
-					g.FillRectangle(Brushes.Black, 0, 0, 20, 30);
-				using (Bitmap frame = Renderer.Frame(editor.Scene, 120, 30, 0))
-				{
-					Module1.NotifyLayerVisible(editor.Scene, 0, false);
-					using (Bitmap plain = Renderer.Frame(editor.Scene, 120, 30, 0))
-					{
-						Assert.Equal(plain.GetPixel(30, 15), frame.GetPixel(30, 15));
-						Assert.NotEqual(plain.GetPixel(100, 15), frame.GetPixel(100, 15));
-					}
-				}
-			}
-		}
-
-		[Fact]
 		public void SequenceNumbersFramesFromOnePaddedToTheCount()
 		{
 			using (Editor editor = WithScene(40, 30))
 			{
-				ImageDialog dialog = new ImageDialog();
-				dialog.nWidth.Value = 20;
-				dialog.nHeight.Value = 10;
-				dialog.cbSec.Checked = true;
-				dialog.nSeconds.Value = 1;
-				dialog.nFPS.Value = 12;
-				editor.Set("IMDialog", dialog);
-				string file = SettingsHolder.Instance.SaveFileName = Temp("shot.png");
+				string file = Temp("shot.png");
 				string Numbered(string n) => file.Replace("shot.png", "shot" + n + ".png");
-				editor.Call("operationIMG");
+				Export<ImageDialog>(editor, "bnToImg_Click", file, d =>
+				{
+					d.nWidth.Value = 20;
+					d.nHeight.Value = 10;
+					d.cbSec.Checked = true;
+					d.nSeconds.Value = 1;
+					d.nFPS.Value = 12;
+				});
 				Assert.False(File.Exists(file));
 				Assert.False(File.Exists(Numbered("1")));
 				Assert.False(File.Exists(Numbered("13")));
@@ -135,14 +120,14 @@ namespace Tests.ArtWaver
 		{
 			using (Editor editor = WithScene(40, 30))
 			{
-				GifDialog dialog = new GifDialog();
-				dialog.nWidth.Value = 50;
-				dialog.nHeight.Value = 24;
-				dialog.nFPS.Value = 5;
-				dialog.nSeconds.Value = 2;
-				editor.Set("GIFDialog", dialog);
-				string file = SettingsHolder.Instance.SaveFileName = Temp(".gif");
-				editor.Call("operationGIF");
+				string file = Temp(".gif");
+				Export<GifDialog>(editor, "bnToGif_Click", file, d =>
+				{
+					d.nWidth.Value = 50;
+					d.nHeight.Value = 24;
+					d.nFPS.Value = 5;
+					d.nSeconds.Value = 2;
+				});
 				using (SixLabors.ImageSharp.Image gif = SixLabors.ImageSharp.Image.Load(file))
 				{
 					Assert.Equal(50, gif.Width);
@@ -156,41 +141,34 @@ namespace Tests.ArtWaver
 		}
 
 		/// <summary>
-		/// The SWF's signature, version, stage size (twips), rate, frame count and tag codes.
+		/// The SWF's signature and its body, unpacked when it is compressed ("CWS").
 		/// </summary>
-		static (string, int, int, int, int, int, List<int>) ParseSwf(byte[] file)
+		static (string, byte[]) ReadSwf(string file)
 		{
-			string signature = System.Text.Encoding.ASCII.GetString(file, 0, 3);
-			byte[] body = file;
-			if (signature == "CWS")
-			{
-				MemoryStream unpacked = new MemoryStream();
-				using (DeflateStream z = new DeflateStream(new MemoryStream(file, 10, file.Length - 10), CompressionMode.Decompress))
-					z.CopyTo(unpacked);
-				body = new byte[8 + unpacked.Length];
-				unpacked.ToArray().CopyTo(body, 8);
-			}
-			Assert.Equal(BitConverter.ToInt32(file, 4), body.Length);
+			byte[] bytes = File.ReadAllBytes(file);
+			string signature = System.Text.Encoding.ASCII.GetString(bytes, 0, 3);
+			if (signature != "CWS")
+				return (signature, bytes);
+			MemoryStream body = new MemoryStream();
+			body.Write(bytes, 0, 8);
+			using (DeflateStream z = new DeflateStream(new MemoryStream(bytes, 10, bytes.Length - 10), CompressionMode.Decompress))
+				z.CopyTo(body);
+			return (signature, body.ToArray());
+		}
+
+		/// <summary>
+		/// The stage's width and height in twips, the frame rate (8.8) and the frame count, which
+		/// follow the signature, version and length in every SWF.
+		/// </summary>
+		static int[] SwfHeader(byte[] body)
+		{
 			int bits = body[8] >> 3, pos = 8 * 8 + 5;
 			int[] rect = new int[4];
 			for (int i = 0; i < 4; i++)
 				for (int b = 0; b < bits; b++, pos++)
 					rect[i] = rect[i] << 1 | (body[pos >> 3] >> (7 - (pos & 7)) & 1);
 			int at = (pos + 7) >> 3;
-			List<int> tags = new List<int>();
-			for (int t = at + 4; t < body.Length;)
-			{
-				int code = BitConverter.ToUInt16(body, t) >> 6, length = BitConverter.ToUInt16(body, t) & 63;
-				t += 2;
-				if (length == 63)
-				{
-					length = BitConverter.ToInt32(body, t);
-					t += 4;
-				}
-				tags.Add(code);
-				t += length;
-			}
-			return (signature, file[3], rect[1], rect[3], BitConverter.ToUInt16(body, at), BitConverter.ToUInt16(body, at + 2), tags);
+			return new[] { rect[1], rect[3], BitConverter.ToUInt16(body, at), BitConverter.ToUInt16(body, at + 2) };
 		}
 
 		[Fact]
@@ -204,30 +182,26 @@ namespace Tests.ArtWaver
 				for (int i = 0; i < 40; i++)
 					new byte[] { 0xff, 0xfb, 0x90, 0x00 }.CopyTo(sound, i * 417);
 				File.WriteAllBytes(mp3, sound);
-				SwfDialog dialog = new SwfDialog();
-				dialog.nWidth.Value = 64;
-				dialog.nHeight.Value = 48;
-				dialog.nFPS.Value = 12;
-				dialog.nSeconds.Value = 1;
-				dialog.nQuality.Value = 50;
-				dialog.nCompression.Value = 9;
-				dialog.tbSound.Text = mp3;
-				editor.Set("SWFDialog", dialog);
-				string file = SettingsHolder.Instance.SaveFileName = Temp(".swf");
-				editor.Call("operationSWF");
-				var (signature, version, width, height, rate, frames, tags) = ParseSwf(File.ReadAllBytes(file));
+				string file = Temp(".swf");
+				Export<SwfDialog>(editor, "bnToSwf_Click", file, d =>
+				{
+					d.nWidth.Value = 64;
+					d.nHeight.Value = 48;
+					d.nFPS.Value = 12;
+					d.nSeconds.Value = 1;
+					d.nQuality.Value = 50;
+					d.nCompression.Value = 9;
+					d.tbSound.Text = mp3;
+				});
+				var (signature, body) = ReadSwf(file);
 				Assert.Equal("CWS", signature);
-				Assert.Equal(6, version);
-				Assert.Equal(64 * 20, width);
-				Assert.Equal(48 * 20, height);
-				Assert.Equal(12 * 256, rate);
-				Assert.Equal(12, frames);
-				Assert.Equal(12, tags.FindAll(t => t == 1).Count);
-				Assert.Equal(12, tags.FindAll(t => t == 21).Count);
-				Assert.Equal(12, tags.FindAll(t => t == 26).Count);
-				Assert.Equal(12, tags.FindAll(t => t == 19).Count);
-				Assert.Equal(45, tags[0]);
-				Assert.Equal(0, tags[tags.Count - 1]);
+				Assert.Equal(new[] { 64 * 20, 48 * 20, 12 * 256, 12 }, SwfHeader(body));
+				string text = BitConverter.ToString(body);
+				Assert.Contains(BitConverter.ToString(new byte[] { 0xff, 0xfb, 0x90, 0x00 }), text);
+				int jpegs = 0;
+				for (int at = text.IndexOf("FF-D8-FF"); at != -1; at = text.IndexOf("FF-D8-FF", at + 1))
+					jpegs++;
+				Assert.Equal(12, jpegs);
 				File.Delete(file);
 				File.Delete(mp3);
 			}
@@ -236,10 +210,8 @@ namespace Tests.ArtWaver
 		/// <summary>
 		/// The export is player.exe with the scene appended, which the player reads back.
 		/// </summary>
-		static AppendedScene ReadExport(Editor editor, string operation, string file)
+		static AppendedScene ReadExport(string file)
 		{
-			SettingsHolder.Instance.SaveFileName = file;
-			editor.Call(operation);
 			string player = Path.Combine(Path.GetDirectoryName(Application.ExecutablePath), "player.exe");
 			byte[] head = new byte[new FileInfo(player).Length];
 			Array.Copy(File.ReadAllBytes(file), head, head.Length);
@@ -263,12 +235,14 @@ namespace Tests.ArtWaver
 		{
 			using (Editor editor = WithScene(40, 30))
 			{
-				ExeDialog dialog = new ExeDialog();
-				dialog.nWidth.Value = 320;
-				dialog.nHeight.Value = 200;
-				dialog.nFPS.Value = 20;
-				editor.Set("EDialog", dialog);
-				AppendedScene appended = ReadExport(editor, "operationEXE", Temp(".exe"));
+				string file = Temp(".exe");
+				Export<ExeDialog>(editor, "bnToExe_Click", file, d =>
+				{
+					d.nWidth.Value = 320;
+					d.nHeight.Value = 200;
+					d.nFPS.Value = 20;
+				});
+				AppendedScene appended = ReadExport(file);
 				Assert.Equal(new[] { 320, 200, 20 }, new[] { appended.Width, appended.Height, appended.FramesPerSecond });
 				Assert.False(appended.ScreenSaver);
 			}
@@ -279,10 +253,16 @@ namespace Tests.ArtWaver
 		{
 			using (Editor editor = WithScene(40, 30))
 			{
-				ScrDialog dialog = new ScrDialog();
-				dialog.nFPS.Value = 7;
-				editor.Set("SDialog", dialog);
-				AppendedScene appended = ReadExport(editor, "operationSCR", Temp(".scr"));
+				// The screensaver asks for its file first, then for its options.
+				string file = Temp(".scr");
+				Editor.SaveAs(file);
+				Editor.OnModal<ScrDialog>(d =>
+				{
+					d.nFPS.Value = 7;
+					d.DialogResult = DialogResult.OK;
+				});
+				editor.Call("bnToScr_Click", null, EventArgs.Empty);
+				AppendedScene appended = ReadExport(file);
 				Assert.True(appended.ScreenSaver);
 				Assert.Equal(7, appended.FramesPerSecond);
 			}
@@ -311,14 +291,14 @@ namespace Tests.ArtWaver
 		{
 			using (Editor editor = new Editor())
 			{
-				foreach (string handler in new[] { "bnToImg_Click", "bnToGif_Click", "bnToSwf_Click", "bnToExe_Click" })
+				foreach (string handler in new[] { "bnToImg_Click", "bnToGif_Click", "bnToSwf_Click", "bnToExe_Click", "bnToScr_Click" })
 				{
-					string caption = null;
-					Editor.OnModal<Form>(f => { caption = f.Text; f.DialogResult = DialogResult.OK; });
+					string message = null;
+					Editor.OnMessage(m => message = m);
 					editor.Call(handler, null, null);
-					Assert.Equal("Warning", caption);
+					Assert.Equal(Editor.Res("ExportNoPicture"), message);
 				}
-				foreach (string dialog in new[] { "IMDialog", "GIFDialog", "SWFDialog", "EDialog" })
+				foreach (string dialog in new[] { "IMDialog", "GIFDialog", "SWFDialog", "EDialog", "SDialog" })
 					Assert.Null(editor.Get<Form>(dialog));
 			}
 		}

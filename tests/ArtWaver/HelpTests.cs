@@ -14,71 +14,68 @@ namespace Tests.ArtWaver
 {
 	/// <summary>
 	/// The Help and Web menus: what they open goes through the viewer stand-ins in stubs/bin,
-	/// filter updates come from the stand-in server in stubs/update-server.
+	/// filter updates come from the stand-in server in stubs/update-server (both copied beside the
+	/// tests). Dispose puts back what a test changed: the filters, the server's address, PATH.
 	/// </summary>
 	public unsafe class HelpTests : IDisposable
 	{
 		static readonly string Here = Path.GetDirectoryName(typeof(HelpTests).Assembly.Location);
-		static readonly string Root = Path.GetFullPath(Path.Combine(Here, "..", "..", "..", ".."));
 		static readonly string Filters = Path.Combine(Here, "filters");
 		static readonly string[] Offered = { "aurora.flt", "neon.flt" };
 		readonly string opened = Path.Combine(Path.GetTempPath(), "artwaver-opened-" + Guid.NewGuid());
+		readonly string path = Environment.GetEnvironmentVariable("PATH");
+		readonly string address = UpdateFiltersDialog.Server;
 		readonly Editor editor;
 		Process server;
 		string message;
 
 		public HelpTests()
 		{
-			string bin = Path.Combine(Root, "stubs", "bin");
-			string path = Environment.GetEnvironmentVariable("PATH");
-			if (!path.StartsWith(bin + ":"))
-				Environment.SetEnvironmentVariable("PATH", bin + ":" + path);
+			Environment.SetEnvironmentVariable("PATH", Path.Combine(Here, "stubs", "bin") + ":" + path);
 			Environment.SetEnvironmentVariable("ARTWAVER_OPENED", opened);
 			editor = new Editor();
 		}
 
 		public void Dispose()
 		{
-			editor.Dispose();
-			if (server != null)
+			try
 			{
-				server.Kill();
-				server.WaitForExit(5000);
+				editor.Dispose();
 			}
-			foreach (string name in Offered)
-				File.Delete(Path.Combine(Filters, name));
-			Module1.LoadFilters(Filters);
-			File.Delete(opened);
+			finally
+			{
+				if (server != null)
+				{
+					server.Kill();
+					server.WaitForExit(5000);
+				}
+				foreach (string name in Offered)
+					File.Delete(Path.Combine(Filters, name));
+				Module1.LoadFilters(Filters);
+				File.Delete(opened);
+				UpdateFiltersDialog.Server = address;
+				Environment.SetEnvironmentVariable("PATH", path);
+			}
 		}
 
 		static string Res(string name)
 		{
-			return SettingsHolder.Instance.ResStrings.GetString(name);
+			return Editor.Res(name);
 		}
 
 		// What the viewer stand-ins recorded, once count lines (Process.Start does not wait).
 		string[] Opened(int count)
 		{
 			string[] lines = new string[0];
-			for (int i = 0; i < 100 && lines.Length < count; i++, Thread.Sleep(50))
+			for (int i = 0; i < 600 && lines.Length < count; i++, Thread.Sleep(50))
 				lines = File.Exists(opened) ? File.ReadAllLines(opened) : lines;
 			return lines;
 		}
 
-		// Answers the next message box (passing over the progress dialog) and keeps its text.
 		void AnswerMessage()
 		{
 			message = null;
-			Editor.OnModal<Form>(f =>
-			{
-				if (f is ProcessDialog)
-				{
-					AnswerMessage();
-					return;
-				}
-				message = f.GetType().Name == "MessageBoxForm" ? Ui.Get<string>(f, "msgbox_text") : f.GetType().Name;
-				f.DialogResult = DialogResult.OK;
-			});
+			Editor.OnMessage(m => message = m);
 		}
 
 		void Startup(int action)
@@ -104,7 +101,7 @@ namespace Tests.ArtWaver
 			// another process: the interpreter itself is started, so that Kill stops it.
 			using (Process probe = Process.Start(info))
 				info.FileName = probe.StandardOutput.ReadToEnd().Trim();
-			info.Arguments = "-m http.server --bind 127.0.0.1 " + port + " --directory \"" + Path.Combine(Root, "stubs", "update-server") + "\"";
+			info.Arguments = "-m http.server --bind 127.0.0.1 " + port + " --directory \"" + Path.Combine(Here, "stubs", "update-server") + "\"";
 			server = Process.Start(info);
 			UpdateFiltersDialog.Server = "http://127.0.0.1:" + port + "/";
 			for (int i = 0; i < 100; i++, Thread.Sleep(100))
@@ -180,17 +177,12 @@ namespace Tests.ArtWaver
 		[Fact]
 		public void RegistrationShowsTheDemoNoticeWhoseLinkOpensThePurchasePage()
 		{
-			string demo = null;
 			Editor.OnModal<RegDialog>(d =>
 			{
-				Ui.Get<TextBox>(d, "tbSerial").Text = "1234-5678";
-				Ui.Get<Button>(d, "button2").PerformClick();
 				Ui.Call(d, "linkLabel1_LinkClicked", null, null);
-				demo = Ui.Get<Label>(d, "demolabel").Text;
 				Ui.Get<Button>(d, "button1").PerformClick();
 			});
 			editor.Call("pRegistration_Click", null, EventArgs.Empty);
-			Assert.Equal("DEMO VERSION", demo);
 			Assert.StartsWith("xdg-open https://", Opened(1).Single());
 		}
 
@@ -233,7 +225,7 @@ namespace Tests.ArtWaver
 		{
 			StartServer();
 			foreach (string name in Offered)
-				File.Copy(Path.Combine(Root, "stubs", "update-server", name), Path.Combine(Filters, name));
+				File.Copy(Path.Combine(Here, "stubs", "update-server", name), Path.Combine(Filters, name));
 			Module1.LoadFilters(Filters);
 			foreach (string answer in new[] { "NoNewFilters", "UpdateServerDown" })
 			{

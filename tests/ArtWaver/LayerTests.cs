@@ -121,10 +121,10 @@ namespace Tests.ArtWaver
 		{
 			using (Editor editor = WithPicture())
 			{
-				bool warned = false;
-				Editor.OnModal<Form>(f => { warned = true; f.DialogResult = DialogResult.OK; });
+				string message = null;
+				Editor.OnMessage(m => message = m);
 				editor.Call("bnDelLayer_Click", null, null);
-				Assert.True(warned);
+				Assert.Equal(Editor.Res("MustSelectLayer"), message);
 				Assert.False(editor.Get<ToolStripMenuItem>("tsbUndo").Enabled);
 			}
 		}

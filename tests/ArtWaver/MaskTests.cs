@@ -186,10 +186,10 @@ namespace Tests.ArtWaver
 				editor.Call("toolStripMask_Click", new ToolStripMenuItem("circle.jpg"), null);
 				Assert.Equal(255, Grey(editor, 0, 32, 24));
 				Assert.True(Grey(editor, 0, 1, 1) < 20);
-				bool warned = false;
-				Editor.OnModal<Form>(f => { warned = true; f.DialogResult = DialogResult.OK; });
+				string message = null;
+				Editor.OnMessage(m => message = m);
 				editor.Call("toolStripMask_Click", new ToolStripMenuItem("missing.jpg"), null);
-				Assert.True(warned);
+				Assert.Equal(Editor.Res("FileNotFound"), message);
 			}
 		}
 

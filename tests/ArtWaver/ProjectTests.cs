@@ -104,11 +104,11 @@ namespace Tests.ArtWaver
 				File.WriteAllText(Temp("aw-foreign.arw"), "PK this is something else");
 				foreach (string bad in new[] { "aw-cut.arw", "aw-foreign.arw" })
 				{
-					bool warned = false;
+					string message = null;
 					Editor.Answer(DialogResult.Yes);
-					Editor.OnModal<Form>(f => { warned = true; f.DialogResult = DialogResult.OK; });
+					Editor.OnMessage(m => message = m);
 					editor.Call("LoadProjectOrImageFile", Temp(bad), true);
-					Assert.True(warned);
+					Assert.Equal(Editor.Res("OpenProjectError"), message);
 					Assert.Equal(before, Describe(editor));
 					Assert.Equal(file, SettingsHolder.Instance.LastOpenedProject);
 				}

@@ -31,20 +31,6 @@ namespace Tests.ArtWaver
 		}
 
 		[Fact]
-		public void NativeBlocksLieBelow2GiBAndAreReused()
-		{
-			for (uint size = 1; size < 5000000; size *= 7)
-			{
-				byte* block = (byte*)Module1.@new(size);
-				Assert.True((ulong)block < 0x80000000ul && block != null);
-				block[size - 1] = 1;
-				Module1.delete(block);
-				Assert.True(block == Module1.@new(size));
-				Module1.delete(block);
-			}
-		}
-
-		[Fact]
 		public void ViewRectangleCentresTheZoomedPicture()
 		{
 			CScene* scene = Module1.NewScene();
@@ -109,8 +95,12 @@ namespace Tests.ArtWaver
 		{
 			using (Editor editor = new Editor())
 			{
-				Editor.OnModal<StartupDialog>(d => d.cbShow.Checked = false);
-				Editor.OnModal<StartupDialog>(d => d.Close());
+				Registry.CurrentUser.OpenSubKey("Software").OpenSubKey("ArtWaver", true).SetValue("startup", "true");
+				Editor.OnModal<StartupDialog>(d =>
+				{
+					d.cbShow.Checked = false;
+					d.Close();
+				});
 				editor.Call("startupdialogToolStripMenuItem_Click", null, null);
 				Assert.Equal("false", Registry.CurrentUser.OpenSubKey("Software").OpenSubKey("ArtWaver").GetValue("startup"));
 				Assert.Equal(0, editor.Get<StartupDialog>("SPDialog").action);

@@ -32,7 +32,6 @@ namespace Tests.ArtWaver
 				Assert.False(editor.Get<Button>("bnImageOpenHelper").Visible);
 				viewpanel view = editor.Get<viewpanel>("plView");
 				Assert.Equal((view.plBox.Width - 120) / 2f, View(editor)[0], 0);
-				editor.Call("RenderFrame");
 			}
 		}
 
@@ -53,13 +52,12 @@ namespace Tests.ArtWaver
 				File.WriteAllText(text, "text");
 				File.WriteAllText(bad, "not an image");
 				string message = null;
-				Editor.OnModal<Form>(f => { message = f.Controls.Count.ToString(); f.DialogResult = DialogResult.OK; });
+				Editor.OnMessage(m => message = m);
 				editor.Call("LoadProjectOrImageFile", text, true);
-				Assert.NotNull(message);
-				message = null;
-				Editor.OnModal<Form>(f => { message = "shown"; f.DialogResult = DialogResult.OK; });
-				editor.Call("LoadSceneImage", bad);
-				Assert.NotNull(message);
+				Assert.Equal(Editor.Res("OpenFileError2"), message);
+				Editor.OnMessage(m => message = m);
+				editor.Call("LoadProjectOrImageFile", bad, true);
+				Assert.Equal(Editor.Res("OpenImageError"), message);
 				Assert.Equal(-1, *(int*)((byte*)editor.Scene + 32));
 				Assert.True(editor.Get<Button>("bnImageOpenHelper").Visible);
 			}

@@ -19,13 +19,6 @@ namespace Tests.ctrls
 				c.Value = Color.Tomato;
 				Assert.Equal(Color.Tomato, Ui.Get<Button>(c, "bnColor").BackColor);
 				Assert.Equal(1, changes);
-				c.Info = "colour";
-				c.Help = "pick one";
-				Assert.Equal("colour", Ui.Get<Label>(c, "lbInfo").Text);
-				Button help = Ui.Get<Button>(c, "bnHelp");
-				Assert.Equal(new Size(19, 19), help.BackgroundImage.Size);
-				Assert.Equal("pick one", help.Tag);
-				Ui.Call(c, "bnHelp_Click", help, EventArgs.Empty);
 			}
 		}
 

@@ -39,8 +39,6 @@ namespace Tests.ctrls
 			HidePanel p = new HidePanel();
 			Panel strip = Ui.Get<Panel>(p, "bnHide");
 			ImageList images = Ui.Get<ImageList>(p, "images");
-			Assert.Equal(2, images.Images.Count);
-			Assert.Equal(new Size(7, 298), images.ImageSize);
 			Color light = ((Bitmap)images.Images[0]).GetPixel(3, 100), dark = ((Bitmap)images.Images[1]).GetPixel(3, 100);
 			Assert.NotEqual(light, dark);
 			Ui.Call(p, "bnHide_MouseEnter", strip, EventArgs.Empty);

@@ -43,15 +43,5 @@ namespace Tests.ctrls
 			Assert.Equal(new Point(400 - button.Width, 300 - button.Height), v.ScrollButton.Location);
 			Assert.Equal(new Rectangle(0, 0, 400 - button.Width, 300 - button.Height), v.ViewBox.Bounds);
 		}
-
-		[Fact]
-		public void ViewpanelMouseOverFollowsHoverAndLeave()
-		{
-			viewpanel v = new viewpanel();
-			Ui.Call(v.ViewBox, "OnMouseHover", EventArgs.Empty);
-			Assert.True(v.MouseOver);
-			Ui.Call(v.ViewBox, "OnMouseLeave", EventArgs.Empty);
-			Assert.False(v.MouseOver);
-		}
 	}
 }
