@@ -20,8 +20,8 @@ namespace ArtWaver
 
         /// <summary>
         /// Signals that the device is up and the engine loaded, then asks the window for a frame
-        /// every 40 ms until EventStopRender. Frames are drawn on the window's thread, where
-        /// every other use of the scene's bitmaps happens.
+        /// every 40 ms, once the last one is drawn, until EventStopRender. Frames are drawn on the
+        /// window's thread, where every other use of the scene's bitmaps happens.
         /// </summary>
         private void ThreadRender_Function()
         {
@@ -45,10 +45,12 @@ namespace ArtWaver
 
         private unsafe void RenderFrame()
         {
-            m_FramePending = 0;
             Control box = plView.plBox;
             if (IsDisposed || box.Width <= 0 || box.Height <= 0)
+            {
+                m_FramePending = 0;
                 return;
+            }
             using (Bitmap frame = new Bitmap(box.Width, box.Height))
             {
                 using (Graphics g = Graphics.FromImage(frame))
@@ -66,6 +68,9 @@ namespace ArtWaver
                 using (Graphics target = box.CreateGraphics())
                     target.DrawImageUnscaled(frame, 0, 0);
             }
+            // Cleared once the frame is drawn, not before it: the next frame is then asked for
+            // behind the input that came while this one was drawn, whatever a frame costs.
+            m_FramePending = 0;
         }
 
         /// <summary>
