@@ -26,6 +26,18 @@ namespace Tests.ArtWaver
 		}
 
 		/// <summary>
+		/// Every pixel of the layer's mask, to compare a whole mask.
+		/// </summary>
+		static int[] Pixels(Editor editor, int layer)
+		{
+			Bitmap mask = Module1.LayerMask(editor.Scene, layer);
+			int[] pixels = new int[mask.Width * mask.Height];
+			for (int i = 0; i < pixels.Length; i++)
+				pixels[i] = mask.GetPixel(i % mask.Width, i / mask.Width).ToArgb();
+			return pixels;
+		}
+
+		/// <summary>
 		/// One drag from a to b on the view, in the view's coordinates, moving a pixel at a time.
 		/// </summary>
 		static void Stroke(Editor editor, Point a, Point b)
@@ -70,7 +82,9 @@ namespace Tests.ArtWaver
 				editor.Get<BrushDialog>("BDialog").vcBrushSize.Value = 4;
 				editor.Get<ToolStripButton>("bnEraser").Checked = true;
 				editor.Get<ToolStripComboBox>("cbZoom").SelectedItem = "200%";
+				int[] before = Pixels(editor, 0);
 				Stroke(editor, OnView(editor, 10, 10), OnView(editor, 20, 10));
+				int[] erased = Pixels(editor, 0);
 				Assert.Equal(0, Grey(editor, 0, 10, 10));
 				Assert.Equal(0, Grey(editor, 0, 20, 10));
 				Assert.Equal(255, Grey(editor, 0, 10, 20));
@@ -82,9 +96,9 @@ namespace Tests.ArtWaver
 				editor.Call("tsbUndo_Click", null, null);
 				Assert.Equal(0, Grey(editor, 0, 15, 10));
 				editor.Call("tsbUndo_Click", null, null);
-				Assert.Equal(255, Grey(editor, 0, 10, 10));
+				Assert.Equal(before, Pixels(editor, 0));
 				editor.Call("tsbRedo_Click", null, null);
-				Assert.Equal(0, Grey(editor, 0, 20, 10));
+				Assert.Equal(erased, Pixels(editor, 0));
 			}
 		}
 

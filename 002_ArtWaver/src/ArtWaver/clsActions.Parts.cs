@@ -129,7 +129,12 @@ namespace ArtWaver
 				if (ImageRect == null)
 					g.DrawImage(image, new Rectangle(0, 0, mask.Width, mask.Height));
 				else
-					g.DrawImage(image, new Rectangle(*(int*)ImageRect, *((int*)ImageRect + 1), image.Width, image.Height));
+				{
+					Rectangle area = new Rectangle(*(int*)ImageRect, *((int*)ImageRect + 1), image.Width, image.Height);
+					// libgdiplus's SourceCopy clears the rest of the mask unless clipped to the area.
+					g.SetClip(area);
+					g.DrawImage(image, area);
+				}
 			}
 		}
 
