@@ -1,6 +1,7 @@
 using System;
 using System.Drawing;
 using System.IO;
+using System.Linq;
 using System.Windows.Forms;
 using Xunit;
 using ArtWaver;
@@ -81,6 +82,64 @@ namespace Tests.ArtWaver
 			for (int i = 0; i < names.Length; i++)
 				names[i] = list.Items[i].ToString();
 			return names;
+		}
+
+		/// <summary>
+		/// The layer panel (name box, type and one editor per parameter) shows the layer the list
+		/// has selected, and so does the scene.
+		/// </summary>
+		static void AssertPanelShowsSelected(Editor editor)
+		{
+			int index = editor.Get<LayerList>("lbLayers").SelectedIndex;
+			Assert.Equal(index, *(int*)((byte*)editor.Scene + 196));
+			Filter filter = Module1.LayerFilter(editor.Scene, index);
+			Assert.Equal(Module1.LayerName(editor.Scene, index), editor.Get<TextBox>("tbLayerName").Text);
+			Assert.Equal(filter.Name, editor.Get<Label>("llLType").Text);
+			Control editors = editor.Get<Control>("plEditor");
+			Assert.Equal(filter.Params[0].Name, ((coloreditor)editors.Controls["valCtrl0"]).Info);
+			Assert.Null(editors.Controls["valCtrl" + filter.Params.Count]);
+		}
+
+		[Fact]
+		public void PanelFollowsTheSelectionAfterAddBeforeRedoAndMoves()
+		{
+			using (Editor editor = WithPicture())
+			{
+				foreach (string filter in new[] { "Water", "Fire", "Fog" })
+					AddLayer(editor, filter, (int)Module1.aiy(editor.Scene));
+				LayerList list = editor.Get<LayerList>("lbLayers");
+				list.SelectedIndex = 1;
+				Editor.OnModal<NewLayerDialog>(d =>
+				{
+					d.tvFilters.SelectedNode = d.tvFilters.Nodes.Cast<TreeNode>().SelectMany(g => g.Nodes.Cast<TreeNode>()).First(n => n.Text == "Glow");
+					d.bnOk.PerformClick();
+				});
+				editor.Call("addBeforeToolStripMenuItem_Click", null, EventArgs.Empty);
+				Assert.Equal(new[] { "Water", "Glow", "Fire", "Fog" }, Names(editor));
+				Assert.Equal(1, list.SelectedIndex);
+				AssertPanelShowsSelected(editor);
+				Undo(editor);
+				list.SelectedIndex = 1;
+				Redo(editor);
+				Assert.Equal("Glow", Module1.LayerName(editor.Scene, list.SelectedIndex));
+				AssertPanelShowsSelected(editor);
+				list.SelectedIndex = 0;
+				editor.Call("bnDown_Click", null, null);
+				editor.Call("bnDown_Click", null, null);
+				Undo(editor);
+				list.SelectedIndex = 2;
+				Redo(editor);
+				Assert.Equal(new[] { "Glow", "Fire", "Water", "Fog" }, Names(editor));
+				Assert.Equal(2, list.SelectedIndex);
+				AssertPanelShowsSelected(editor);
+				list.SelectedIndex = 0;
+				Undo(editor);
+				AssertPanelShowsSelected(editor);
+				list.SelectedIndex = 3;
+				Editor.Answer(DialogResult.Yes);
+				editor.Call("bnDelLayer_Click", null, null);
+				AssertPanelShowsSelected(editor);
+			}
 		}
 
 		static void Undo(Editor editor) { editor.Call("tsbUndo_Click", null, null); }
@@ -172,10 +231,11 @@ namespace Tests.ArtWaver
 				name.Text = "Lake";
 				Undo(editor);
 				Assert.Equal(new[] { "Water", "Sea" }, Names(editor));
+				Assert.Equal("Water", name.Text);
+				editor.Get<LayerList>("lbLayers").SelectedIndex = -1;
 				Undo(editor);
 				Assert.Equal(new[] { "Water", "Fire" }, Names(editor));
 				Assert.Equal(Names(editor), Listed(editor));
-				Assert.Equal("Water", name.Text);
 			}
 		}
 

@@ -230,12 +230,12 @@ namespace ArtWaver
 
         /// <summary>
         /// Renames the selected layer as typed; an undo or redo that set the box only brings the
-        /// list and the box in line with the scene.
+        /// list (also with no layer selected) and the box in line with the scene.
         /// </summary>
         private unsafe void tbLayerName_TextChanged(object sender, EventArgs e)
         {
             int index = *(int*)((IntPtr)m_pScene + 196);
-            if (m_bIgnoreLayerSelection || index == -1)
+            if (m_bIgnoreLayerSelection || (index == -1 && !m_bIgnoreUndoRedoHandler))
                 return;
             if (!m_bIgnoreUndoRedoHandler)
             {
@@ -247,6 +247,8 @@ namespace ArtWaver
             for (int i = 0; i < lbLayers.Items.Count; i++)
                 (lbLayers.Items[i] as ctrls.LayerItem).Text = Module1.LayerName(m_pScene, i);
             lbLayers.Invalidate();
+            if (index == -1)
+                return;
             m_bIgnoreLayerSelection = true;
             tbLayerName.Text = Module1.LayerName(m_pScene, index);
             m_bIgnoreLayerSelection = false;

@@ -26,6 +26,9 @@ namespace ArtWaver
 			// The item is taken before RemoveAt, because removing it shifts the following indices.
 			LayerItem item =list.Items[this.m_NewPosition] as LayerItem;
 			list.BeginUpdate();
+			// Cleared first, as in Action_LayerAddRemove, so that the selection below raises
+			// SelectedIndexChanged even when it lands on the index selected before.
+			list.SelectedIndex = -1;
 			list.Items.RemoveAt(this.m_NewPosition);
 			list.Items.Insert(this.m_OldPosition, item);
 			list.DropIndex =-1;
@@ -38,6 +41,7 @@ namespace ArtWaver
 			LayerList list =this.m_pManager.GetLayersListBox() as LayerList;
 			LayerItem item =list.Items[this.m_OldPosition] as LayerItem;
 			list.BeginUpdate();
+			list.SelectedIndex = -1;
 			list.Items.RemoveAt(this.m_OldPosition);
 			list.Items.Insert(this.m_NewPosition, item);
 			list.DropIndex =-1;

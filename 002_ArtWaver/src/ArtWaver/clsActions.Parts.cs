@@ -58,7 +58,6 @@ namespace ArtWaver
 		{
 			C_ActionManager.NotifyLayerAdd(m_pManager.Scene, m_LayerIndex, m_FilterIndex, m_LayerName, m_bVisible, m_mapParams, m_MaskFile);
 			RedoSetControlValue();
-			(((ListBox)m_pManager.GetLayersListBox()).Items[(int)m_LayerIndex] as LayerItem).Visible = m_bVisible;
 			m_pManager.MaskDumper.ForceReset();
 		}
 	}

@@ -33,7 +33,10 @@ namespace ArtWaver
 		{
 			LayerList list = m_pManager.GetLayersListBox() as LayerList;
 
-			((ListBox)list).Items.Insert((int)m_LayerIndex, new LayerItem(new string(C_Layer_Interface.CStr(m_LayerName))));
+			// Mono's Insert leaves SelectedIndex as it was, and setting the same index raises no
+			// SelectedIndexChanged: cleared first, the layer panel follows the new selection.
+			((ListBox)list).SelectedIndex = -1;
+			((ListBox)list).Items.Insert((int)m_LayerIndex, new LayerItem(new string(C_Layer_Interface.CStr(m_LayerName))) { Visible = m_bVisible });
 			((ListBox)list).SelectedIndex = (int)m_LayerIndex ;
 			// Resets the list's drop target so a later drag does not reuse a stale index after the
 			// insert.
