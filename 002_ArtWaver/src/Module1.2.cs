@@ -354,6 +354,12 @@ internal unsafe partial class Module1
         // Another process with the same name, other than this one, counts as the running instance.
         // The first match found is returned. With only this process, the result is null.
         Process[] processesByName = Process.GetProcessesByName(currentProcess.ProcessName);
+        // Under Mono only this process has the program's name: the others, copies of this program
+        // too, are listed under the runtime's (mono, mono-sgen), so those that run it are taken.
+        if (Type.GetType("Mono.Runtime") != null)
+        {
+            processesByName = Array.FindAll(Process.GetProcesses(), RunsThisProgram);
+        }
         if (processesByName.Length > 1)
         {
             for (int i = 0; i < processesByName.Length; i++)
@@ -366,6 +372,29 @@ internal unsafe partial class Module1
             }
         }
         return null;
+    }
+
+    /// <summary>
+    /// True when the process's command line (Linux's /proc) names this program's file.
+    /// </summary>
+    internal static bool RunsThisProgram(Process process)
+    {
+        string program = System.IO.Path.GetFileName(typeof(Module1).Assembly.Location);
+        try
+        {
+            foreach (string argument in System.IO.File.ReadAllText("/proc/" + process.Id + "/cmdline").Split('\0'))
+            {
+                if (string.Equals(System.IO.Path.GetFileName(argument), program, StringComparison.OrdinalIgnoreCase))
+                {
+                    return true;
+                }
+            }
+        }
+        catch (Exception)
+        {
+            // Ended meanwhile, or no /proc.
+        }
+        return false;
     }
 
     [return: MarshalAs(UnmanagedType.U1)]

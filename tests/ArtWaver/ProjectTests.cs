@@ -1,4 +1,5 @@
 using System;
+using System.Diagnostics;
 using System.Drawing;
 using System.IO;
 using System.Linq;
@@ -116,20 +117,42 @@ namespace Tests.ArtWaver
 			}
 		}
 
+		/// <summary>
+		/// Two starts of the editor as processes, as a user starts it: the first waits at the demo
+		/// notice, the second, with a project, finds it, leaves the file in the "open" key and
+		/// ends without a window. The first is running once PrepareRun has made the program's key
+		/// (after it looked for another copy). The program runs as a copy of a name of its own, so
+		/// that a copy started elsewhere meanwhile is not taken for the first.
+		/// </summary>
 		[Fact]
-		public void SecondStartHandsTheFileToTheRunningCopy()
+		public void SecondStartLeavesItsFileToTheRunningCopyAndEnds()
 		{
+			string folder = Path.GetDirectoryName(typeof(MainForm).Assembly.Location);
+			string exe = Path.Combine(folder, "ArtWaver-" + Guid.NewGuid().ToString("N") + ".exe");
 			string file = Temp("aw-handoff.arw");
-			using (Editor first = Project())
-				Save(first, file);
-			using (Editor editor = new Editor())
+			File.Copy(Path.Combine(folder, "ArtWaver.exe"), exe);
+			Registry.CurrentUser.OpenSubKey("Software", true).DeleteSubKeyTree("ArtWaver", false);
+			Process first = Process.Start(new ProcessStartInfo("mono", "\"" + exe + "\"") { UseShellExecute = false });
+			Process second = null;
+			try
 			{
-				RegistryKey key = Registry.CurrentUser.OpenSubKey("Software", true).OpenSubKey("ArtWaver", true);
-				key.CreateSubKey("open").SetValue("file", file);
-				Editor.Answer(DialogResult.Yes);
-				editor.Call("MainForm_Activated", null, null);
-				Assert.Equal(3u, Module1.aiy(editor.Scene));
-				Assert.Null(key.OpenSubKey("open"));
+				for (int i = 0; i < 600 && Registry.CurrentUser.OpenSubKey(@"Software\ArtWaver") == null; i++)
+					System.Threading.Thread.Sleep(100);
+				second = Process.Start(new ProcessStartInfo("mono", "\"" + exe + "\" \"" + file + "\"") { UseShellExecute = false });
+				Assert.True(second.WaitForExit(60000));
+				Assert.False(first.HasExited);
+				Assert.Equal(file, Registry.CurrentUser.OpenSubKey(@"Software\ArtWaver\open").GetValue("file"));
+			}
+			finally
+			{
+				foreach (Process copy in new[] { first, second })
+					if (copy != null && !copy.HasExited)
+					{
+						Process.GetProcessById(copy.Id).Kill();
+						copy.WaitForExit();
+					}
+				File.Delete(exe);
+				Registry.CurrentUser.OpenSubKey("Software", true).DeleteSubKeyTree("ArtWaver", false);
 			}
 		}
 	}
