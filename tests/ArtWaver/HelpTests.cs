@@ -175,15 +175,23 @@ namespace Tests.ArtWaver
 		}
 
 		[Fact]
-		public void RegistrationShowsTheDemoNoticeWhoseLinkOpensThePurchasePage()
+		public void RegistrationShowsTheDemoNoticeWhoseBuyAndLinkOpenThePurchasePage()
 		{
+			bool stillShown = false;
 			Editor.OnModal<RegDialog>(d =>
 			{
+				Ui.Get<TextBox>(d, "tbSerial").Text = "1234-5678";
+				Ui.Get<Button>(d, "button2").PerformClick();
+				stillShown = d.Visible && d.DialogResult == DialogResult.None;
 				Ui.Call(d, "linkLabel1_LinkClicked", null, null);
 				Ui.Get<Button>(d, "button1").PerformClick();
 			});
 			editor.Call("pRegistration_Click", null, EventArgs.Empty);
-			Assert.StartsWith("xdg-open https://", Opened(1).Single());
+			Assert.True(stillShown);
+			string[] opened = Opened(2);
+			Assert.Equal(2, opened.Length);
+			Assert.StartsWith("xdg-open https://", opened[0]);
+			Assert.Equal(opened[0], opened[1]);
 		}
 
 		[Fact]

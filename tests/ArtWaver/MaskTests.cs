@@ -208,15 +208,17 @@ namespace Tests.ArtWaver
 		}
 
 		[Fact]
-		public void ExportedMaskIsTheLayersMask()
+		public void ExportedMaskIsTheLayersMaskInTheFormatItsNameSays()
 		{
 			using (Editor editor = WithLayers("Water"))
 			{
 				editor.Call("bnClearMask_Click", null, null);
-				string file = Path.Combine(Path.GetTempPath(), "aw-mask-export.png");
-				MainForm.SaveImage(Module1.LayerMask(editor.Scene, 0), file, 90);
+				string file = Path.Combine(Path.GetTempPath(), "aw-mask-export.gif");
+				Editor.SaveAs(file);
+				editor.Call("MaskExport_Click", null, EventArgs.Empty);
 				using (Bitmap saved = new Bitmap(file))
 				{
+					Assert.Equal(System.Drawing.Imaging.ImageFormat.Gif.Guid, saved.RawFormat.Guid);
 					Assert.Equal(new Size(64, 48), saved.Size);
 					Assert.Equal(0, saved.GetPixel(3, 3).R);
 				}

@@ -19,7 +19,7 @@ namespace ArtWaver
         /// </summary>
         private unsafe bool CanExport()
         {
-            if (*(int*)((IntPtr)m_pScene + 32) != -1)
+            if (Module1.ajs(m_pScene))
                 return true;
             ShowWarnMessage("ExportNoPicture");
             return false;

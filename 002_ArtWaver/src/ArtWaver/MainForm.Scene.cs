@@ -348,8 +348,8 @@ namespace ArtWaver
         }
 
         /// <summary>
-        /// Saves in the format the extension names: JPEG at the given quality, PNG, BMP (also for
-        /// any other extension).
+        /// Saves in the format the extension names: JPEG at the given quality, PNG, GIF, BMP (also
+        /// for any other extension).
         /// </summary>
         internal static void SaveImage(Image image, string filename, int quality)
         {
@@ -362,7 +362,7 @@ namespace ArtWaver
                 image.Save(filename, jpeg, options);
             }
             else
-                image.Save(filename, ext == ".png" ? ImageFormat.Png : ImageFormat.Bmp);
+                image.Save(filename, ext == ".png" ? ImageFormat.Png : ext == ".gif" ? ImageFormat.Gif : ImageFormat.Bmp);
         }
 
     }

@@ -206,6 +206,7 @@ namespace ArtWaver
 
         private void button2_Click(object sender, EventArgs e)
         {
+            linkLabel1_LinkClicked(sender, null);
         }
 
         protected override void Dispose(bool disposing)
