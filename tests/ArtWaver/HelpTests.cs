@@ -58,11 +58,6 @@ namespace Tests.ArtWaver
 			}
 		}
 
-		static string Res(string name)
-		{
-			return Editor.Res(name);
-		}
-
 		// What the viewer stand-ins recorded, once count lines (Process.Start does not wait).
 		string[] Opened(int count)
 		{
@@ -169,7 +164,7 @@ namespace Tests.ArtWaver
 			{
 				AnswerMessage();
 				editor.Call(handlers[i], null, EventArgs.Empty);
-				Assert.Equal(Res(messages[i]), message);
+				Assert.Equal(Editor.Res(messages[i]), message);
 			}
 			Assert.False(File.Exists(opened));
 		}
@@ -198,7 +193,7 @@ namespace Tests.ArtWaver
 		public void StartupActionFourOpensTheWebSite()
 		{
 			Startup(4);
-			Assert.Equal(new[] { "xdg-open " + Res("AWSite") }, Opened(1));
+			Assert.Equal(new[] { "xdg-open " + Editor.Res("AWSite") }, Opened(1));
 		}
 
 		[Fact]
@@ -220,7 +215,7 @@ namespace Tests.ArtWaver
 			Assert.Equal(3, Module1.Filters[aurora].Params.Count);
 			Editor.OnModal<NewLayerDialog>(d =>
 			{
-				d.tvFilters.SelectedNode = d.tvFilters.Nodes[Res("FilterGroup7")].Nodes.Cast<TreeNode>().First(n => n.Text == "Aurora");
+				d.tvFilters.SelectedNode = d.tvFilters.Nodes[Editor.Res("FilterGroup7")].Nodes.Cast<TreeNode>().First(n => n.Text == "Aurora");
 				d.DialogResult = DialogResult.OK;
 			});
 			editor.Call("PerformAddLayer", 0);
@@ -239,7 +234,7 @@ namespace Tests.ArtWaver
 			{
 				AnswerMessage();
 				editor.Call("updateFiltersToolStripMenuItem_Click", null, EventArgs.Empty);
-				Assert.Equal(Res(answer), message);
+				Assert.Equal(Editor.Res(answer), message);
 				Assert.Equal(7, Module1.Filters.Count);
 				Assert.Equal(7, Directory.GetFiles(Filters, "*.flt").Length);
 				UpdateFiltersDialog.Server = "http://127.0.0.1:" + FreePort() + "/";
