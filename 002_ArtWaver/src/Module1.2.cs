@@ -375,18 +375,22 @@ internal unsafe partial class Module1
     }
 
     /// <summary>
-    /// True when the process's command line (Linux's /proc) names this program's file.
+    /// True when the process is this runtime running this program's file: its command line (Linux's
+    /// /proc) has that file first past the runtime's options. A wrapper that only names the file
+    /// (xvfb-run, timeout, sh -c) is not counted.
     /// </summary>
     internal static bool RunsThisProgram(Process process)
     {
         string program = System.IO.Path.GetFileName(typeof(Module1).Assembly.Location);
         try
         {
-            foreach (string argument in System.IO.File.ReadAllText("/proc/" + process.Id + "/cmdline").Split('\0'))
+            string[] arguments = System.IO.File.ReadAllText("/proc/" + process.Id + "/cmdline").Split('\0');
+            for (int i = 1; i < arguments.Length; i++)
             {
-                if (string.Equals(System.IO.Path.GetFileName(argument), program, StringComparison.OrdinalIgnoreCase))
+                if (!arguments[i].StartsWith("-"))
                 {
-                    return true;
+                    return string.Equals(System.IO.Path.GetFileName(arguments[i]), program, StringComparison.OrdinalIgnoreCase)
+                        && process.MainModule.FileName == Process.GetCurrentProcess().MainModule.FileName;
                 }
             }
         }

@@ -132,7 +132,8 @@ namespace Tests.ArtWaver
 			string file = Temp("aw-handoff.arw");
 			File.Copy(Path.Combine(folder, "ArtWaver.exe"), exe);
 			Registry.CurrentUser.OpenSubKey("Software", true).DeleteSubKeyTree("ArtWaver", false);
-			Process first = Process.Start(new ProcessStartInfo("mono", "\"" + exe + "\"") { UseShellExecute = false });
+			// Started through a wrapper, as xvfb-run starts it: the wrapper is not a running copy.
+			Process first = Process.Start(new ProcessStartInfo("timeout", "600 mono \"" + exe + "\"") { UseShellExecute = false });
 			Process second = null;
 			try
 			{
@@ -148,7 +149,8 @@ namespace Tests.ArtWaver
 				foreach (Process copy in new[] { first, second })
 					if (copy != null && !copy.HasExited)
 					{
-						Process.GetProcessById(copy.Id).Kill();
+						// A plain kill, which the wrapper passes on to the copy it runs.
+						Process.Start("kill", copy.Id.ToString()).WaitForExit();
 						copy.WaitForExit();
 					}
 				File.Delete(exe);
