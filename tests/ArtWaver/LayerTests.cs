@@ -221,7 +221,7 @@ namespace Tests.ArtWaver
 			using (Editor editor = WithPicture())
 			{
 				AddLayer(editor, "Water", 0);
-				AddLayer(editor, "Fire", 1);
+				AddLayer(editor, "Water", 1);
 				TextBox name = editor.Get<TextBox>("tbLayerName");
 				name.Text = "S";
 				name.Text = "Sea";
@@ -232,9 +232,14 @@ namespace Tests.ArtWaver
 				Undo(editor);
 				Assert.Equal(new[] { "Water", "Sea" }, Names(editor));
 				Assert.Equal("Water", name.Text);
+				// The box already holds the name that the undo gives back.
+				Undo(editor);
+				Assert.Equal(new[] { "Water", "Water" }, Names(editor));
+				Assert.Equal(Names(editor), Listed(editor));
+				Redo(editor);
 				editor.Get<LayerList>("lbLayers").SelectedIndex = -1;
 				Undo(editor);
-				Assert.Equal(new[] { "Water", "Fire" }, Names(editor));
+				Assert.Equal(new[] { "Water", "Water" }, Names(editor));
 				Assert.Equal(Names(editor), Listed(editor));
 			}
 		}

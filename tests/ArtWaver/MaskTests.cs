@@ -97,7 +97,12 @@ namespace Tests.ArtWaver
 				Assert.Equal(0, Grey(editor, 0, 15, 10));
 				editor.Call("tsbUndo_Click", null, null);
 				Assert.Equal(before, Pixels(editor, 0));
+				// A press that paints nothing, beside the picture, between the undo and the redo.
+				Stroke(editor, OnView(editor, -20, -20), OnView(editor, -20, -20));
 				editor.Call("tsbRedo_Click", null, null);
+				Assert.Equal(erased, Pixels(editor, 0));
+				Stroke(editor, OnView(editor, 15, 10), OnView(editor, 30, 10));
+				editor.Call("tsbUndo_Click", null, null);
 				Assert.Equal(erased, Pixels(editor, 0));
 			}
 		}

@@ -471,6 +471,9 @@ namespace ArtWaver
         {
             m_bIgnoreUndoRedoHandler = true;
             UndoRedoManager.Instance.Undo();
+            // A rename's step that sets the name box to the text it holds raises no TextChanged,
+            // so the list's names are brought in line with the scene here.
+            tbLayerName_TextChanged(tbLayerName, EventArgs.Empty);
             SetupUndoRedoMenuItems();
             m_bIgnoreUndoRedoHandler = false;
         }
@@ -479,6 +482,7 @@ namespace ArtWaver
         {
             m_bIgnoreUndoRedoHandler = true;
             UndoRedoManager.Instance.Redo();
+            tbLayerName_TextChanged(tbLayerName, EventArgs.Empty);
             SetupUndoRedoMenuItems();
             m_bIgnoreUndoRedoHandler = false;
         }

@@ -321,14 +321,15 @@ namespace ArtWaver
 		override public void Undo()
 		{
 			ApplyImage(m_OldMask, m_pImageRect);
-			// Only Undo resets the dumper here, since Redo reapplies the image the dumper last
-			// produced.
+			// The dumper's copy of the mask is stale after either step, so the next stroke takes a
+			// new one.
 			m_pManager.MaskDumper.ForceReset();
 		}
 
 		override public void Redo()
 		{
 			ApplyImage(m_NewMask, m_pImageRect);
+			m_pManager.MaskDumper.ForceReset();
 		}
 
 		protected override void Dispose(Boolean bDisposing)
