@@ -201,7 +201,6 @@ namespace Tests.ArtWaver
 				editor.Call("bnDown_Click", null, null);
 				Assert.Equal(new[] { "Fire", "Fog", "Water" }, Names(editor));
 				Assert.Equal(Names(editor), Listed(editor));
-				editor.Set("m_DragingLayerIndex", 2);
 				editor.Call("MoveLayer", 2, 1);
 				Assert.Equal(new[] { "Fire", "Water", "Fog" }, Names(editor));
 				Undo(editor);

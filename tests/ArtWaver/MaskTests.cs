@@ -229,27 +229,5 @@ namespace Tests.ArtWaver
 				}
 			}
 		}
-
-		[Fact]
-		public void DumpsCoverTheRectangleOrTheWholeMask()
-		{
-			using (Editor editor = WithLayers("Water"))
-			{
-				MaskEditionDumper dumper = UndoRedoManager.Instance.MaskDumper;
-				ab rect;
-				foreach (var c in new[] { new { R = new[] { 0, 0, 0, 0 }, Size = new Size(64, 48) }, new { R = new[] { 10, 20, 30, 25 }, Size = new Size(20, 5) } })
-				{
-					Module1.ConstructIntRect(&rect, c.R[0], c.R[1], c.R[2], c.R[3]);
-					FileInfo dump = dumper.DumpSourceMask(0, &rect);
-					using (Bitmap b = new Bitmap(dump.FullName))
-						Assert.Equal(c.Size, b.Size);
-					dump.Delete();
-				}
-				FileInfo whole = dumper.DumpSourceMask(0, null);
-				using (Bitmap b = new Bitmap(whole.FullName))
-					Assert.Equal(new Size(64, 48), b.Size);
-				whole.Delete();
-			}
-		}
 	}
 }

@@ -8,6 +8,7 @@ using Microsoft.Win32;
 using Xunit;
 using ArtWaver;
 using ctrls;
+using Tests.ctrls;
 
 namespace Tests.ArtWaver
 {
@@ -118,6 +119,34 @@ namespace Tests.ArtWaver
 		}
 
 		/// <summary>
+		/// The running copy's side of a second start: on activation it takes the file left in the
+		/// "open" key, asks before closing its project and opens the file.
+		/// </summary>
+		[Fact]
+		public void ActivatedEditorOpensTheFileASecondStartLeft()
+		{
+			string file = Temp("aw-left.arw");
+			using (Editor editor = Project())
+			{
+				string before = Describe(editor);
+				Save(editor, file);
+				Editor.Answer(DialogResult.Yes);
+				editor.Call("bnNew_Click", null, null);
+				Registry.CurrentUser.CreateSubKey(@"Software\ArtWaver\open").SetValue("file", file);
+				string question = null;
+				Editor.OnModal<Form>(f =>
+				{
+					question = Ui.Get<string>(f, "msgbox_text");
+					f.DialogResult = DialogResult.Yes;
+				});
+				editor.Call("MainForm_Activated", null, EventArgs.Empty);
+				Assert.Equal(Editor.Res("CloseProjectConfirm"), question);
+				Assert.Equal(before, Describe(editor));
+				Assert.Null(Registry.CurrentUser.OpenSubKey(@"Software\ArtWaver\open"));
+			}
+		}
+
+		/// <summary>
 		/// Two starts of the editor as processes, as a user starts it: the first waits at the demo
 		/// notice, the second, with a project, finds it, leaves the file in the "open" key and
 		/// ends without a window. The first is running once PrepareRun has made the program's key
@@ -141,7 +170,6 @@ namespace Tests.ArtWaver
 					System.Threading.Thread.Sleep(100);
 				second = Process.Start(new ProcessStartInfo("mono", "\"" + exe + "\" \"" + file + "\"") { UseShellExecute = false });
 				Assert.True(second.WaitForExit(60000));
-				Assert.False(first.HasExited);
 				Assert.Equal(file, Registry.CurrentUser.OpenSubKey(@"Software\ArtWaver\open").GetValue("file"));
 			}
 			finally

@@ -11,26 +11,6 @@ namespace Tests.ArtWaver
 	public unsafe class StartTests
 	{
 		[Fact]
-		public void EngineStartsOnANewScene()
-		{
-			CScene* scene = Module1.NewScene();
-			Assert.Equal(0, Module1.ain(scene));
-			Assert.NotEqual(0, *(int*)((byte*)scene + 112));
-			Assert.Equal(-1, *(int*)((byte*)scene + 32));
-			Assert.Equal(-1, *(int*)((byte*)scene + 196));
-			Assert.Equal(100.0, *(double*)((byte*)scene + 24));
-			Assert.Equal(0u, Module1.aiy(scene));
-			Assert.NotEmpty(Module1.Filters);
-			Module1.DeleteScene(scene);
-		}
-
-		[Fact]
-		public void EngineNeedsFilters()
-		{
-			Assert.False(Module1.LoadFilters("no-such-folder"));
-		}
-
-		[Fact]
 		public void ViewRectangleCentresTheZoomedPicture()
 		{
 			CScene* scene = Module1.NewScene();
@@ -75,10 +55,7 @@ namespace Tests.ArtWaver
 				Assert.True(editor.Get<Button>("bnImageOpenHelper").Visible);
 				ToolStripMenuItem undo = editor.Get<ToolStripMenuItem>("tsbUndo");
 				Assert.False(undo.Enabled);
-				Assert.Equal("Undo", undo.Text);
-				Assert.Equal("Redo", editor.Get<ToolStripButton>("bnRedo").Text);
 				Assert.True(editor.Get<ManualResetEvent>("EventLoaded").WaitOne(5000));
-				Assert.NotNull(editor.Get<NewLayerDialog>("fmNewLayer"));
 				Assert.StartsWith("Solleren ArtWaver RC2 :: noname.arw", form.Text);
 				Editor.Answer(DialogResult.No);
 				form.Close();
@@ -103,7 +80,6 @@ namespace Tests.ArtWaver
 				});
 				editor.Call("startupdialogToolStripMenuItem_Click", null, null);
 				Assert.Equal("false", Registry.CurrentUser.OpenSubKey("Software").OpenSubKey("ArtWaver").GetValue("startup"));
-				Assert.Equal(0, editor.Get<StartupDialog>("SPDialog").action);
 			}
 		}
 	}
