@@ -192,6 +192,8 @@ namespace ctrls
             graphics.DrawLine(penGrey, 0, Height, Width, Height);
 
             bushGradient.Dispose();
+            whiteBrush.Dispose();
+            penGrey.Dispose();
             graphics.Dispose();
 
             return output;

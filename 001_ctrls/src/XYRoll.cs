@@ -206,8 +206,8 @@ namespace ctrls
 			set {
 				double Radius=iCx;
 				XPosF=value;
-				// Range 0..100 and value 25 give 25*64/100 + 32 = 48.
-				XPos=(int) toInterval(ValMax-ValMin,Radius*2,value)+(int) Radius;
+				// The inverse of the getter: range 0..100 and value 25 give (25-0)*64/100 = 16.
+				XPos=(int) toInterval(ValMax-ValMin,Radius*2,value-ValMin);
 				refreshCoords();
 				raise_OnValChanged(this,null);
 				this.Invalidate();
@@ -219,7 +219,7 @@ namespace ctrls
 			set {
 				double Radius=(double)iCy;
 				YPosF=value;
-				YPos=(int) toInterval(ValMax-ValMin,Radius*2,value)+(int) Radius;
+				YPos=(int) toInterval(ValMax-ValMin,Radius*2,value-ValMin);
 				refreshCoords();
 				raise_OnValChanged(this,null);
 				this.Invalidate();
@@ -259,6 +259,10 @@ namespace ctrls
 			{
 				if (components != null)
 					components.Dispose();
+				BuffG.Dispose();
+				BuffBmp.Dispose();
+				FillBrush.Dispose();
+				LinePen.Dispose();
 			}
 			base.Dispose(disposing);
 		}

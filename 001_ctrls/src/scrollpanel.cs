@@ -24,7 +24,7 @@ namespace ctrls
 		{
 			// This call is required by the Windows.Forms Designer.
 			InitializeComponent();
-			lastval = 0;
+			lastval = sbV.Value;
 
 		}
 

@@ -171,7 +171,7 @@ namespace ctrls
 
 				decimal v=new decimal(value);
 				nmValue.Maximum=v;
-				tbValue.Maximum=(int)(value*100);
+				tbValue.Maximum=(int)(v*100);
 				incfrac=(decimal)Precision;
 				// Spin step is a thousandth of the range: a range of 0 to 10 gives a step of 0.01.
 				rangefrac=(nmValue.Maximum-nmValue.Minimum)/incfrac;
@@ -200,7 +200,7 @@ namespace ctrls
 				decimal rangefrac;
 				decimal v=new decimal(value);
 				nmValue.Minimum=v;
-				tbValue.Minimum=(int)(value*100);
+				tbValue.Minimum=(int)(v*100);
 				incfrac=(decimal)Precision;
 				rangefrac=(nmValue.Maximum-nmValue.Minimum)/incfrac;
 				incr=rangefrac;
@@ -224,8 +224,8 @@ namespace ctrls
 			{
 				decimal val=new decimal(value);
 				nmValue.Value=val;
-				// Truncates toward zero: 1.239 maps to 123.
-				tbValue.Value=(int)(value*100);
+				// Scaled in decimal, so 1.15 maps to 115, then truncated toward zero: 1.239 maps to 123.
+				tbValue.Value=(int)(val*100);
 				raise_ValueChanged(this,null);
 			}
 		}

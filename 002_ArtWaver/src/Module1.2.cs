@@ -328,7 +328,7 @@ internal unsafe partial class Module1
         // A zero field means no handle was ever set, and null is returned.
         if (handleValue != 0u)
         {
-            return (ValueType)GCHandle.FromIntPtr(new IntPtr(handleValue));
+            return (ValueType)GCHandle.FromIntPtr(new IntPtr(handleValue)).Target;
         }
         return null;
     }
@@ -998,9 +998,9 @@ internal unsafe partial class Module1
     [return: MarshalAs(UnmanagedType.U1)]
     internal static bool IntRectIsEmpty(ab* self)
     {
-        // The sum of height and width is compared with zero, not each one alone. A 5-wide, -5-high
-        // rect counts as empty, and a 0-wide, 3-high rect does not.
-        return 0 == *(int*)((byte*)self + 12) - *(int*)((byte*)self + 4) + *(int*)((byte*)self + 8) - *(int*)self;
+        // Empty when it has no width or no height: a 0-wide, 3-high rect counts as empty, and a
+        // 5-wide, 5-high one does not.
+        return *(int*)((byte*)self + 12) <= *(int*)((byte*)self + 4) || *(int*)((byte*)self + 8) <= *(int*)self;
     }
 
     internal static int IntRectWidth(ab* self)

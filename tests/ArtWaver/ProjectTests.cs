@@ -81,6 +81,11 @@ namespace Tests.ArtWaver
 				Assert.False(editor.Get<ToolStripMenuItem>("tsbUndo").Enabled);
 				Assert.True(editor.Get<Button>("bnImageOpenHelper").Visible);
 				Assert.EndsWith(":: noname.arw", editor.Form.Text);
+				string fresh = Temp("aw-new.arw");
+				Editor.SaveAs(fresh);
+				editor.Call("bnSave_Click", null, null);
+				Assert.True(File.Exists(fresh));
+				Assert.EndsWith(":: aw-new.arw", editor.Form.Text);
 				Editor.Answer(DialogResult.Yes);
 				DataObject data = new DataObject(DataFormats.FileDrop, new[] { file });
 				editor.Call("plView_DragDrop", null, new DragEventArgs(data, 0, 0, 0, DragDropEffects.All, DragDropEffects.All));

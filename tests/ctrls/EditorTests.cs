@@ -63,14 +63,26 @@ namespace Tests.ctrls
 		}
 
 		[Fact]
+		public void Vec1editorKeepsAValueWhoseDoubleTimesHundredFallsShort()
+		{
+			vec1editor v = new vec1editor();
+			TrackBar tb = Ui.Get<TrackBar>(v, "tbValue");
+			v.MaxValue = 1.15;
+			Assert.Equal(115, tb.Maximum);
+			v.Value = 1.15;
+			Assert.Equal(115, tb.Value);
+			Assert.Equal(1.15, v.Value);
+		}
+
+		[Fact]
 		public void Vec1editorTrackbarValueIsClampedIntoTheBoxRange()
 		{
 			vec1editor v = new vec1editor();
-			v.MinValue = 0.29;
+			v.MinValue = 0.295;
 			TrackBar tb = Ui.Get<TrackBar>(v, "tbValue");
-			Assert.Equal(28, tb.Minimum);
-			tb.Value = 28;
-			Assert.Equal(0.29, v.Value);
+			Assert.Equal(29, tb.Minimum);
+			tb.Value = 29;
+			Assert.Equal(0.295, v.Value);
 		}
 	}
 }

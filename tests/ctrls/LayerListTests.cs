@@ -57,6 +57,11 @@ namespace Tests.ctrls
 				Assert.Equal(Color.Red.ToArgb(), rows[1].GetPixel(186, 12).ToArgb());
 				Assert.NotEqual(Color.Black.ToArgb(), rows[1].GetPixel(100, 24).ToArgb());
 				Assert.Equal(Color.Black.ToArgb(), rows[2].GetPixel(100, 24).ToArgb());
+				int resized = 0;
+				l.Resize += (s, e) => resized++;
+				l.Width = 180;
+				Assert.Equal(1, resized);
+				Assert.Equal(l.ClientSize.Width, Ui.Get<Bitmap>(l, "m_ImageBackNormal").Width);
 			}
 		}
 	}

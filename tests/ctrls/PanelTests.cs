@@ -16,6 +16,10 @@ namespace Tests.ctrls
 			using (Ui.Host(p))
 			{
 				VScrollBar bar = Ui.Get<VScrollBar>(p, "sbV");
+				ContainerControl box = Ui.Get<ContainerControl>(p, "containerControl1");
+				int boxTop = box.Top;
+				p.Height += 10;
+				Assert.Equal(boxTop, box.Top);
 				p.Controls.Add(new Button { Top = 10, Height = 30 });
 				Assert.False(bar.Visible);
 				p.Controls.Add(new Button { Top = p.Height + 20, Height = 30 });

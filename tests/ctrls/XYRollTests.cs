@@ -60,6 +60,18 @@ namespace Tests.ctrls
 		}
 
 		[Fact]
+		public void SetValuesReadBackOnARangeNotCentredOnZero()
+		{
+			XYRoll r = new XYRoll();
+			r.MaxVal = 100;
+			r.MinVal = 0;
+			r.XValue = 25;
+			r.YValue = 75;
+			Assert.Equal(25, r.XValue, 9);
+			Assert.Equal(75, r.YValue, 9);
+		}
+
+		[Fact]
 		public void PadImageFollowsFocus()
 		{
 			XYRoll r = new XYRoll();

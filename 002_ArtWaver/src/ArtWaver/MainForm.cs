@@ -81,7 +81,7 @@ namespace ArtWaver
                     do
                     {
                         
-                        if (e2.MoveNext() && Path.GetFileName(e1.Current.ToString()) != Path.GetFileName(e2.Current.ToString()))
+                        if (!e2.MoveNext() || Path.GetFileName(e1.Current.ToString()) != Path.GetFileName(e2.Current.ToString()))
                         {
                             return false;
                         }
@@ -404,7 +404,7 @@ namespace ArtWaver
             EventStopRender.Set();
             IContainer components = this.components;
             Thread threadRender = ThreadRender;
-            if (null != threadRender && !threadRender.Join(2000))
+            if (null != threadRender && threadRender.IsAlive && !threadRender.Join(2000))
                 ThreadRender.Abort();
             components?.Dispose();
         }
@@ -1092,10 +1092,12 @@ namespace ArtWaver
 
         private void MainForm_Activated(object sender, EventArgs e)
         {
-            RegistryKey subKey = Registry.CurrentUser.OpenSubKey("Software", true).OpenSubKey("ArtWaver", true);
+            RegistryKey software = Registry.CurrentUser.OpenSubKey("Software", true);
+            using RegistryKey subKey = software.OpenSubKey("ArtWaver", true);
+            software.Close();
             if (subKey == null)
                 return;
-            RegistryKey keyToHandleRequest = subKey.OpenSubKey("open");
+            using RegistryKey keyToHandleRequest = subKey.OpenSubKey("open");
             if (keyToHandleRequest == null)
                 return;
             SPDialog.Hide();
@@ -1304,6 +1306,8 @@ namespace ArtWaver
                         {
                             fastMask.DropDownItems.Add(Path.GetFileName(e.Current.ToString()), i, new System.EventHandler(toolStripMask_Click));
                         }
+                        else
+                            i.Dispose();
 
                     } while (e.MoveNext());
                 }

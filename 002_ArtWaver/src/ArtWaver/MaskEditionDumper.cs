@@ -33,9 +33,9 @@ namespace ArtWaver
 				int height = *((int*) (((long) imageRect) +12)) - *((int*) (((long) imageRect) +4));
 				rectRight = *((int*) (((long) imageRect) +8));
 				rectLeft = *((int*) imageRect);
-				// A null rect, or one whose width plus height is zero, saves the whole editing
-				// mask instead.
-				if (0 != ((rectRight - rectLeft) + height))
+				// A null rect, or one with no width or no height, saves the whole editing mask
+				// instead.
+				if (0 < rectRight - rectLeft && 0 < height)
 				{
 					RectangleF destRect;
 					RectangleF sourceRect;
