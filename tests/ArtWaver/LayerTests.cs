@@ -47,6 +47,17 @@ namespace Tests.ArtWaver
 			return editor;
 		}
 
+		/// <summary>
+		/// A picture and a layer of each filter, added in order at the end.
+		/// </summary>
+		internal static Editor WithLayers(params string[] filters)
+		{
+			Editor editor = WithPicture();
+			foreach (string filter in filters)
+				AddLayer(editor, filter, (int)Module1.aiy(editor.Scene));
+			return editor;
+		}
+
 		[Fact]
 		public void AddedLayerIsSelectedWithItsFiltersEditors()
 		{
@@ -103,10 +114,8 @@ namespace Tests.ArtWaver
 		[Fact]
 		public void PanelFollowsTheSelectionAfterAddBeforeRedoAndMoves()
 		{
-			using (Editor editor = WithPicture())
+			using (Editor editor = WithLayers("Water", "Fire", "Fog"))
 			{
-				foreach (string filter in new[] { "Water", "Fire", "Fog" })
-					AddLayer(editor, filter, (int)Module1.aiy(editor.Scene));
 				LayerList list = editor.Get<LayerList>("lbLayers");
 				list.SelectedIndex = 1;
 				Editor.OnModal<NewLayerDialog>(d =>
@@ -191,10 +200,8 @@ namespace Tests.ArtWaver
 		[Fact]
 		public void MovesKeepSceneAndListInOrderAndChainIntoOneStep()
 		{
-			using (Editor editor = WithPicture())
+			using (Editor editor = WithLayers("Water", "Fire", "Fog"))
 			{
-				foreach (string filter in new[] { "Water", "Fire", "Fog" })
-					AddLayer(editor, filter, (int)Module1.aiy(editor.Scene));
 				LayerList list = editor.Get<LayerList>("lbLayers");
 				list.SelectedIndex = 0;
 				editor.Call("bnDown_Click", null, null);

@@ -12,14 +12,6 @@ namespace Tests.ArtWaver
 {
 	public unsafe class MaskTests
 	{
-		static Editor WithLayers(params string[] filters)
-		{
-			Editor editor = LayerTests.WithPicture();
-			foreach (string filter in filters)
-				LayerTests.AddLayer(editor, filter, (int)Module1.aiy(editor.Scene));
-			return editor;
-		}
-
 		static int Grey(Editor editor, int layer, int x, int y)
 		{
 			return Module1.LayerMask(editor.Scene, layer).GetPixel(x, y).R;
@@ -58,7 +50,7 @@ namespace Tests.ArtWaver
 		[Fact]
 		public void BrushSettingsToggleAndBracketsResize()
 		{
-			using (Editor editor = WithLayers())
+			using (Editor editor = LayerTests.WithLayers())
 			{
 				BrushDialog brush = editor.Get<BrushDialog>("BDialog");
 				editor.Call("bnBrushSet_Click", null, null);
@@ -77,7 +69,7 @@ namespace Tests.ArtWaver
 		[Fact]
 		public void EraserStrokeIsOneStepAtAnyZoom()
 		{
-			using (Editor editor = WithLayers("Water"))
+			using (Editor editor = LayerTests.WithLayers("Water"))
 			{
 				editor.Get<BrushDialog>("BDialog").vcBrushSize.Value = 4;
 				editor.Get<ToolStripButton>("bnEraser").Checked = true;
@@ -110,7 +102,7 @@ namespace Tests.ArtWaver
 		[Fact]
 		public void DirtyRectangleGrowsAndStopsAtThePicturesEdges()
 		{
-			using (Editor editor = WithLayers("Water"))
+			using (Editor editor = LayerTests.WithLayers("Water"))
 			{
 				editor.Get<BrushDialog>("BDialog").vcBrushSize.Value = 10;
 				editor.Get<ToolStripButton>("bnEraser").Checked = true;
@@ -131,7 +123,7 @@ namespace Tests.ArtWaver
 		[Fact]
 		public void MaskDisplayToggles()
 		{
-			using (Editor editor = WithLayers("Water"))
+			using (Editor editor = LayerTests.WithLayers("Water"))
 			{
 				editor.Call("bnMaskVisible_Click", null, null);
 				Assert.False(Module1.aip(editor.Scene));
@@ -143,7 +135,7 @@ namespace Tests.ArtWaver
 		[Fact]
 		public void ClearFillAndCopyUndoExactly()
 		{
-			using (Editor editor = WithLayers("Water", "Fire"))
+			using (Editor editor = LayerTests.WithLayers("Water", "Fire"))
 			{
 				editor.Call("bnClearMask_Click", null, null);
 				Assert.Equal(0, Grey(editor, 1, 5, 5));
@@ -166,7 +158,7 @@ namespace Tests.ArtWaver
 		[Fact]
 		public void LoadedMaskComesFromACopyThatGoesWithItsStep()
 		{
-			using (Editor editor = WithLayers("Water"))
+			using (Editor editor = LayerTests.WithLayers("Water"))
 			{
 				string file = Path.Combine(Path.GetTempPath(), "aw-mask.png");
 				using (Bitmap b = new Bitmap(16, 16))
@@ -197,7 +189,7 @@ namespace Tests.ArtWaver
 		[Fact]
 		public void FastMasksAreListedAndLoaded()
 		{
-			using (Editor editor = WithLayers("Water"))
+			using (Editor editor = LayerTests.WithLayers("Water"))
 			{
 				ToolStripSplitButton fast = editor.Get<ToolStripSplitButton>("fastMask");
 				Assert.Contains(fast.DropDownItems.Cast<ToolStripItem>(), i => i.Text == "circle.jpg" && i.Image.Width == 30);
@@ -215,7 +207,7 @@ namespace Tests.ArtWaver
 		[Fact]
 		public void ExportedMaskIsTheLayersMaskInTheFormatItsNameSays()
 		{
-			using (Editor editor = WithLayers("Water"))
+			using (Editor editor = LayerTests.WithLayers("Water"))
 			{
 				editor.Call("bnClearMask_Click", null, null);
 				string file = Path.Combine(Path.GetTempPath(), "aw-mask-export.gif");

@@ -25,9 +25,7 @@ namespace Tests.ArtWaver
 		/// </summary>
 		static Editor Project()
 		{
-			Editor editor = LayerTests.WithPicture();
-			foreach (string filter in new[] { "Water", "Fire", "Fog" })
-				LayerTests.AddLayer(editor, filter, (int)Module1.aiy(editor.Scene));
+			Editor editor = LayerTests.WithLayers("Water", "Fire", "Fog");
 			LayerList list = editor.Get<LayerList>("lbLayers");
 			((vec1editor)editor.Get<Control>("plEditor").Controls["valCtrl1"]).Value = 0.35;
 			list.SelectedIndex = 1;
