@@ -11,7 +11,7 @@ internal partial class Module1
     /// End iterator: the container at +0, the end pointer at +4. A begin pointer past the end is
     /// reported as invalid.
     /// </summary>
-    internal static unsafe cn* adm(ce* self, cn* dest)
+    internal static unsafe cn* LayerVectorEnd(ce* self, cn* dest)
     {
         eLayer* layer = (eLayer*)(*(int*)((byte*)self + 8));
         *(int*)dest = 0;
@@ -25,11 +25,11 @@ internal partial class Module1
     }
 
     /// <summary>
-    /// Returns the time since the previous call to ads and stores the new count at +8, so
+    /// Returns the time since the previous call to TimerLap and stores the new count at +8, so
     /// successive calls give lap times. The double at +0 turns counter ticks into time units, and
     /// +16 is scratch space for the raw count.
     /// </summary>
-    internal static unsafe double ads(sQPFTimer* self)
+    internal static unsafe double TimerLap(sQPFTimer* self)
     {
         long lp;
         sQPFTimer* _lp = (sQPFTimer*)((byte*)self + 16);
@@ -43,10 +43,10 @@ internal partial class Module1
     }
 
     /// <summary>
-    /// Absolute time since the counter's origin. Unlike ads, it leaves the stored count at +8
+    /// Absolute time since the counter's origin. Unlike TimerLap, it leaves the stored count at +8
     /// untouched, so it does not disturb lap timing.
     /// </summary>
-    internal static unsafe double adt(sQPFTimer* self)
+    internal static unsafe double TimerNow(sQPFTimer* self)
     {
         sQPFTimer* lp = (sQPFTimer*)((byte*)self + 16);
         QueryPerformanceCounter((_LARGE_INTEGER*)lp);
@@ -54,7 +54,7 @@ internal partial class Module1
     }
 
     [SpecialName]
-    internal static unsafe SizeF* aea(SizeF* self, SizeF* size)
+    internal static unsafe SizeF* AssignSizeF(SizeF* self, SizeF* size)
     {
         *(float*)self = *(float*)size;
         *(float*)((byte*)self + 4) = *(float*)((byte*)size + 4);
@@ -62,7 +62,7 @@ internal partial class Module1
     }
 
     [SpecialName]
-    internal static unsafe Size* aeb(Size* self, Size* size)
+    internal static unsafe Size* AssignSize(Size* self, Size* size)
     {
         *(int*)self = *(int*)size;
         *(int*)((byte*)self + 4) = *(int*)((byte*)size + 4);
@@ -70,7 +70,7 @@ internal partial class Module1
     }
 
     [SpecialName]
-    internal static unsafe PointF* aec(PointF* self, PointF* point)
+    internal static unsafe PointF* AssignPointF(PointF* self, PointF* point)
     {
         *(float*)self = *(float*)point;
         *(float*)((byte*)self + 4) = *(float*)((byte*)point + 4);
@@ -78,7 +78,7 @@ internal partial class Module1
     }
 
     [SpecialName]
-    internal static unsafe Point* aed(Point* self, Point* point)
+    internal static unsafe Point* AssignPoint(Point* self, Point* point)
     {
         *(int*)self = *(int*)point;
         *(int*)((byte*)self + 4) = *(int*)((byte*)point + 4);
@@ -90,14 +90,14 @@ internal partial class Module1
     /// records the failure.
     /// </summary>
     [SpecialName]
-    internal static unsafe StringFormat* aee(StringFormat* self, StringFormat* source)
+    internal static unsafe StringFormat* CopyStringFormat(StringFormat* self, StringFormat* source)
     {
         *(int*)self = 0;
         *(int*)((byte*)self + 4) = (int)GdipCloneStringFormat((GpStringFormat*)*(int*)source, (GpStringFormat**)self);
         return self;
     }
 
-    internal static unsafe void aeg(GraphicsPath* self, GpPath* nativePath)
+    internal static unsafe void SetNativePath(GraphicsPath* self, GpPath* nativePath)
     {
         *(int*)self = (int)nativePath;
     }
@@ -106,7 +106,7 @@ internal partial class Module1
     /// Only a non-zero status is recorded at +4, so a later success does not clear an earlier
     /// error.
     /// </summary>
-    internal static unsafe Status aeh(GraphicsPath* self, Status status)
+    internal static unsafe Status SetPathStatus(GraphicsPath* self, Status status)
     {
         if ((int)status != 0)
         {
@@ -117,7 +117,7 @@ internal partial class Module1
     }
 
     [SpecialName]
-    internal static unsafe ea* aek(ea* self, ea* other)
+    internal static unsafe ea* CopyAllocator(ea* self, ea* other)
     {
         return self;
     }
@@ -126,9 +126,9 @@ internal partial class Module1
     /// Bit 0 of flags decides whether the memory is freed after the destructor has run. Without it,
     /// only the destructor runs.
     /// </summary>
-    internal static unsafe void* ael(w* self, uint flags)
+    internal static unsafe void* DeletingDestructor(w* self, uint flags)
     {
-        bbx(self);
+        DestroyWideString(self);
         if ((flags & 1) != 0)
         {
             delete((void*)self);
@@ -136,9 +136,9 @@ internal partial class Module1
         return self;
     }
 
-    internal static unsafe void* aem(ad* self, uint flags)
+    internal static unsafe void* DeletingDestructor(ad* self, uint flags)
     {
-        agk(self);
+        DestroyMap(self);
         if ((flags & 1) != 0)
         {
             delete((void*)self);
@@ -146,17 +146,17 @@ internal partial class Module1
         return self;
     }
 
-    internal static unsafe aa* aep(eh._Node* _Pnode)
+    internal static unsafe aa* MapNodeKey(eh._Node* _Pnode)
     {
         return (aa*)((byte*)_Pnode + 12);
     }
 
     /// <summary>
-    /// The node comes from aey. The iterator's container is set only after the null check.
+    /// The node comes from FindMapNode. The iterator's container is set only after the null check.
     /// </summary>
-    internal static unsafe ag.iterator* aer(ag* self, ag.iterator* dest, aa* _Keyval)
+    internal static unsafe ag.iterator* MapFind(ag* self, ag.iterator* dest, aa* _Keyval)
     {
-        eh._Node* _Node = aey(self, _Keyval);
+        eh._Node* _Node = FindMapNode(self, _Keyval);
         *(int*)dest = 0;
         *(int*)((byte*)dest + 4) = (int)_Node;
         if (self == null)
@@ -168,69 +168,69 @@ internal partial class Module1
     }
 
     [return: MarshalAs(UnmanagedType.U1)]
-    internal static unsafe bool aes(ah* self, aa* _Left, aa* _Right)
+    internal static unsafe bool MapKeyLess(ah* self, aa* _Left, aa* _Right)
     {
-        return bch(_Left, _Right);
+        return NarrowStringLess(_Left, _Right);
     }
 
-    internal static unsafe eq* aev(eh._Node* _Pnode)
+    internal static unsafe eq* MapNodePair(eh._Node* _Pnode)
     {
         return (eq*)((byte*)_Pnode + 12);
     }
 
-    internal static unsafe uint aew(ag* self)
+    internal static unsafe uint MapSize(ag* self)
     {
         return (uint)(*(int*)((byte*)self + 8));
     }
 
-    internal static unsafe aa* aez(eq* _Val)
+    internal static unsafe aa* PairKey(eq* _Val)
     {
         return (aa*)_Val;
     }
 
-    internal static unsafe ag.iterator* afa(ag.iterator* self)
+    internal static unsafe ag.iterator* ConstructMapIterator(ag.iterator* self)
     {
         *(int*)self = 0;
         *(int*)((byte*)self + 4) = 0;
         return self;
     }
 
-    internal static unsafe ag.iterator* afb(ag.iterator* self)
+    internal static unsafe ag.iterator* IncrementMapIterator(ag.iterator* self)
     {
-        afj((ag.const_iterator*)self);
+        MapIteratorNext((ag.const_iterator*)self);
         return self;
     }
 
-    internal static unsafe uint afd(ag* self)
+    internal static unsafe uint MapMaxSize(ag* self)
     {
         return 97612893u;
     }
 
-    internal static unsafe ag.const_iterator* aff(ag.const_iterator* self)
+    internal static unsafe ag.const_iterator* ConstructMapConstIterator(ag.const_iterator* self)
     {
         *(int*)self = 0;
         *(int*)((byte*)self + 4) = 0;
         return self;
     }
 
-    internal static unsafe ag.const_iterator* afg(ag.const_iterator* self)
+    internal static unsafe ag.const_iterator* IncrementMapIterator(ag.const_iterator* self)
     {
-        afj(self);
+        MapIteratorNext(self);
         return self;
     }
 
-    internal static unsafe uint afi(ea* self)
+    internal static unsafe uint AllocatorMaxSize(ea* self)
     {
         return 97612893u;
     }
 
-    internal static unsafe eo* afm(eo* self)
+    internal static unsafe eo* ClearIteratorBase(eo* self)
     {
         *(int*)self = 0;
         return self;
     }
 
-    internal static unsafe void afn(ej* self, eh._Node* _Ptr, uint count)
+    internal static unsafe void DeallocateElements(ej* self, eh._Node* _Ptr, uint count)
     {
         delete((void*)_Ptr);
     }
@@ -244,27 +244,27 @@ internal partial class Module1
         return _Where;
     }
 
-    internal static unsafe eh._Node** afs(eh._Node* _Pnode)
+    internal static unsafe eh._Node** MapNodeParentLink(eh._Node* _Pnode)
     {
         return (eh._Node**)((byte*)_Pnode + 4);
     }
 
-    internal static unsafe sbyte* aft(eh._Node* _Pnode)
+    internal static unsafe sbyte* MapNodeColor(eh._Node* _Pnode)
     {
         return (sbyte*)((byte*)_Pnode + 56);
     }
 
-    internal static unsafe eh._Node** afu(ag* self)
+    internal static unsafe eh._Node** MapLeftmost(ag* self)
     {
         return (eh._Node**)(*(int*)((byte*)self + 4));
     }
 
-    internal static unsafe eh._Node** afv(eh._Node* _Pnode)
+    internal static unsafe eh._Node** MapNodeLeftLink(eh._Node* _Pnode)
     {
         return (eh._Node**)_Pnode;
     }
 
-    internal static unsafe eh._Node** afw(ag* self)
+    internal static unsafe eh._Node** MapRoot(ag* self)
     {
         return (eh._Node**)(*(int*)((byte*)self + 4) + 4);
     }
@@ -272,7 +272,7 @@ internal partial class Module1
     /// <summary>
     /// The node is stored before the container check, and the container is stored after it.
     /// </summary>
-    internal static unsafe ag.iterator* afa(ag.iterator* self, eh._Node* _Pnode, ag* _Plist)
+    internal static unsafe ag.iterator* ConstructMapIterator(ag.iterator* self, eh._Node* _Pnode, ag* _Plist)
     {
         *(int*)self = 0;
         *(int*)((byte*)self + 4) = (int)_Pnode;
@@ -284,7 +284,7 @@ internal partial class Module1
         return self;
     }
 
-    internal static unsafe ag.const_iterator* aff(ag.const_iterator* self, eh._Node* _Pnode, ag* _Plist)
+    internal static unsafe ag.const_iterator* ConstructMapConstIterator(ag.const_iterator* self, eh._Node* _Pnode, ag* _Plist)
     {
         *(int*)self = 0;
         *(int*)((byte*)self + 4) = (int)_Pnode;
@@ -296,27 +296,27 @@ internal partial class Module1
         return self;
     }
 
-    internal static unsafe eh._Node** afx(eh._Node* _Pnode)
+    internal static unsafe eh._Node** MapNodeRightLink(eh._Node* _Pnode)
     {
         return (eh._Node**)((byte*)_Pnode + 8);
     }
 
-    internal static unsafe sbyte* afy(eh._Node* _Pnode)
+    internal static unsafe sbyte* MapNodeIsNil(eh._Node* _Pnode)
     {
         return (sbyte*)((byte*)_Pnode + 57);
     }
 
-    internal static unsafe eh._Node** afz(ag* self)
+    internal static unsafe eh._Node** MapRightmost(ag* self)
     {
         return (eh._Node**)(*(int*)((byte*)self + 4) + 8);
     }
 
-    internal static unsafe void aga(eq* self)
+    internal static unsafe void DestroyPair(eq* self)
     {
-        bcc((aa*)self);
+        DestroyNarrowString((aa*)self);
     }
 
-    internal static unsafe eh._Node* agb(ag.const_iterator* self)
+    internal static unsafe eh._Node* MapIteratorNode(ag.const_iterator* self)
     {
         return (eh._Node*)(*(int*)((byte*)self + 4));
     }
@@ -326,7 +326,7 @@ internal partial class Module1
     /// raises an invalid-parameter report before the node pointers are compared.
     /// </summary>
     [return: MarshalAs(UnmanagedType.U1)]
-    internal static unsafe bool agc(ag.const_iterator* self, ag.const_iterator* _Right)
+    internal static unsafe bool MapIteratorEqual(ag.const_iterator* self, ag.const_iterator* _Right)
     {
         uint num = (uint)(*(int*)self);
         if (num == 0 || (int)num != *(int*)_Right)
@@ -337,7 +337,7 @@ internal partial class Module1
     }
 
     [return: MarshalAs(UnmanagedType.U1)]
-    internal static unsafe bool agd(ag.const_iterator* self, ag.const_iterator* _Right)
+    internal static unsafe bool MapIteratorNotEqual(ag.const_iterator* self, ag.const_iterator* _Right)
     {
         uint num = (uint)(*(int*)self);
         if (num == 0 || (int)num != *(int*)_Right)
@@ -347,19 +347,19 @@ internal partial class Module1
         return *(int*)((byte*)self + 4) != *(int*)((byte*)_Right + 4);
     }
 
-    internal static unsafe ag.iterator* age(ag.iterator* self)
+    internal static unsafe ag.iterator* DecrementMapIterator(ag.iterator* self)
     {
-        agg((ag.const_iterator*)self);
+        MapIteratorPrevious((ag.const_iterator*)self);
         return self;
     }
 
-    internal static unsafe ag.const_iterator* agf(ag.const_iterator* self)
+    internal static unsafe ag.const_iterator* DecrementMapIterator(ag.const_iterator* self)
     {
-        agg(self);
+        MapIteratorPrevious(self);
         return self;
     }
 
-    internal static unsafe ag.iterator* agi(ag* self, ag.iterator* dest)
+    internal static unsafe ag.iterator* MapEnd(ag* self, ag.iterator* dest)
     {
         *(int*)((byte*)dest + 4) = *(int*)((byte*)self + 4);
         *(int*)dest = (int)self;
@@ -372,7 +372,7 @@ internal partial class Module1
     /// read before the node is destroyed and deleted. Nodes with the flag at +57 set mark the end
     /// and are never freed.
     /// </summary>
-    internal static unsafe void agp(ag* self, eh._Node* _Rootnode)
+    internal static unsafe void EraseMapSubtree(ag* self, eh._Node* _Rootnode)
     {
         eh._Node* ptr = _Rootnode;
         if (*(sbyte*)((byte*)_Rootnode + 57) == 0)
@@ -380,9 +380,9 @@ internal partial class Module1
             ag* plist = (ag*)((byte*)self + 1);
             do
             {
-                agp(self, (eh._Node*)(*(int*)((byte*)ptr + 8)));
+                EraseMapSubtree(self, (eh._Node*)(*(int*)((byte*)ptr + 8)));
                 ptr = (eh._Node*)(*(int*)ptr);
-                agq((ej*)plist, _Rootnode);
+                DestroyMapNode((ej*)plist, _Rootnode);
                 delete((void*)_Rootnode);
                 _Rootnode = ptr;
             }
@@ -390,22 +390,22 @@ internal partial class Module1
         }
     }
 
-    internal static unsafe void agq(ej* self, eh._Node* _Ptr)
+    internal static unsafe void DestroyMapNode(ej* self, eh._Node* _Ptr)
     {
         eq* ptr = (eq*)((byte*)_Ptr + 12);
-        bcc((aa*)ptr);
+        DestroyNarrowString((aa*)ptr);
     }
 
-    internal static unsafe void agr(eh._Node* _Ptr)
+    internal static unsafe void DestroyMapNode(eh._Node* _Ptr)
     {
         eq* ptr = (eq*)((byte*)_Ptr + 12);
-        bcc((aa*)ptr);
+        DestroyNarrowString((aa*)ptr);
     }
 
-    internal static unsafe void* ags(eh._Node* self, uint flags)
+    internal static unsafe void* DeletingDestructor(eh._Node* self, uint flags)
     {
         eq* ptr = (eq*)((byte*)self + 12);
-        bcc((aa*)ptr);
+        DestroyNarrowString((aa*)ptr);
         if ((flags & 1) != 0)
         {
             delete((void*)self);
@@ -413,24 +413,24 @@ internal partial class Module1
         return self;
     }
 
-    internal static unsafe void agt(eh._Node* self)
+    internal static unsafe void MapNodeDestructor(eh._Node* self)
     {
         eq* ptr = (eq*)((byte*)self + 12);
-        bcc((aa*)ptr);
+        DestroyNarrowString((aa*)ptr);
     }
 
-    internal static unsafe void agu(sbyte* _Left, sbyte* _Right)
+    internal static unsafe void SwapBytes(sbyte* _Left, sbyte* _Right)
     {
         sbyte tmp = *_Left;
         *_Left = *_Right;
         *_Right = tmp;
     }
 
-    internal static unsafe void agv(ek* self, eh._Node** _Ptr)
+    internal static unsafe void DestroyNodePointer(ek* self, eh._Node** _Ptr)
     {
     }
 
-    internal static unsafe void agw(eh._Node** _Ptr)
+    internal static unsafe void DestroyNodePointer(eh._Node** _Ptr)
     {
     }
 
@@ -439,10 +439,10 @@ internal partial class Module1
     /// itself, with its +57 flag set, and a count at +8 of zero. Other code stops at nodes with
     /// that flag.
     /// </summary>
-    internal static unsafe ag* agy(ag* self, ah* _Parg, ea* _Al)
+    internal static unsafe ag* ConstructMapTree(ag* self, ah* _Parg, ea* _Al)
     {
         ah parg = *_Parg;
-        eh._Node* head = afe(self);
+        eh._Node* head = NewMapNode(self);
         *(int*)((byte*)self + 4) = (int)head;
         *(sbyte*)((byte*)head + 57) = 1;
         *(int*)((byte*)head + 4) = (int)head;
@@ -452,40 +452,40 @@ internal partial class Module1
         return self;
     }
 
-    internal static unsafe ei* agz(ei* self, ah* _Parg, ea* _Al)
+    internal static unsafe ei* ConstructMapTree(ei* self, ah* _Parg, ea* _Al)
     {
         ah parg = *_Parg;
         return self;
     }
 
-    internal static unsafe em* aha(em* self, ah* _Parg, ea* _Al)
+    internal static unsafe em* ConstructMapTree(em* self, ah* _Parg, ea* _Al)
     {
         ah parg = *_Parg;
         return self;
     }
 
-    internal static unsafe eh* ahb(eh* self, ah* _Parg, ea* _Al)
+    internal static unsafe eh* ConstructMapTree(eh* self, ah* _Parg, ea* _Al)
     {
         ah parg = *_Parg;
         return self;
     }
 
-    internal static unsafe ep* ahc(ep* self, ah _Parg)
+    internal static unsafe ep* ConstructMapTree(ep* self, ah _Parg)
     {
         return self;
     }
 
-    internal static unsafe ej* ahd(ej* self, ea* other)
+    internal static unsafe ej* CopyAllocator(ej* self, ea* other)
     {
         return self;
     }
 
-    internal static unsafe ek* ahe(ek* self, ea* other)
+    internal static unsafe ek* CopyAllocator(ek* self, ea* other)
     {
         return self;
     }
 
-    internal static unsafe void ahg(ek* self, eh._Node** _Ptr, eh._Node** _Val)
+    internal static unsafe void ConstructNodePointer(ek* self, eh._Node** _Ptr, eh._Node** _Val)
     {
         if (_Ptr != null)
         {
@@ -493,7 +493,7 @@ internal partial class Module1
         }
     }
 
-    internal static unsafe void ahh(eh._Node** _Ptr, eh._Node** _Val)
+    internal static unsafe void ConstructNodePointer(eh._Node** _Ptr, eh._Node** _Val)
     {
         if (_Ptr != null)
         {
@@ -501,12 +501,12 @@ internal partial class Module1
         }
     }
 
-    internal static unsafe ea* aek(ea* self)
+    internal static unsafe ea* CopyAllocator(ea* self)
     {
         return self;
     }
 
-    internal static unsafe SWFBlock_s* ahi(SWFBlock* self)
+    internal static unsafe SWFBlock_s* GetBlock(SWFBlock* self)
     {
         return null;
     }
@@ -515,12 +515,12 @@ internal partial class Module1
     /// The Ming movie handle sits at +4 of the wrapper. Every movie call passes that handle, not
     /// the wrapper.
     /// </summary>
-    internal static unsafe void ahs(SWFMovie* self, float rate)
+    internal static unsafe void MovieSetRate(SWFMovie* self, float rate)
     {
         SWFMovie_setRate((SWFMovie_s*)*(int*)((byte*)self + 4), rate);
     }
 
-    internal static unsafe void aht(SWFMovie* self, float x, float y)
+    internal static unsafe void MovieSetDimension(SWFMovie* self, float x, float y)
     {
         SWFMovie_setDimension((SWFMovie_s*)*(int*)((byte*)self + 4), x, y);
     }
@@ -528,12 +528,12 @@ internal partial class Module1
     /// <summary>
     /// The sound stream wrapper also keeps its Ming handle at +4.
     /// </summary>
-    internal static unsafe void ahu(SWFMovie* self, SWFSoundStream* sound)
+    internal static unsafe void MovieSetSoundStream(SWFMovie* self, SWFSoundStream* sound)
     {
         SWFMovie_setSoundStream((SWFMovie_s*)*(int*)((byte*)self + 4), (SWFSoundStream_s*)*(int*)((byte*)sound + 4));
     }
 
-    internal static unsafe void ahw(SWFMovie* self)
+    internal static unsafe void MovieNextFrame(SWFMovie* self)
     {
         SWFMovie_nextFrame((SWFMovie_s*)*(int*)((byte*)self + 4));
     }
@@ -543,7 +543,7 @@ internal partial class Module1
     /// the previous level is put back afterwards; later saves elsewhere keep their own level. The
     /// value returned is whatever SWFMovie_save returns.
     /// </summary>
-    internal static unsafe int ahx(SWFMovie* self, char* filename, int level)
+    internal static unsafe int MovieSave(SWFMovie* self, char* filename, int level)
     {
         int currLevel = Ming_setSWFCompression(level);
         int blockSize = (int)SWFMovie_save((SWFMovie_s*)*(int*)((byte*)self + 4), filename);
@@ -551,7 +551,7 @@ internal partial class Module1
         return blockSize;
     }
 
-    internal static unsafe SWFBlock_s* ahz(SWFBitmap* self)
+    internal static unsafe SWFBlock_s* GetBlock(SWFBitmap* self)
     {
         return (SWFBlock_s*)(*(int*)((byte*)self + 4));
     }
@@ -560,7 +560,7 @@ internal partial class Module1
     /// Largest power of two not above x. Example: 5 doubles through 2, 4, 8 and stops at 8,
     /// returning 4; 8 returns 8. x = 0 skips the loop and returns 0.
     /// </summary>
-    internal unsafe static uint aif(uint x)
+    internal unsafe static uint FloorPowerOfTwo(uint x)
     {
         uint result = 1;
 
@@ -581,7 +581,7 @@ internal partial class Module1
     /// bit. Example: 5 becomes 4, then 7, then 8; 8 stays 8. x = 0 wraps to 0xFFFFFFFF and then
     /// back to 0, and any x above 2^31 also gives 0.
     /// </summary>
-    internal unsafe static uint aig(uint x)
+    internal unsafe static uint CeilPowerOfTwo(uint x)
     {
         uint result = x - 1;
         result |= (result >> 1);
@@ -592,11 +592,11 @@ internal partial class Module1
     }
 
     /// <summary>
-    /// GDI+ is started only by the first live helper and stopped by the last one (aii), counted in
+    /// GDI+ is started only by the first live helper and stopped by the last one (DestroyGdiplusHelper), counted in
     /// tq. The four fields written first are the startup input: version 1, then no debug callback
     /// and both suppress flags off.
     /// </summary>
-    internal static unsafe gdiplus_helper* aih(gdiplus_helper* self)
+    internal static unsafe gdiplus_helper* ConstructGdiplusHelper(gdiplus_helper* self)
     {
         *(int*)self = 1;
         *(int*)((byte*)self + 4) = 0;
@@ -604,14 +604,14 @@ internal partial class Module1
         *(int*)((byte*)self + 12) = 0;
         if (tq == 0)
         {
-            // The startup token is written at +16 and read back by aii for GdiplusShutdown.
+            // The startup token is written at +16 and read back by DestroyGdiplusHelper for GdiplusShutdown.
             GdiplusStartup((uint*)((byte*)self + 16), (GdiplusStartupInput*)self, null);
         }
         tq++;
         return self;
     }
 
-    internal static unsafe void aii(gdiplus_helper* self)
+    internal static unsafe void DestroyGdiplusHelper(gdiplus_helper* self)
     {
         tq--;
         if (tq == 0)
@@ -621,13 +621,13 @@ internal partial class Module1
     }
 
     [return: MarshalAs(UnmanagedType.U1)]
-    internal static unsafe bool aip(CScene* self)
+    internal static unsafe bool IsMaskShown(CScene* self)
     {
         return *(int*)((byte*)self + 192) > 0;
     }
 
     [return: MarshalAs(UnmanagedType.U1)]
-    internal static unsafe bool aiq(CScene* self)
+    internal static unsafe bool IsEngineReady(CScene* self)
     {
         int value;
         if (0 == *(int*)((byte*)self + 112))
@@ -647,7 +647,7 @@ internal partial class Module1
     /// a 400x300 scene at 100 gives 200, 150, 600, 450. When the scaled scene is larger than the
     /// view, left and top go negative.
     /// </summary>
-    internal static unsafe void aiv(CScene* self, uint Width, uint Height)
+    internal static unsafe void CenterView(CScene* self, uint Width, uint Height)
     {
         float l;
         float t;
@@ -668,7 +668,7 @@ internal partial class Module1
     /// Layer count. The layer vector starts at +8 in the scene, and each layer is 52 bytes. A null
     /// begin means no layers.
     /// </summary>
-    internal static unsafe uint aiy(CScene* self)
+    internal static unsafe uint LayerCount(CScene* self)
     {
         uint result = (uint)(*(int*)((byte*)self + 8 + 4));
         int result2;
@@ -685,9 +685,9 @@ internal partial class Module1
 
     /// <summary>
     /// An index out of range raises an invalid-parameter report. The +8 inside the chosen 52-byte
-    /// layer is what bcg receives.
+    /// layer is what AssignWideString receives.
     /// </summary>
-    internal static unsafe void aje(CScene* self, uint index, w* name)
+    internal static unsafe void SetLayerName(CScene* self, uint index, w* name)
     {
         bool inRange = false;
         uint result = (uint)(*(int*)((byte*)self + 8 + 4));
@@ -700,14 +700,14 @@ internal partial class Module1
         {
             _invalid_parameter_noinfo();
         }
-        bcg((int)(index * 52) + *(int*)((byte*)self + 8 + 4) + 8, name);
+        AssignWideString((int)(index * 52) + *(int*)((byte*)self + 8 + 4) + 8, name);
     }
 
     /// <summary>
-    /// Same bounds check as aje. The four floats found through aen at +36 in the layer are copied
+    /// Same bounds check as SetLayerName. The four floats found through MapValueAt at +36 in the layer are copied
     /// into dest, so the caller does not keep a pointer into the layer.
     /// </summary>
-    internal static unsafe sVector4* ajh(CScene* self, sVector4* dest, uint layer_index, aa* name)
+    internal static unsafe sVector4* GetLayerParam(CScene* self, sVector4* dest, uint layer_index, aa* name)
     {
         sVector4* voidPtr;
         bool inRange = false;
@@ -721,7 +721,7 @@ internal partial class Module1
         {
             _invalid_parameter_noinfo();
         }
-        voidPtr = aen((int)(layer_index * 52) + *(int*)((byte*)self + 8 + 4) + 36, name);
+        voidPtr = MapValueAt((int)(layer_index * 52) + *(int*)((byte*)self + 8 + 4) + 36, name);
         *(float*)dest = *(float*)voidPtr;
         *(float*)((byte*)dest + 4) = *(float*)((byte*)voidPtr + 4);
         *(float*)((byte*)dest + 8) = *(float*)((byte*)voidPtr + 8);
@@ -730,9 +730,9 @@ internal partial class Module1
     }
 
     [SpecialName]
-    internal unsafe static ad* agx(ad* self, ad* other)
+    internal unsafe static ad* ConstructMap(ad* self, ad* other)
     {
-        agy((ag*)self, (ah*)other, (ea*)other);
+        ConstructMapTree((ag*)self, (ah*)other, (ea*)other);
         return self;
     }
 
@@ -740,7 +740,7 @@ internal partial class Module1
     /// A value of -1 at +32 reads as false; any other value reads as true.
     /// </summary>
     [return: MarshalAs(UnmanagedType.U1)]
-    internal static unsafe bool ajs(CScene* self)
+    internal static unsafe bool HasPicture(CScene* self)
     {
         bool result;
         if (*(int*)((byte*)self + 32) != -1)
@@ -766,7 +766,7 @@ internal partial class Module1
     /// The native graphics object is always deleted. The wrapper itself goes back through GdipFree
     /// only when bit 0 of flags is set.
     /// </summary>
-    internal static unsafe void* aki(Gdiplus.Graphics* self, uint flags)
+    internal static unsafe void* DeletingDestructor(Gdiplus.Graphics* self, uint flags)
     {
         GdipDeleteGraphics((GpGraphics*)*(int*)self);
         if ((flags & 1) != 0)
@@ -776,7 +776,7 @@ internal partial class Module1
         return self;
     }
 
-    internal static unsafe gr* akm(gr* self)
+    internal static unsafe gr* ConstructWideStringVector(gr* self)
     {
         *(int*)((byte*)self + 4) = 0;
         *(int*)((byte*)self + 8) = 0;
@@ -784,9 +784,9 @@ internal partial class Module1
         return self;
     }
 
-    internal static unsafe void akn(gr* self)
+    internal static unsafe void DestroyWideStringVector(gr* self)
     {
-        alo(self);
+        TidyWideStringVector(self);
     }
 
     /// <summary>
@@ -794,7 +794,7 @@ internal partial class Module1
     /// just clears. Otherwise there are three cases, from cheapest to dearest: the source fits in
     /// the current size, fits in the capacity, or needs a fresh block.
     /// </summary>
-    internal static unsafe gr* ako(gr* self, gr* _Right)
+    internal static unsafe gr* AssignWideStringVector(gr* self, gr* _Right)
     {
         if (self != _Right)
         {
@@ -808,7 +808,7 @@ internal partial class Module1
             }
             if (n == 0)
             {
-                all(self);
+                ClearWideStringVector(self);
             }
             else
             {
@@ -826,13 +826,13 @@ internal partial class Module1
                 // surplus elements left between the new end and the old end.
                 if ((uint)n <= (uint)size)
                 {
-                    w* first = any(_Left, rightLast, b);
+                    w* first = AssignWideStrings(_Left, rightLast, b);
                     w* t = (w*)(*(int*)((byte*)self + 8));
                     if (first != t)
                     {
                         do
                         {
-                            bbx(first);
+                            DestroyWideString(first);
                             first = (w*)((byte*)first + 28);
                         }
                         while (first != t);
@@ -865,9 +865,9 @@ internal partial class Module1
                     // 5 with a 4-element source means 2 copies and 2 constructions.
                     if ((uint)n <= (uint)capacity)
                     {
-                        w* last = (w*)(alj(self) * 28u + _Left);
-                        any(_Left, last, b);
-                        *(int*)((byte*)self + 8) = (int)anz(self, last, *(int*)((byte*)_Right + 8), *(int*)((byte*)self + 8));
+                        w* last = (w*)(WideStringVectorSize(self) * 28u + _Left);
+                        AssignWideStrings(_Left, last, b);
+                        *(int*)((byte*)self + 8) = (int)ConstructWideStrings(self, last, *(int*)((byte*)_Right + 8), *(int*)((byte*)self + 8));
                     }
                     else
                     {
@@ -881,18 +881,18 @@ internal partial class Module1
                             {
                                 do
                                 {
-                                    bbx(item);
+                                    DestroyWideString(item);
                                     item = (w*)((byte*)item + 28);
                                 }
                                 while (item != end);
                             }
                             delete((void*)(*(int*)((byte*)self + 4)));
                         }
-                        // alm allocates exactly the source count, so the capacity after this
+                        // AllocateWideStringVector allocates exactly the source count, so the capacity after this
                         // equals the size.
-                        if (alm(self, alj(_Right)))
+                        if (AllocateWideStringVector(self, WideStringVectorSize(_Right)))
                         {
-                            *(int*)((byte*)self + 8) = (int)anz(self, *(int*)((byte*)_Right + 4), *(int*)((byte*)_Right + 8), *(int*)((byte*)self + 4));
+                            *(int*)((byte*)self + 8) = (int)ConstructWideStrings(self, *(int*)((byte*)_Right + 4), *(int*)((byte*)_Right + 8), *(int*)((byte*)self + 4));
                         }
                     }
                 }
@@ -902,9 +902,9 @@ internal partial class Module1
     }
 
     /// <summary>
-    /// Begin iterator; the same begin-not-after-end check as adm.
+    /// Begin iterator; the same begin-not-after-end check as LayerVectorEnd.
     /// </summary>
-    internal static unsafe gq* akp(gr* self, gq* dest)
+    internal static unsafe gq* WideStringVectorBegin(gr* self, gq* dest)
     {
         w* first = (w*)(*(int*)((byte*)self + 4));
         *(int*)dest = 0;
@@ -917,7 +917,7 @@ internal partial class Module1
         return dest;
     }
 
-    internal static unsafe gq* akq(gr* self, gq* dest)
+    internal static unsafe gq* WideStringVectorEnd(gr* self, gq* dest)
     {
         w* first = (w*)(*(int*)((byte*)self + 8));
         *(int*)dest = 0;
@@ -930,7 +930,7 @@ internal partial class Module1
         return dest;
     }
 
-    internal static unsafe ce* aks(ce* self)
+    internal static unsafe ce* ConstructLayerVector(ce* self)
     {
         *(int*)((byte*)self + 4) = 0;
         *(int*)((byte*)self + 8) = 0;
@@ -938,16 +938,16 @@ internal partial class Module1
         return self;
     }
 
-    internal static unsafe void akt(ce* self)
+    internal static unsafe void DestroyLayerVector(ce* self)
     {
-        alz(self);
+        TidyLayerVector(self);
     }
 
     /// <summary>
     /// Empty when no block exists or when begin equals end.
     /// </summary>
     [return: MarshalAs(UnmanagedType.U1)]
-    internal static unsafe bool aku(ce* self)
+    internal static unsafe bool IsLayerVectorEmpty(ce* self)
     {
         int result;
         uint count = (uint)(*(int*)((byte*)self + 4));
@@ -966,7 +966,7 @@ internal partial class Module1
     /// Same bounds check as the scene accessors. It returns the address of the element inside the
     /// vector, which stays valid only while the vector is not reallocated.
     /// </summary>
-    internal static unsafe eLayer* bgq(ce* self, uint _Pos)
+    internal static unsafe eLayer* LayerVectorAt(ce* self, uint _Pos)
     {
         bool inRange = false;
         uint count = (uint)(*(int*)((byte*)self + 4));
@@ -982,18 +982,18 @@ internal partial class Module1
         return (eLayer*)((int)(_Pos * 52) + *(int*)((byte*)self + 4));
     }
 
-    internal static unsafe ha* ala(ha* self, IEffect* ptr)
+    internal static unsafe ha* ConstructEffectPointer(ha* self, IEffect* ptr)
     {
         *(int*)self = (int)ptr;
         return self;
     }
 
-    internal static unsafe IEffect* alc(ha* self)
+    internal static unsafe IEffect* GetEffect(ha* self)
     {
         return (IEffect*)(*(int*)self);
     }
 
-    internal static unsafe hb* ald(hb* self)
+    internal static unsafe hb* ConstructDisplayItemVector(hb* self)
     {
         *(int*)((byte*)self + 4) = 0;
         *(int*)((byte*)self + 8) = 0;
@@ -1005,7 +1005,7 @@ internal partial class Module1
     /// The elements are plain pointers, so only the block is freed. All three pointers are then
     /// cleared, so a second call does nothing.
     /// </summary>
-    internal static unsafe void ale(hb* self)
+    internal static unsafe void TidyDisplayItemVector(hb* self)
     {
         uint owner = (uint)(*(int*)((byte*)self + 4));
         if (owner != 0)
@@ -1018,7 +1018,7 @@ internal partial class Module1
     }
 
     [return: MarshalAs(UnmanagedType.U1)]
-    internal static unsafe bool alh(hc* self, hc* _Right)
+    internal static unsafe bool DisplayItemIteratorNotEqual(hc* self, hc* _Right)
     {
         uint num = (uint)(*(int*)self);
         if (num == 0 || (int)num != *(int*)_Right)
@@ -1029,9 +1029,9 @@ internal partial class Module1
     }
 
     /// <summary>
-    /// Capacity, measured to the block's limit at +12. alj measures to the used end at +8 instead.
+    /// Capacity, measured to the block's limit at +12. WideStringVectorSize measures to the used end at +8 instead.
     /// </summary>
-    internal static unsafe uint ali(gr* self)
+    internal static unsafe uint WideStringVectorCapacity(gr* self)
     {
         uint result = (uint)(*(int*)((byte*)self + 4));
         int result2;
@@ -1049,7 +1049,7 @@ internal partial class Module1
     /// <summary>
     /// Size. A null begin means no block has been allocated, which counts as 0.
     /// </summary>
-    internal static unsafe uint alj(gr* self)
+    internal static unsafe uint WideStringVectorSize(gr* self)
     {
         uint result = (uint)(*(int*)((byte*)self + 4));
         int result2;
@@ -1069,7 +1069,7 @@ internal partial class Module1
     /// vector with no block and returns false.
     /// </summary>
     [return: MarshalAs(UnmanagedType.U1)]
-    internal static unsafe bool alm(gr* self, uint _Capacity)
+    internal static unsafe bool AllocateWideStringVector(gr* self, uint _Capacity)
     {
         *(int*)((byte*)self + 4) = 0;
         *(int*)((byte*)self + 8) = 0;
@@ -1078,27 +1078,27 @@ internal partial class Module1
         {
             return false;
         }
-        // 153391689 * 28 = 4294967292, just under 2^32. Larger counts are handed to amt before the
+        // 153391689 * 28 = 4294967292, just under 2^32. Larger counts are handed to ThrowWideStringVectorTooLong before the
         // byte size below is computed.
         if (153391689u < _Capacity)
         {
-            amt();
+            ThrowWideStringVectorTooLong();
         }
-        w* first = amu((hd*)self, _Capacity);
+        w* first = AllocateWideStrings((hd*)self, _Capacity);
         *(int*)((byte*)self + 4) = (int)first;
         *(int*)((byte*)self + 8) = (int)first;
         *(int*)((byte*)self + 12) = (int)((int)_Capacity * 28 + (nint)first);
         return true;
     }
 
-    internal static unsafe void aln(gr* self, w* _First, w* _Last)
+    internal static unsafe void DestroyWideStringRange(gr* self, w* _First, w* _Last)
     {
         w* ptr = _First;
         if (_First != _Last)
         {
             do
             {
-                bbx(ptr);
+                DestroyWideString(ptr);
                 ptr = (w*)((byte*)ptr + 28);
             }
             while (ptr != _Last);
@@ -1109,7 +1109,7 @@ internal partial class Module1
     /// Destroys each 28-byte element, then frees the block. The cleared pointers make a repeated
     /// call do nothing.
     /// </summary>
-    internal static unsafe void alo(gr* self)
+    internal static unsafe void TidyWideStringVector(gr* self)
     {
         w* owner;
         w* last;
@@ -1122,7 +1122,7 @@ internal partial class Module1
             {
                 do
                 {
-                    bbx(owner);
+                    DestroyWideString(owner);
                     owner = (w*)((byte*)owner + 28);
                 }
                 while (owner != last);
@@ -1134,38 +1134,38 @@ internal partial class Module1
         *(int*)((byte*)self + 12) = 0;
     }
 
-    internal static unsafe hj* alq(hj* self, hd* _Al)
+    internal static unsafe hj* ConstructVectorVal(hj* self, hd* _Al)
     {
         return self;
     }
 
-    internal static unsafe hd* alr(hd* self)
+    internal static unsafe hd* CopyAllocator(hd* self)
     {
         return self;
     }
 
     [SpecialName]
-    internal static unsafe hd* alr(hd* self, hd* other)
+    internal static unsafe hd* CopyAllocator(hd* self, hd* other)
     {
         return self;
     }
 
-    internal static unsafe void als(hd* self, w* _Ptr, uint count)
+    internal static unsafe void DeallocateElements(hd* self, w* _Ptr, uint count)
     {
         delete((void*)_Ptr);
     }
 
-    internal static unsafe ea* alt(ag* self, ea* dest)
+    internal static unsafe ea* MapAllocator(ag* self, ea* dest)
     {
         return dest;
     }
 
-    internal static unsafe ah* alu(ag* self, ah* dest)
+    internal static unsafe ah* MapKeyCompare(ag* self, ah* dest)
     {
         return dest;
     }
 
-    internal static unsafe uint alw(ce* self)
+    internal static unsafe uint LayerVectorCapacity(ce* self)
     {
         uint result = (uint)(*(int*)((byte*)self + 4));
         int result2;
@@ -1181,7 +1181,7 @@ internal partial class Module1
     }
 
     [return: MarshalAs(UnmanagedType.U1)]
-    internal static unsafe bool alx(ce* self, uint _Capacity)
+    internal static unsafe bool AllocateLayerVector(ce* self, uint _Capacity)
     {
         *(int*)((byte*)self + 4) = 0;
         *(int*)((byte*)self + 8) = 0;
@@ -1190,26 +1190,26 @@ internal partial class Module1
         {
             return false;
         }
-        // 82595524 * 52 = 4294967248, just under 2^32. Larger counts go to amw before sizing.
+        // 82595524 * 52 = 4294967248, just under 2^32. Larger counts go to ThrowLayerVectorTooLong before sizing.
         if (82595524u < _Capacity)
         {
-            amw();
+            ThrowLayerVectorTooLong();
         }
-        eLayer* first = amy((hf*)self, _Capacity);
+        eLayer* first = AllocateLayers((hf*)self, _Capacity);
         *(int*)((byte*)self + 4) = (int)first;
         *(int*)((byte*)self + 8) = (int)first;
         *(int*)((byte*)self + 12) = (int)((int)_Capacity * 52 + (nint)first);
         return true;
     }
 
-    internal static unsafe void aly(ce* self, eLayer* _First, eLayer* _Last)
+    internal static unsafe void DestroyLayerRange(ce* self, eLayer* _First, eLayer* _Last)
     {
         eLayer* ptr = _First;
         if (_First != _Last)
         {
             do
             {
-                aqc((hf*)self, ptr);
+                DestroyLayer((hf*)self, ptr);
                 ptr = (eLayer*)((byte*)ptr + 52);
             }
             while (ptr != _Last);
@@ -1217,9 +1217,9 @@ internal partial class Module1
     }
 
     /// <summary>
-    /// Same teardown as alo for 52-byte layers, with each element released through aqc.
+    /// Same teardown as TidyWideStringVector for 52-byte layers, with each element released through DestroyLayer.
     /// </summary>
-    internal static unsafe void alz(ce* self)
+    internal static unsafe void TidyLayerVector(ce* self)
     {
         eLayer* owner;
         eLayer* last;
@@ -1232,7 +1232,7 @@ internal partial class Module1
             {
                 do
                 {
-                    aqc((hf*)self, owner);
+                    DestroyLayer((hf*)self, owner);
                     owner = (eLayer*)((byte*)owner + 52);
                 }
                 while (owner != last);
@@ -1244,23 +1244,23 @@ internal partial class Module1
         *(int*)((byte*)self + 12) = 0;
     }
 
-    internal static unsafe hk* amc(hk* self, hf* _Al)
+    internal static unsafe hk* ConstructVectorVal(hk* self, hf* _Al)
     {
         return self;
     }
 
-    internal static unsafe hf* amd(hf* self)
+    internal static unsafe hf* CopyAllocator(hf* self)
     {
         return self;
     }
 
     [SpecialName]
-    internal static unsafe hf* amd(hf* self, hf* other)
+    internal static unsafe hf* CopyAllocator(hf* self, hf* other)
     {
         return self;
     }
 
-    internal static unsafe uint ame(cf* self)
+    internal static unsafe uint StringVectorCapacity(cf* self)
     {
         uint result = (uint)(*(int*)((byte*)self + 4));
         int result2;
@@ -1276,10 +1276,10 @@ internal partial class Module1
     }
 
     /// <summary>
-    /// Same-container check as in agc, then the distance in 52-byte elements. Example: a byte gap
+    /// Same-container check as in MapIteratorEqual, then the distance in 52-byte elements. Example: a byte gap
     /// of 156 gives 3.
     /// </summary>
-    internal static unsafe int ami(cn* self, co* _Right)
+    internal static unsafe int LayerIteratorDifference(cn* self, co* _Right)
     {
         uint num = (uint)(*(int*)self);
         if (num == 0 || (int)num != *(int*)_Right)
@@ -1290,7 +1290,7 @@ internal partial class Module1
     }
 
     [return: MarshalAs(UnmanagedType.U1)]
-    internal static unsafe bool amj(hb* self, uint _Capacity)
+    internal static unsafe bool AllocateDisplayItemVector(hb* self, uint _Capacity)
     {
         *(int*)((byte*)self + 4) = 0;
         *(int*)((byte*)self + 8) = 0;
@@ -1299,12 +1299,12 @@ internal partial class Module1
         {
             return false;
         }
-        // 1073741823 * 4 = 4294967292, just under 2^32. Larger counts go to ang before sizing.
+        // 1073741823 * 4 = 4294967292, just under 2^32. Larger counts go to ThrowDisplayItemVectorTooLong before sizing.
         if (1073741823u < _Capacity)
         {
-            ang();
+            ThrowDisplayItemVectorTooLong();
         }
-        SWFDisplayItem** first = ani((hh*)self, _Capacity);
+        SWFDisplayItem** first = AllocateDisplayItems((hh*)self, _Capacity);
         *(int*)((byte*)self + 4) = (int)first;
         *(int*)((byte*)self + 8) = (int)first;
         *(int*)((byte*)self + 12) = (int)((int)_Capacity * 4 + (nint)first);

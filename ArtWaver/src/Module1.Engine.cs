@@ -15,9 +15,9 @@ using ArtWaver;
 /// +24  zoom percent (double)
 /// +32  picture: GC handle of the loaded System.Drawing.Bitmap, -1 = no picture
 /// +72  picture width, +76 picture height
-/// +112 nonzero once the engine is up (ain)
-/// +176..+188 view rectangle: left, top, right, bottom (floats, written by aiv)
-/// +192 mask display: above zero while the selected layer's mask is shown tinted (aip)
+/// +112 nonzero once the engine is up (StartEngine)
+/// +176..+188 view rectangle: left, top, right, bottom (floats, written by CenterView)
+/// +192 mask display: above zero while the selected layer's mask is shown tinted (IsMaskShown)
 /// +196 selected layer, -1 = none
 /// </summary>
 public struct CScene { }
@@ -27,7 +27,7 @@ internal unsafe partial class Module1
     internal const uint SceneSize = 200;
 
     /// <summary>
-    /// The effects that layers can use, read by ain from filters/ beside the program.
+    /// The effects that layers can use, read by StartEngine from filters/ beside the program.
     /// </summary>
     internal static List<Filter> Filters = new List<Filter>();
 
@@ -76,7 +76,7 @@ internal unsafe partial class Module1
     /// </summary>
     internal static void DeleteScene(CScene* scene)
     {
-        akt((ce*)((byte*)scene + 8));
+        DestroyLayerVector((ce*)((byte*)scene + 8));
         SetScenePicture(scene, null);
         delete(scene);
     }
@@ -85,9 +85,9 @@ internal unsafe partial class Module1
     /// Starts the engine on a zero-filled scene: no picture, no layers, zoom 100 %, masks shown.
     /// Returns 0, or 2 when the filters that layers need are missing (RunError2).
     /// </summary>
-    internal static int ain(CScene* self)
+    internal static int StartEngine(CScene* self)
     {
-        aks((ce*)((byte*)self + 8));
+        ConstructLayerVector((ce*)((byte*)self + 8));
         *(double*)((byte*)self + 24) = 100.0;
         *(int*)((byte*)self + 32) = -1;
         *(int*)((byte*)self + 192) = 1;
@@ -161,15 +161,15 @@ internal unsafe partial class Module1
         ad* map = (ad*)@new(12u);
         ah order;
         ea allocator;
-        agy((ag*)map, &order, &allocator);
+        ConstructMapTree((ag*)map, &order, &allocator);
         return map;
     }
 
     internal static void SetMapValue(ad* map, string name, sVector4* value)
     {
         aa* key = NewNarrowString(name);
-        *aen((int)map, key) = *value;
-        bcc(key);
+        *MapValueAt((int)map, key) = *value;
+        DestroyNarrowString(key);
         delete(key);
     }
 
@@ -180,45 +180,45 @@ internal unsafe partial class Module1
     {
         ag.const_iterator it;
         eh._Node* head = (eh._Node*)*(int*)((byte*)from + 4);
-        aff(&it, (eh._Node*)*(int*)head, (ag*)from);
-        for (; agb(&it) != head; afj(&it))
+        ConstructMapConstIterator(&it, (eh._Node*)*(int*)head, (ag*)from);
+        for (; MapIteratorNode(&it) != head; MapIteratorNext(&it))
         {
-            *aen((int)map, (aa*)((byte*)agb(&it) + 12)) = *(sVector4*)((byte*)agb(&it) + 40);
+            *MapValueAt((int)map, (aa*)((byte*)MapIteratorNode(&it) + 12)) = *(sVector4*)((byte*)MapIteratorNode(&it) + 40);
         }
     }
 
     internal static string LayerName(CScene* scene, int index)
     {
-        return WideToString((w*)((byte*)bgq((ce*)((byte*)scene + 8), (uint)index) + 8));
+        return WideToString((w*)((byte*)LayerVectorAt((ce*)((byte*)scene + 8), (uint)index) + 8));
     }
 
     internal static Filter LayerFilter(CScene* scene, int index)
     {
-        return Filters[*(int*)bgq((ce*)((byte*)scene + 8), (uint)index)];
+        return Filters[*(int*)LayerVectorAt((ce*)((byte*)scene + 8), (uint)index)];
     }
 
     /// <summary>
-    /// The value of the layer's parameter of that name (ajh with a native key).
+    /// The value of the layer's parameter of that name (GetLayerParam with a native key).
     /// </summary>
     internal static sVector4 LayerParam(CScene* scene, int index, string name)
     {
         sVector4 value;
         aa* key = NewNarrowString(name);
-        ajh(scene, &value, (uint)index, key);
-        bcc(key);
+        GetLayerParam(scene, &value, (uint)index, key);
+        DestroyNarrowString(key);
         delete(key);
         return value;
     }
 
     internal static System.Drawing.Bitmap LayerMask(CScene* scene, int index)
     {
-        int handle = *(int*)((byte*)bgq((ce*)((byte*)scene + 8), (uint)index) + 48);
+        int handle = *(int*)((byte*)LayerVectorAt((ce*)((byte*)scene + 8), (uint)index) + 48);
         return (System.Drawing.Bitmap)GCHandle.FromIntPtr((IntPtr)handle).Target;
     }
 
     internal static void SetLayerMask(CScene* scene, int index, System.Drawing.Bitmap mask)
     {
-        int* handle = (int*)((byte*)bgq((ce*)((byte*)scene + 8), (uint)index) + 48);
+        int* handle = (int*)((byte*)LayerVectorAt((ce*)((byte*)scene + 8), (uint)index) + 48);
         if (*handle != 0)
         {
             GCHandle.FromIntPtr((IntPtr)(*handle)).Free();
@@ -254,7 +254,7 @@ internal unsafe partial class Module1
     internal static byte* InsertLayerSlot(ce* layers, uint index)
     {
         uint count = LayerCount(layers);
-        if (count == alw(layers))
+        if (count == LayerVectorCapacity(layers))
         {
             byte* old = (byte*)*(int*)((byte*)layers + 4);
             uint capacity = Math.Max(4u, count * 2u);
@@ -286,7 +286,7 @@ internal unsafe partial class Module1
         AssignWideString((w*)(layer + 8), (w*)name);
         ah order;
         ea allocator;
-        agy((ag*)(layer + 36), &order, &allocator);
+        ConstructMapTree((ag*)(layer + 36), &order, &allocator);
         CopyMap((ad*)(layer + 36), (ad*)parameters);
         *(int*)(layer + 48) = 0;
         SetLayerMask(scene, (int)index, NewMask(scene, mask));
@@ -295,21 +295,21 @@ internal unsafe partial class Module1
     internal static void NotifyLayerDelete(CScene* scene, uint index)
     {
         ce* layers = (ce*)((byte*)scene + 8);
-        byte* layer = (byte*)bgq(layers, index);
+        byte* layer = (byte*)LayerVectorAt(layers, index);
         uint count = LayerCount(layers);
-        aqc((hf*)layers, (eLayer*)layer);
+        DestroyLayer((hf*)layers, (eLayer*)layer);
         Buffer.MemoryCopy(layer + 52, layer, (count - index - 1u) * 52u, (count - index - 1u) * 52u);
         *(int*)((byte*)layers + 8) -= 52;
     }
 
     internal static void NotifyParamChanged(CScene* scene, uint layer, ParamString* name, sVector4* value)
     {
-        *aen((int)((byte*)bgq((ce*)((byte*)scene + 8), layer) + 36), (aa*)name) = *value;
+        *MapValueAt((int)((byte*)LayerVectorAt((ce*)((byte*)scene + 8), layer) + 36), (aa*)name) = *value;
     }
 
     internal static void NotifyLayerVisible(CScene* scene, uint layer, bool visible)
     {
-        *(int*)((byte*)bgq((ce*)((byte*)scene + 8), layer) + 4) = visible ? 1 : 0;
+        *(int*)((byte*)LayerVectorAt((ce*)((byte*)scene + 8), layer) + 4) = visible ? 1 : 0;
     }
 
     /// <summary>
@@ -319,8 +319,8 @@ internal unsafe partial class Module1
     internal static void MoveLayer(CScene* scene, uint from, uint to)
     {
         ce* layers = (ce*)((byte*)scene + 8);
-        byte* source = (byte*)bgq(layers, from);
-        byte* target = (byte*)bgq(layers, to);
+        byte* source = (byte*)LayerVectorAt(layers, from);
+        byte* target = (byte*)LayerVectorAt(layers, to);
         byte* saved = stackalloc byte[52];
         Buffer.MemoryCopy(source, saved, 52, 52);
         if (from < to)
@@ -349,21 +349,21 @@ internal unsafe partial class Module1
             {
                 writer.Write(System.Text.Encoding.ASCII.GetBytes("ARW1"));
                 WritePng(writer, ScenePicture(scene));
-                uint count = aiy(scene);
+                uint count = LayerCount(scene);
                 writer.Write((int)count);
                 for (uint i = 0; i < count; i++)
                 {
-                    byte* layer = (byte*)bgq((ce*)((byte*)scene + 8), i);
+                    byte* layer = (byte*)LayerVectorAt((ce*)((byte*)scene + 8), i);
                     writer.Write(Filters[*(int*)layer].Name);
                     writer.Write(LayerName(scene, (int)i));
                     writer.Write(*(int*)(layer + 4) != 0);
                     eh._Node* head = (eh._Node*)*(int*)(layer + 36 + 4);
                     writer.Write(*(int*)(layer + 36 + 8));
                     ag.const_iterator it;
-                    for (aff(&it, (eh._Node*)*(int*)head, (ag*)(layer + 36)); agb(&it) != head; afj(&it))
+                    for (ConstructMapConstIterator(&it, (eh._Node*)*(int*)head, (ag*)(layer + 36)); MapIteratorNode(&it) != head; MapIteratorNext(&it))
                     {
-                        sVector4* v = (sVector4*)((byte*)agb(&it) + 40);
-                        writer.Write(NarrowToString((aa*)((byte*)agb(&it) + 12)));
+                        sVector4* v = (sVector4*)((byte*)MapIteratorNode(&it) + 40);
+                        writer.Write(NarrowToString((aa*)((byte*)MapIteratorNode(&it) + 12)));
                         writer.Write(v->x);
                         writer.Write(v->y);
                         writer.Write(v->z);
@@ -446,7 +446,7 @@ internal unsafe partial class Module1
         }
         lock (SceneLock)
         {
-            alz((ce*)((byte*)scene + 8));
+            TidyLayerVector((ce*)((byte*)scene + 8));
             SetScenePicture(scene, picture);
             for (int i = 0; i < layers.Count; i++)
             {
@@ -459,9 +459,9 @@ internal unsafe partial class Module1
                 }
                 NotifyLayerAdd(scene, (uint)i, layers[i].Filter, (NameString*)name, layers[i].Visible, (map_string_string*)parameters, null);
                 SetLayerMask(scene, i, layers[i].Mask);
-                bbx(name);
+                DestroyWideString(name);
                 delete(name);
-                agk(parameters);
+                DestroyMap(parameters);
                 delete(parameters);
             }
         }

@@ -44,17 +44,17 @@ internal unsafe partial class Module1
     internal static g.Progress.State kv;
     internal static g.Progress.State ky;
 
-    internal static bool yg()
+    internal static bool IsNativeInitialized()
     {
         return __native_startup_state == __enative_startup_state.__initialized;
     }
 
-    internal static bool yh()
+    internal static bool IsDefaultDomain()
     {
         return AppDomain.CurrentDomain.IsDefaultAppDomain();
     }
 
-    internal static void yk()
+    internal static void InitializeNative()
     {
         _initatexit_m();
         lc = true;
@@ -62,7 +62,7 @@ internal unsafe partial class Module1
         __native_startup_state = __enative_startup_state.__initialized;
     }
 
-    internal static void yy(g.LanguageSupport* self)
+    internal static void InitializePerAppDomain(g.LanguageSupport* self)
     {
         InitializeDefaultAppDomain(self);
         InitializeUninitializer(self);
@@ -72,42 +72,42 @@ internal unsafe partial class Module1
         lb = true;
     }
 
-    internal static void zb()
+    internal static void RunNativeExitCallback()
     {
         NativeExitCallback(null);
     }
 
-    internal static bool zn()
+    internal static bool IsModuleInitialized()
     {
         return kn;
     }
 
-    internal static void zm()
+    internal static void SetModuleInitialized()
     {
         kn = true;
     }
 
-    internal static void zr()
+    internal static void ModuleExitCallback()
     {
         _exit_callback();
     }
 
-    internal static void zz(g.o* self, object value)
+    internal static void SetBoxedHandle(g.o* self, object value)
     {
         *(int*)self = (int)GCHandle.ToIntPtr(GCHandle.Alloc(value));
     }
 
-    internal static void bbo(string message, Exception inner)
+    internal static void ThrowModuleLoadException(string message, Exception inner)
     {
         throw new TypeInitializationException(message, inner);
     }
 
-    internal static void bbq(Exception inner, Exception nested)
+    internal static void ThrowNestedModuleLoadException(Exception inner, Exception nested)
     {
         throw new AggregateException(inner, nested);
     }
 
-    internal static void bbr(EventHandler handler)
+    internal static void RegisterModuleUninitializer(EventHandler handler)
     {
         AppDomain.CurrentDomain.DomainUnload += handler;
         AppDomain.CurrentDomain.ProcessExit += handler;
@@ -160,23 +160,23 @@ internal unsafe partial class Module1
     }
 
     // Length errors of the vectors: the requested count would not fit in 32 bits.
-    internal static void abf() { throw new OutOfMemoryException("vector<string> too long"); }
-    internal static void amt() { throw new OutOfMemoryException("vector<wstring> too long"); }
-    internal static void amw() { throw new OutOfMemoryException("vector<eLayer> too long"); }
-    internal static void ang() { throw new OutOfMemoryException("vector<SWFDisplayItem*> too long"); }
+    internal static void ThrowStringVectorTooLong() { throw new OutOfMemoryException("vector<string> too long"); }
+    internal static void ThrowWideStringVectorTooLong() { throw new OutOfMemoryException("vector<wstring> too long"); }
+    internal static void ThrowLayerVectorTooLong() { throw new OutOfMemoryException("vector<eLayer> too long"); }
+    internal static void ThrowDisplayItemVectorTooLong() { throw new OutOfMemoryException("vector<SWFDisplayItem*> too long"); }
 
-    internal static aa* abn(an* self, uint count) { return (aa*)@new(count * 28u); }
-    internal static w* amu(hd* self, uint count) { return (w*)@new(count * 28u); }
-    internal static eLayer* amy(hf* self, uint count) { return (eLayer*)@new(count * 52u); }
-    internal static SWFDisplayItem** ani(hh* self, uint count) { return (SWFDisplayItem**)@new(count * 4u); }
+    internal static aa* AllocateStrings(an* self, uint count) { return (aa*)@new(count * 28u); }
+    internal static w* AllocateWideStrings(hd* self, uint count) { return (w*)@new(count * 28u); }
+    internal static eLayer* AllocateLayers(hf* self, uint count) { return (eLayer*)@new(count * 52u); }
+    internal static SWFDisplayItem** AllocateDisplayItems(hh* self, uint count) { return (SWFDisplayItem**)@new(count * 4u); }
 
     /// <summary>
     /// Destroys one layer: its name, its parameter map and its mask (a GC handle at +48).
     /// </summary>
-    internal static void aqc(hf* self, eLayer* layer)
+    internal static void DestroyLayer(hf* self, eLayer* layer)
     {
-        bbx((w*)((byte*)layer + 8));
-        agk((ad*)((byte*)layer + 36));
+        DestroyWideString((w*)((byte*)layer + 8));
+        DestroyMap((ad*)((byte*)layer + 36));
         if (*(int*)((byte*)layer + 48) != 0)
         {
             GCHandle.FromIntPtr((IntPtr)(*(int*)((byte*)layer + 48))).Free();
@@ -245,21 +245,20 @@ internal unsafe partial class Module1
         *(short*)((byte*)self + 4) = 0;
     }
 
-    internal static void bcc(aa* self) { DestroyChars(self, 1); }
-    internal static void bbx(w* self) { DestroyChars(self, 2); }
-    internal static sbyte* bca(aa* self) { return (sbyte*)StringBuffer(self, 1); }
-    internal static void bcg(int self, w* name) { AssignWideString((w*)self, name); }
+    internal static void DestroyNarrowString(aa* self) { DestroyChars(self, 1); }
+    internal static void DestroyWideString(w* self) { DestroyChars(self, 2); }
+    internal static sbyte* NarrowStringToChars(aa* self) { return (sbyte*)StringBuffer(self, 1); }
+    internal static void AssignWideString(int self, w* name) { AssignWideString((w*)self, name); }
 
     /// <summary>
     /// Ordinal less-than of two narrow strings, the parameter maps' key order.
     /// </summary>
-    internal static bool bch(aa* left, aa* right)
+    internal static bool NarrowStringLess(aa* left, aa* right)
     {
         return string.CompareOrdinal(NarrowToString(left), NarrowToString(right)) < 0;
     }
 
     internal static char* WideStringToChars(w* self) { return (char*)StringBuffer(self, 2); }
-    internal static void DestroyWideString(w* self) { bbx(self); }
 
     internal static void AssignWideString(w* self, w* other)
     {
@@ -288,7 +287,7 @@ internal unsafe partial class Module1
 
     internal static string NarrowToString(aa* self)
     {
-        return new string(bca(self), 0, *(int*)((byte*)self + 20), System.Text.Encoding.UTF8);
+        return new string(NarrowStringToChars(self), 0, *(int*)((byte*)self + 20), System.Text.Encoding.UTF8);
     }
 
     internal static string WideToString(w* self)
@@ -298,23 +297,23 @@ internal unsafe partial class Module1
 
     // C_Layer_Interface: the layer's name and parameter blocks the actions keep.
     internal static char* CStr(NameString* name) { return WideStringToChars((w*)name); }
-    internal static void DeAlloc(NameString* name) { bbx((w*)name); }
+    internal static void DeAlloc(NameString* name) { DestroyWideString((w*)name); }
     internal static void Delete(void* block) { delete(block); }
-    internal static void ClearMap(map_string_string* map) { agk((ad*)map); }
-    internal static void ClearString(ParamString* name) { bcc((aa*)name); }
+    internal static void ClearMap(map_string_string* map) { DestroyMap((ad*)map); }
+    internal static void ClearString(ParamString* name) { DestroyNarrowString((aa*)name); }
 
     // Vectors of wide strings.
 
-    internal static void all(gr* self)
+    internal static void ClearWideStringVector(gr* self)
     {
-        aln(self, (w*)*(int*)((byte*)self + 4), (w*)*(int*)((byte*)self + 8));
+        DestroyWideStringRange(self, (w*)*(int*)((byte*)self + 4), (w*)*(int*)((byte*)self + 8));
         *(int*)((byte*)self + 8) = *(int*)((byte*)self + 4);
     }
 
     /// <summary>
     /// Assigns [first, last) over the strings from dest on and returns the end of what it wrote.
     /// </summary>
-    internal static w* any(uint first, int last, uint dest)
+    internal static w* AssignWideStrings(uint first, int last, uint dest)
     {
         for (w* from = (w*)first; from != (w*)last; from = (w*)((byte*)from + 28), dest += 28)
         {
@@ -323,12 +322,12 @@ internal unsafe partial class Module1
         return (w*)dest;
     }
 
-    internal static w* any(uint first, w* last, uint dest) { return any(first, (int)last, dest); }
+    internal static w* AssignWideStrings(uint first, w* last, uint dest) { return AssignWideStrings(first, (int)last, dest); }
 
     /// <summary>
     /// Copy-constructs [first, last) into raw memory at dest and returns the new end.
     /// </summary>
-    internal static w* anz(gr* self, int first, int last, int dest)
+    internal static w* ConstructWideStrings(gr* self, int first, int last, int dest)
     {
         for (w* from = (w*)first; from != (w*)last; from = (w*)((byte*)from + 28), dest += 28)
         {
@@ -338,7 +337,7 @@ internal unsafe partial class Module1
         return (w*)dest;
     }
 
-    internal static w* anz(gr* self, w* first, int last, int dest) { return anz(self, (int)first, last, dest); }
+    internal static w* ConstructWideStrings(gr* self, w* first, int last, int dest) { return ConstructWideStrings(self, (int)first, last, dest); }
 
     // Parameter maps (a binary search tree under the head node; the head is every leaf's nil).
 
@@ -348,7 +347,7 @@ internal unsafe partial class Module1
     private static bool IsNil(eh._Node* node) { return *(sbyte*)((byte*)node + 57) != 0; }
     private static aa* Key(eh._Node* node) { return (aa*)((byte*)node + 12); }
 
-    internal static eh._Node* afe(ag* self)
+    internal static eh._Node* NewMapNode(ag* self)
     {
         eh._Node* node = (eh._Node*)@new(60u);
         *(int*)node = 0;
@@ -362,13 +361,13 @@ internal unsafe partial class Module1
     /// <summary>
     /// find: the node holding key, or the head when there is none.
     /// </summary>
-    internal static eh._Node* aey(ag* self, aa* key)
+    internal static eh._Node* FindMapNode(ag* self, aa* key)
     {
         eh._Node* head = (eh._Node*)*(int*)((byte*)self + 4);
         eh._Node* best = head;
         for (eh._Node* node = Parent(head); !IsNil(node);)
         {
-            if (!bch(Key(node), key))
+            if (!NarrowStringLess(Key(node), key))
             {
                 best = node;
                 node = Left(node);
@@ -378,18 +377,18 @@ internal unsafe partial class Module1
                 node = Right(node);
             }
         }
-        return best == head || bch(key, Key(best)) ? head : best;
+        return best == head || NarrowStringLess(key, Key(best)) ? head : best;
     }
 
     /// <summary>
     /// operator[]: the value stored under key, inserted as zeros when missing. map is the address
     /// of the 12-byte map header.
     /// </summary>
-    internal static sVector4* aen(int map, aa* key)
+    internal static sVector4* MapValueAt(int map, aa* key)
     {
         ag* self = (ag*)map;
         eh._Node* head = (eh._Node*)*(int*)((byte*)self + 4);
-        eh._Node* found = aey(self, key);
+        eh._Node* found = FindMapNode(self, key);
         if (found == head)
         {
             eh._Node* parent = head;
@@ -397,14 +396,14 @@ internal unsafe partial class Module1
             for (eh._Node* node = Parent(head); !IsNil(node); node = addLeft ? Left(node) : Right(node))
             {
                 parent = node;
-                addLeft = bch(key, Key(node));
+                addLeft = NarrowStringLess(key, Key(node));
             }
-            found = afe(self);
+            found = NewMapNode(self);
             *(int*)found = (int)head;
             *(int*)((byte*)found + 4) = (int)parent;
             *(int*)((byte*)found + 8) = (int)head;
             ConstructEmptyString(Key(found), 1);
-            AssignChars(Key(found), bca(key), *(int*)((byte*)key + 20), 1);
+            AssignChars(Key(found), NarrowStringToChars(key), *(int*)((byte*)key + 20), 1);
             ConstructVector4((sVector4*)((byte*)found + 40), 0f);
             if (parent == head)
             {
@@ -436,9 +435,9 @@ internal unsafe partial class Module1
     /// <summary>
     /// ++iterator: the next node in key order; past the last one it reaches the head.
     /// </summary>
-    internal static void afj(ag.const_iterator* self)
+    internal static void MapIteratorNext(ag.const_iterator* self)
     {
-        eh._Node* node = agb(self);
+        eh._Node* node = MapIteratorNode(self);
         if (IsNil(node))
         {
             _invalid_parameter_noinfo();
@@ -467,9 +466,9 @@ internal unsafe partial class Module1
     /// <summary>
     /// --iterator: the previous node in key order; from the head it goes to the last node.
     /// </summary>
-    internal static void agg(ag.const_iterator* self)
+    internal static void MapIteratorPrevious(ag.const_iterator* self)
     {
-        eh._Node* node = agb(self);
+        eh._Node* node = MapIteratorNode(self);
         if (IsNil(node))
         {
             node = Right(node);
@@ -501,12 +500,12 @@ internal unsafe partial class Module1
     /// <summary>
     /// Map destructor: frees every node, then the head.
     /// </summary>
-    internal static void agk(ad* self)
+    internal static void DestroyMap(ad* self)
     {
         eh._Node* head = (eh._Node*)*(int*)((byte*)self + 4);
         if (head != null)
         {
-            agp((ag*)self, Parent(head));
+            EraseMapSubtree((ag*)self, Parent(head));
             delete(head);
         }
         *(int*)((byte*)self + 4) = 0;

@@ -67,9 +67,9 @@ internal unsafe partial class Module1
     [return: MarshalAs(UnmanagedType.U1)]
     internal static bool NeedsInitialization()
     {
-        // Initialization is needed in either of two cases: yg holds and la is clear, or yh holds,
+        // Initialization is needed in either of two cases: IsNativeInitialized holds and la is clear, or IsDefaultDomain holds,
         // lc is clear and startup is still uninitialized.
-        return yg() && !la || yh() && !lc && __native_startup_state == __enative_startup_state.__uninitialized;
+        return IsNativeInitialized() && !la || IsDefaultDomain() && !lc && __native_startup_state == __enative_startup_state.__uninitialized;
     }
 
     [return: MarshalAs(UnmanagedType.U1)]
@@ -117,14 +117,14 @@ internal unsafe partial class Module1
     {
         // The message is the one reported by the error path if default-domain setup fails.
         SetGcRootTarget((j*)self, "The C++ module failed to load while attempting to initialize the default appdomain.\n");
-        yk();
+        InitializeNative();
     }
 
     [DebuggerStepThrough]
     internal static void InitializeUninitializer(g.LanguageSupport* self)
     {
         SetGcRootTarget((j*)self, "The C++ module failed to load during registration for the unload events.\n");
-        bbr(new EventHandler(DomainUnload));
+        RegisterModuleUninitializer(new EventHandler(DomainUnload));
     }
 
     internal static void RunAppExitCallbacks()
@@ -157,13 +157,13 @@ internal unsafe partial class Module1
         // nonzero, so a domain that never finished initializing does nothing here.
         if (ks != 0 && Interlocked.Exchange(ref ki, 1) == 0)
         {
-            // Only the call that brings the shared counter ld to zero runs zb after the exit
+            // Only the call that brings the shared counter ld to zero runs RunNativeExitCallback after the exit
             // callbacks. Earlier domains only run their own callbacks.
             bool lastDomain = Interlocked.Decrement(ref ld) == 0;
             _app_exit_callback();
             if (lastDomain)
             {
-                zb();
+                RunNativeExitCallback();
             }
         }
     }
@@ -178,12 +178,12 @@ internal unsafe partial class Module1
             RunAppExitCallbacks();
             if (lastDomain)
             {
-                zb();
+                RunNativeExitCallback();
             }
         }
         catch (Exception ex)
         {
-            bbq(innerException, ex);
+            ThrowNestedModuleLoadException(innerException, ex);
         }
     }
 
@@ -192,7 +192,7 @@ internal unsafe partial class Module1
     internal static void Initialize(g.LanguageSupport* self)
     {
         bool counted = false;
-        // The inner finally keeps the increment and the counted flag together. A failure during yy
+        // The inner finally keeps the increment and the counted flag together. A failure during InitializePerAppDomain
         // then only calls Cleanup when ld was actually raised, so the counter stays balanced.
         RuntimeHelpers.PrepareConstrainedRegions();
         try
@@ -209,17 +209,17 @@ internal unsafe partial class Module1
                 Interlocked.Increment(ref ld);
                 counted = true;
             }
-            yy(self);
+            InitializePerAppDomain(self);
         }
         catch (Exception ex)
         {
             // Cleanup runs only when the increment happened. The handle's target string, set last,
-            // then becomes the message passed to bbo.
+            // then becomes the message passed to ThrowModuleLoadException.
             if (counted)
             {
                 Cleanup(self, ex);
             }
-            bbo(GetGcRootTarget((j*)self), ex);
+            ThrowModuleLoadException(GetGcRootTarget((j*)self), ex);
         }
     }
 
@@ -268,18 +268,18 @@ internal unsafe partial class Module1
 
     internal static void RegisterAppDomainExit()
     {
-        _atexit_m_appdomain(&zr);
+        _atexit_m_appdomain(&ModuleExitCallback);
     }
 
     [DebuggerStepThrough]
     [return: MarshalAs(UnmanagedType.U1)]
     internal static bool EnsureModuleInitialized()
     {
-        if (!zn())
+        if (!IsModuleInitialized())
         {
-            zm();
+            SetModuleInitialized();
         }
-        return zn();
+        return IsModuleInitialized();
     }
 
     [DebuggerStepThrough]
@@ -318,7 +318,7 @@ internal unsafe partial class Module1
     internal static void ConstructBoxedHandle(g.o* self, object value)
     {
         *(int*)self = 0;
-        zz(self, value);
+        SetBoxedHandle(self, value);
     }
 
     [DebuggerStepThrough]
@@ -459,7 +459,7 @@ internal unsafe partial class Module1
             // nothing.
             do
             {
-                bcc(_First);
+                DestroyNarrowString(_First);
                 _First = (std.aa*)((byte*)_First + 28);
             }
             while (_First != _Last);
@@ -468,17 +468,17 @@ internal unsafe partial class Module1
 
     internal static void DestroyWithAllocator(std.an* self, std.aa* _Ptr)
     {
-        bcc(_Ptr);
+        DestroyNarrowString(_Ptr);
     }
 
     internal static void DestroyElement(std.aa* _Ptr)
     {
-        bcc(_Ptr);
+        DestroyNarrowString(_Ptr);
     }
 
     internal static void* DeletingDestructor(std.aa* self, uint flags)
     {
-        bcc(self);
+        DestroyNarrowString(self);
         // Bit 1 of flags decides whether the memory is freed after the element is destroyed.
         // Without it, only the destructor runs.
         if ((flags & 1u) != 0u)
@@ -490,7 +490,7 @@ internal unsafe partial class Module1
 
     internal static sbyte* RuntimeErrorWhat(std.runtime_error* self)
     {
-        return bca((std.aa*)((byte*)self + 12));
+        return NarrowStringToChars((std.aa*)((byte*)self + 12));
     }
 
     internal static ArtWaver.eLayer* LayerAt(std.ce* self, uint _Pos)
@@ -650,13 +650,13 @@ internal unsafe partial class Module1
             return false;
         }
         // 153391689 elements of 28 bytes each come to 4294967292 bytes, which still fits in 32
-        // bits. Any larger capacity is handed to abf before allocation, so the size product cannot
+        // bits. Any larger capacity is handed to ThrowStringVectorTooLong before allocation, so the size product cannot
         // wrap.
         if (153391689u < _Capacity)
         {
-            abf();
+            ThrowStringVectorTooLong();
         }
-        std.aa* storage = abn((std.an*)self, _Capacity);
+        std.aa* storage = AllocateStrings((std.an*)self, _Capacity);
         *(int*)((byte*)self + 4) = (int)storage;
         *(int*)((byte*)self + 8) = (int)storage;
         *(int*)((byte*)self + 12) = (int)_Capacity * 28 + (int)storage;
@@ -675,7 +675,7 @@ internal unsafe partial class Module1
 
     internal static sbyte* LogicErrorWhat(std.logic_error* self)
     {
-        return bca((std.aa*)((byte*)self + 12));
+        return NarrowStringToChars((std.aa*)((byte*)self + 12));
     }
 
     internal static void DestroyStringVector(std.cf* self)
@@ -694,7 +694,7 @@ internal unsafe partial class Module1
             {
                 do
                 {
-                    bcc(current);
+                    DestroyNarrowString(current);
                     current = (std.aa*)((byte*)current + 28);
                 }
                 while (current != last);
@@ -715,7 +715,7 @@ internal unsafe partial class Module1
         {
             do
             {
-                bcc(current);
+                DestroyNarrowString(current);
                 current = (std.aa*)((byte*)current + 28);
             }
             while (current != _Last);
@@ -729,7 +729,7 @@ internal unsafe partial class Module1
         {
             do
             {
-                bcc(current);
+                DestroyNarrowString(current);
                 current = (std.aa*)((byte*)current + 28);
             }
             while (current != _Last);

@@ -111,7 +111,7 @@ namespace ArtWaverPlayer
 		static unsafe int Play(AppendedScene appended)
 		{
 			CScene* scene = Module1.NewScene();
-			if (Module1.ain(scene) != 0 && !Module1.LoadFilters(Path.Combine(appended.EditorFolder, "filters")))
+			if (Module1.StartEngine(scene) != 0 && !Module1.LoadFilters(Path.Combine(appended.EditorFolder, "filters")))
 			{
 				MessageBox.Show("The ArtWaver filters were not found in " + appended.EditorFolder + ".", "ArtWaver player");
 				return 1;

@@ -29,11 +29,11 @@ namespace ArtWaver
 				return;
 			g.InterpolationMode = InterpolationMode.Bilinear;
 			g.DrawImage(picture, view);
-			uint count = Module1.aiy(scene);
+			uint count = Module1.LayerCount(scene);
 			int selected = *(int*)((byte*)scene + 196);
 			for (int i = 0; i < count; i++)
 			{
-				byte* layer = (byte*)Module1.bgq((std.ce*)((byte*)scene + 8), (uint)i);
+				byte* layer = (byte*)Module1.LayerVectorAt((std.ce*)((byte*)scene + 8), (uint)i);
 				Bitmap mask = Module1.LayerMask(scene, i);
 				if (*(int*)(layer + 4) != 0)
 				{

@@ -219,8 +219,8 @@ namespace Tests.ArtWaver
 				d.DialogResult = DialogResult.OK;
 			});
 			editor.Call("PerformAddLayer", 0);
-			Assert.Equal(1u, Module1.aiy(editor.Scene));
-			Assert.Equal(aurora, *(int*)Module1.bgq((std.ce*)((byte*)editor.Scene + 8), 0));
+			Assert.Equal(1u, Module1.LayerCount(editor.Scene));
+			Assert.Equal(aurora, *(int*)Module1.LayerVectorAt((std.ce*)((byte*)editor.Scene + 8), 0));
 		}
 
 		[Fact]

@@ -54,7 +54,7 @@ namespace Tests.ArtWaver
 		{
 			Editor editor = WithPicture();
 			foreach (string filter in filters)
-				AddLayer(editor, filter, (int)Module1.aiy(editor.Scene));
+				AddLayer(editor, filter, (int)Module1.LayerCount(editor.Scene));
 			return editor;
 		}
 
@@ -65,7 +65,7 @@ namespace Tests.ArtWaver
 			{
 				AddLayer(editor, "Water", 0);
 				LayerList list = editor.Get<LayerList>("lbLayers");
-				Assert.Equal(1u, Module1.aiy(editor.Scene));
+				Assert.Equal(1u, Module1.LayerCount(editor.Scene));
 				Assert.Equal("Water", Module1.LayerName(editor.Scene, 0));
 				Assert.Equal(0, list.SelectedIndex);
 				Assert.Equal(0, *(int*)((byte*)editor.Scene + 196));
@@ -80,7 +80,7 @@ namespace Tests.ArtWaver
 
 		static string[] Names(Editor editor)
 		{
-			string[] names = new string[Module1.aiy(editor.Scene)];
+			string[] names = new string[Module1.LayerCount(editor.Scene)];
 			for (int i = 0; i < names.Length; i++)
 				names[i] = Module1.LayerName(editor.Scene, i);
 			return names;
@@ -175,7 +175,7 @@ namespace Tests.ArtWaver
 				Undo(editor);
 				Assert.Equal(new[] { "Water", "Fire" }, Names(editor));
 				Assert.False(((LayerItem)list.Items[0]).Visible);
-				Assert.Equal(0, *(int*)((byte*)Module1.bgq((std.ce*)((byte*)editor.Scene + 8), 0) + 4));
+				Assert.Equal(0, *(int*)((byte*)Module1.LayerVectorAt((std.ce*)((byte*)editor.Scene + 8), 0) + 4));
 				Assert.Equal(Color.Black.ToArgb(), Module1.LayerMask(editor.Scene, 0).GetPixel(5, 5).ToArgb());
 				Assert.Equal(Color.White.ToArgb(), Module1.LayerMask(editor.Scene, 0).GetPixel(20, 20).ToArgb());
 				list.SelectedIndex = 0;
@@ -259,7 +259,7 @@ namespace Tests.ArtWaver
 				LayerList list = editor.Get<LayerList>("lbLayers");
 				Rectangle row = list.GetItemRectangle(0);
 				Ui.Call(list, "OnMouseDown", new MouseEventArgs(MouseButtons.Left, 1, row.Right - 12, row.Top + 10, 0));
-				byte* layer = (byte*)Module1.bgq((std.ce*)((byte*)editor.Scene + 8), 0);
+				byte* layer = (byte*)Module1.LayerVectorAt((std.ce*)((byte*)editor.Scene + 8), 0);
 				Assert.Equal(0, *(int*)(layer + 4));
 				editor.Call("plView_MouseDown", null, Ui.Left(30, 30));
 				Assert.False(editor.Get<bool>("m_bDrawingMask"));
@@ -290,7 +290,7 @@ namespace Tests.ArtWaver
 				Assert.Equal(0.6, strength.Value, 3);
 				Undo(editor);
 				Undo(editor);
-				Assert.Equal(0u, Module1.aiy(editor.Scene));
+				Assert.Equal(0u, Module1.LayerCount(editor.Scene));
 				Assert.False(editor.Get<ToolStripMenuItem>("tsbUndo").Enabled);
 				Redo(editor);
 				Redo(editor);

@@ -126,9 +126,9 @@ namespace Tests.ArtWaver
 			using (Editor editor = LayerTests.WithLayers("Water"))
 			{
 				editor.Call("bnMaskVisible_Click", null, null);
-				Assert.False(Module1.aip(editor.Scene));
+				Assert.False(Module1.IsMaskShown(editor.Scene));
 				editor.Call("bnMaskVisible_Click", null, null);
-				Assert.True(Module1.aip(editor.Scene));
+				Assert.True(Module1.IsMaskShown(editor.Scene));
 			}
 		}
 

@@ -40,9 +40,9 @@ namespace Tests.ArtWaver
 		{
 			string text = *(int*)((byte*)editor.Scene + 72) + "x" + *(int*)((byte*)editor.Scene + 76);
 			LayerList list = editor.Get<LayerList>("lbLayers");
-			for (int i = 0; i < Module1.aiy(editor.Scene); i++)
+			for (int i = 0; i < Module1.LayerCount(editor.Scene); i++)
 			{
-				byte* layer = (byte*)Module1.bgq((std.ce*)((byte*)editor.Scene + 8), (uint)i);
+				byte* layer = (byte*)Module1.LayerVectorAt((std.ce*)((byte*)editor.Scene + 8), (uint)i);
 				text += "|" + Module1.LayerName(editor.Scene, i) + "," + Module1.Filters[*(int*)layer].Name + "," + *(int*)(layer + 4) + "," + list.Items[i] + "," + ((LayerItem)list.Items[i]).Visible;
 				foreach (FilterParam p in Module1.Filters[*(int*)layer].Params)
 				{
@@ -74,7 +74,7 @@ namespace Tests.ArtWaver
 				Assert.EndsWith(":: aw-project.arw", editor.Form.Text);
 				Editor.Answer(DialogResult.Yes);
 				editor.Call("bnNew_Click", null, null);
-				Assert.Equal(0u, Module1.aiy(editor.Scene));
+				Assert.Equal(0u, Module1.LayerCount(editor.Scene));
 				Assert.Equal(-1, *(int*)((byte*)editor.Scene + 32));
 				Assert.False(editor.Get<ToolStripMenuItem>("tsbUndo").Enabled);
 				Assert.True(editor.Get<Button>("bnImageOpenHelper").Visible);
@@ -93,7 +93,7 @@ namespace Tests.ArtWaver
 				Assert.EndsWith(":: aw-project.arw", editor.Form.Text);
 			}
 			using (Editor started = new Editor(file))
-				Assert.Equal(3u, Module1.aiy(started.Scene));
+				Assert.Equal(3u, Module1.LayerCount(started.Scene));
 		}
 
 		[Fact]

@@ -14,14 +14,14 @@ namespace Tests.ArtWaver
 		public void ViewRectangleCentresTheZoomedPicture()
 		{
 			CScene* scene = Module1.NewScene();
-			Module1.ain(scene);
+			Module1.StartEngine(scene);
 			*(int*)((byte*)scene + 72) = 400;
 			*(int*)((byte*)scene + 76) = 300;
-			Module1.aiv(scene, 800, 600);
+			Module1.CenterView(scene, 800, 600);
 			float* v = (float*)((byte*)scene + 176);
 			Assert.Equal(new[] { 200f, 150f, 600f, 450f }, new[] { v[0], v[1], v[2], v[3] });
 			*(double*)((byte*)scene + 24) = 400.0;
-			Module1.aiv(scene, 800, 600);
+			Module1.CenterView(scene, 800, 600);
 			Assert.Equal(new[] { -400f, -300f, 1200f, 900f }, new[] { v[0], v[1], v[2], v[3] });
 			Module1.DeleteScene(scene);
 		}
@@ -30,17 +30,17 @@ namespace Tests.ArtWaver
 		public void LayersAreCountedAndRenamedInTheScene()
 		{
 			CScene* scene = Module1.NewScene();
-			Module1.ain(scene);
+			Module1.StartEngine(scene);
 			std.ad* parameters = Module1.NewMap();
 			for (uint i = 0; i < 3; i++)
 			{
 				std.w* name = Module1.NewWideString("layer " + i);
 				Module1.NotifyLayerAdd(scene, i, 0, (std.NameString*)name, true, (std.map_string_string*)parameters, null);
-				Module1.bbx(name);
+				Module1.DestroyWideString(name);
 			}
-			Assert.Equal(3u, Module1.aiy(scene));
+			Assert.Equal(3u, Module1.LayerCount(scene));
 			std.w* longName = Module1.NewWideString("a name longer than the inline buffer");
-			Module1.aje(scene, 1, longName);
+			Module1.SetLayerName(scene, 1, longName);
 			Assert.Equal("a name longer than the inline buffer", Module1.LayerName(scene, 1));
 			Assert.Equal("layer 2", Module1.LayerName(scene, 2));
 			Module1.DeleteScene(scene);

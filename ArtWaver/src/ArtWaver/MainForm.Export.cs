@@ -19,7 +19,7 @@ namespace ArtWaver
         /// </summary>
         private unsafe bool CanExport()
         {
-            if (Module1.ajs(m_pScene))
+            if (Module1.HasPicture(m_pScene))
                 return true;
             ShowWarnMessage("ExportNoPicture");
             return false;
@@ -191,8 +191,8 @@ namespace ArtWaver
             SWFSoundStream* sound = null;
             try
             {
-                Module1.ahs(movie, fps);
-                Module1.aht(movie, width, height);
+                Module1.MovieSetRate(movie, fps);
+                Module1.MovieSetDimension(movie, width, height);
                 if (SWFDialog.tbSound.Text.Length > 0)
                 {
                     // A file that holds no MP3 frames gives no stream: the movie stays silent.
@@ -204,7 +204,7 @@ namespace ArtWaver
                     {
                         sound = (SWFSoundStream*)Module1.@new(8u);
                         *(int*)((byte*)sound + 4) = (int)stream;
-                        Module1.ahu(movie, sound);
+                        Module1.MovieSetSoundStream(movie, sound);
                     }
                 }
                 for (int i = 0; i < count; i++)
@@ -217,12 +217,12 @@ namespace ArtWaver
                     if (file != null)
                         Module1.fclose(file);
                     bitmaps.Add((IntPtr)bitmap);
-                    Module1.SWFMovie_add((SWFMovie_s*)*(int*)((byte*)movie + 4), Module1.ahz(bitmap));
-                    Module1.ahw(movie);
+                    Module1.SWFMovie_add((SWFMovie_s*)*(int*)((byte*)movie + 4), Module1.GetBlock(bitmap));
+                    Module1.MovieNextFrame(movie);
                 }
                 int written;
                 fixed (char* name = SettingsHolder.Instance.SaveFileName)
-                    written = Module1.ahx(movie, name, (int)SWFDialog.nCompression.Value);
+                    written = Module1.MovieSave(movie, name, (int)SWFDialog.nCompression.Value);
                 if (written < 0)
                     throw new IOException("The movie could not be written to " + SettingsHolder.Instance.SaveFileName);
             }

@@ -57,7 +57,7 @@ namespace ArtWaver
                 {
                     g.Clear(box.BackColor);
                     float* view = (float*)((IntPtr)m_pScene + 176);
-                    Renderer.Draw(m_pScene, g, RectangleF.FromLTRB(view[0], view[1], view[2], view[3]), m_RenderClock.Elapsed.TotalSeconds, Module1.aip(m_pScene));
+                    Renderer.Draw(m_pScene, g, RectangleF.FromLTRB(view[0], view[1], view[2], view[3]), m_RenderClock.Elapsed.TotalSeconds, Module1.IsMaskShown(m_pScene));
                     if (plView.MouseOver && lbLayers.SelectedIndex != -1)
                     {
                         float d = (float)(BDialog.vcBrushSize.Value * *(double*)((IntPtr)m_pScene + 24) / 100.0);
@@ -74,11 +74,11 @@ namespace ArtWaver
         }
 
         /// <summary>
-        /// Lays the view rectangle out for the view's size (aiv), then moves it by the scroll bars.
+        /// Lays the view rectangle out for the view's size (CenterView), then moves it by the scroll bars.
         /// </summary>
         private unsafe void SetViewport()
         {
-            Module1.aiv(m_pScene, (uint)plView.plBox.Width, (uint)plView.plBox.Height);
+            Module1.CenterView(m_pScene, (uint)plView.plBox.Width, (uint)plView.plBox.Height);
             float* view = (float*)((IntPtr)m_pScene + 176);
             float dx = plView.sbH.Enabled ? -plView.sbH.Value - view[0] : 0f;
             float dy = plView.sbV.Enabled ? -plView.sbV.Value - view[1] : 0f;
@@ -136,7 +136,7 @@ namespace ArtWaver
                 return;
             }
             Module1.SetScenePicture(m_pScene, picture);
-            for (int i = 0; i < Module1.aiy(m_pScene); i++)
+            for (int i = 0; i < Module1.LayerCount(m_pScene); i++)
             {
                 Bitmap mask = Module1.LayerMask(m_pScene, i);
                 Bitmap sized = new Bitmap(mask, picture.Width, picture.Height);

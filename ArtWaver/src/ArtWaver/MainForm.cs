@@ -307,7 +307,7 @@ namespace ArtWaver
 
         private unsafe bool CreateEngine()
         {
-            int num = Module1.ain(m_pScene);
+            int num = Module1.StartEngine(m_pScene);
             if (num > 0)
             {
                 string[] strArray = new string[3]

@@ -42,7 +42,7 @@ namespace ArtWaver
 		public Action_LayerAddRemove(UndoRedoManager Manager, UInt32 LayerIndex)
 			: base(Manager)
 		{
-			byte* layer = (byte*)Module1.bgq((std.ce*)((byte*)Manager.Scene + 8), LayerIndex);
+			byte* layer = (byte*)Module1.LayerVectorAt((std.ce*)((byte*)Manager.Scene + 8), LayerIndex);
 			m_bIsActionAdd = false;
 			m_LayerIndex = LayerIndex;
 			m_FilterIndex = *(int*)layer;
@@ -74,7 +74,7 @@ namespace ArtWaver
 			m_ParamIndex = ParamIndex;
 			m_pParamName = (std.ParamString*)Module1.NewNarrowString(ParamName);
 			m_pVecOld = (sVector4*)Module1.@new(16u);
-			Module1.ajh(Manager.Scene, m_pVecOld, (uint)LayerIndex, (std.aa*)m_pParamName);
+			Module1.GetLayerParam(Manager.Scene, m_pVecOld, (uint)LayerIndex, (std.aa*)m_pParamName);
 			m_pVecNew = (sVector4*)Module1.@new(16u);
 			*m_pVecNew = NewValue;
 			m_ActionName = Manager.ResManager.GetString(GetType().Name);
