@@ -11,7 +11,7 @@ internal partial class Module1
     /// End iterator: the container at +0, the end pointer at +4. A begin pointer past the end is
     /// reported as invalid.
     /// </summary>
-    internal static unsafe cn* LayerVectorEnd(ce* self, cn* dest)
+    internal static unsafe LayerIterator* LayerVectorEnd(LayerVector* self, LayerIterator* dest)
     {
         eLayer* layer = (eLayer*)(*(int*)((byte*)self + 8));
         *(int*)dest = 0;
@@ -117,7 +117,7 @@ internal partial class Module1
     }
 
     [SpecialName]
-    internal static unsafe ea* CopyAllocator(ea* self, ea* other)
+    internal static unsafe ParamAllocator* CopyAllocator(ParamAllocator* self, ParamAllocator* other)
     {
         return self;
     }
@@ -126,7 +126,7 @@ internal partial class Module1
     /// Bit 0 of flags decides whether the memory is freed after the destructor has run. Without it,
     /// only the destructor runs.
     /// </summary>
-    internal static unsafe void* DeletingDestructor(w* self, uint flags)
+    internal static unsafe void* DeletingDestructor(NativeWideString* self, uint flags)
     {
         DestroyWideString(self);
         if ((flags & 1) != 0)
@@ -136,7 +136,7 @@ internal partial class Module1
         return self;
     }
 
-    internal static unsafe void* DeletingDestructor(ad* self, uint flags)
+    internal static unsafe void* DeletingDestructor(ParamMap* self, uint flags)
     {
         DestroyMap(self);
         if ((flags & 1) != 0)
@@ -146,17 +146,17 @@ internal partial class Module1
         return self;
     }
 
-    internal static unsafe aa* MapNodeKey(eh._Node* _Pnode)
+    internal static unsafe NativeNarrowString* MapNodeKey(TreeNodeBase._Node* _Pnode)
     {
-        return (aa*)((byte*)_Pnode + 12);
+        return (NativeNarrowString*)((byte*)_Pnode + 12);
     }
 
     /// <summary>
     /// The node comes from FindMapNode. The iterator's container is set only after the null check.
     /// </summary>
-    internal static unsafe ag.iterator* MapFind(ag* self, ag.iterator* dest, aa* _Keyval)
+    internal static unsafe ParamTree.iterator* MapFind(ParamTree* self, ParamTree.iterator* dest, NativeNarrowString* _Keyval)
     {
-        eh._Node* _Node = FindMapNode(self, _Keyval);
+        TreeNodeBase._Node* _Node = FindMapNode(self, _Keyval);
         *(int*)dest = 0;
         *(int*)((byte*)dest + 4) = (int)_Node;
         if (self == null)
@@ -168,69 +168,69 @@ internal partial class Module1
     }
 
     [return: MarshalAs(UnmanagedType.U1)]
-    internal static unsafe bool MapKeyLess(ah* self, aa* _Left, aa* _Right)
+    internal static unsafe bool MapKeyLess(StringLess* self, NativeNarrowString* _Left, NativeNarrowString* _Right)
     {
         return NarrowStringLess(_Left, _Right);
     }
 
-    internal static unsafe eq* MapNodePair(eh._Node* _Pnode)
+    internal static unsafe ParamPair* MapNodePair(TreeNodeBase._Node* _Pnode)
     {
-        return (eq*)((byte*)_Pnode + 12);
+        return (ParamPair*)((byte*)_Pnode + 12);
     }
 
-    internal static unsafe uint MapSize(ag* self)
+    internal static unsafe uint MapSize(ParamTree* self)
     {
         return (uint)(*(int*)((byte*)self + 8));
     }
 
-    internal static unsafe aa* PairKey(eq* _Val)
+    internal static unsafe NativeNarrowString* PairKey(ParamPair* _Val)
     {
-        return (aa*)_Val;
+        return (NativeNarrowString*)_Val;
     }
 
-    internal static unsafe ag.iterator* ConstructMapIterator(ag.iterator* self)
+    internal static unsafe ParamTree.iterator* ConstructMapIterator(ParamTree.iterator* self)
     {
         *(int*)self = 0;
         *(int*)((byte*)self + 4) = 0;
         return self;
     }
 
-    internal static unsafe ag.iterator* IncrementMapIterator(ag.iterator* self)
+    internal static unsafe ParamTree.iterator* IncrementMapIterator(ParamTree.iterator* self)
     {
-        MapIteratorNext((ag.const_iterator*)self);
+        MapIteratorNext((ParamTree.const_iterator*)self);
         return self;
     }
 
-    internal static unsafe uint MapMaxSize(ag* self)
+    internal static unsafe uint MapMaxSize(ParamTree* self)
     {
         return 97612893u;
     }
 
-    internal static unsafe ag.const_iterator* ConstructMapConstIterator(ag.const_iterator* self)
+    internal static unsafe ParamTree.const_iterator* ConstructMapConstIterator(ParamTree.const_iterator* self)
     {
         *(int*)self = 0;
         *(int*)((byte*)self + 4) = 0;
         return self;
     }
 
-    internal static unsafe ag.const_iterator* IncrementMapIterator(ag.const_iterator* self)
+    internal static unsafe ParamTree.const_iterator* IncrementMapIterator(ParamTree.const_iterator* self)
     {
         MapIteratorNext(self);
         return self;
     }
 
-    internal static unsafe uint AllocatorMaxSize(ea* self)
+    internal static unsafe uint AllocatorMaxSize(ParamAllocator* self)
     {
         return 97612893u;
     }
 
-    internal static unsafe eo* ClearIteratorBase(eo* self)
+    internal static unsafe TreeIteratorBase* ClearIteratorBase(TreeIteratorBase* self)
     {
         *(int*)self = 0;
         return self;
     }
 
-    internal static unsafe void DeallocateElements(ej* self, eh._Node* _Ptr, uint count)
+    internal static unsafe void DeallocateElements(NodeAllocator* self, TreeNodeBase._Node* _Ptr, uint count)
     {
         delete((void*)_Ptr);
     }
@@ -244,35 +244,35 @@ internal partial class Module1
         return _Where;
     }
 
-    internal static unsafe eh._Node** MapNodeParentLink(eh._Node* _Pnode)
+    internal static unsafe TreeNodeBase._Node** MapNodeParentLink(TreeNodeBase._Node* _Pnode)
     {
-        return (eh._Node**)((byte*)_Pnode + 4);
+        return (TreeNodeBase._Node**)((byte*)_Pnode + 4);
     }
 
-    internal static unsafe sbyte* MapNodeColor(eh._Node* _Pnode)
+    internal static unsafe sbyte* MapNodeColor(TreeNodeBase._Node* _Pnode)
     {
         return (sbyte*)((byte*)_Pnode + 56);
     }
 
-    internal static unsafe eh._Node** MapLeftmost(ag* self)
+    internal static unsafe TreeNodeBase._Node** MapLeftmost(ParamTree* self)
     {
-        return (eh._Node**)(*(int*)((byte*)self + 4));
+        return (TreeNodeBase._Node**)(*(int*)((byte*)self + 4));
     }
 
-    internal static unsafe eh._Node** MapNodeLeftLink(eh._Node* _Pnode)
+    internal static unsafe TreeNodeBase._Node** MapNodeLeftLink(TreeNodeBase._Node* _Pnode)
     {
-        return (eh._Node**)_Pnode;
+        return (TreeNodeBase._Node**)_Pnode;
     }
 
-    internal static unsafe eh._Node** MapRoot(ag* self)
+    internal static unsafe TreeNodeBase._Node** MapRoot(ParamTree* self)
     {
-        return (eh._Node**)(*(int*)((byte*)self + 4) + 4);
+        return (TreeNodeBase._Node**)(*(int*)((byte*)self + 4) + 4);
     }
 
     /// <summary>
     /// The node is stored before the container check, and the container is stored after it.
     /// </summary>
-    internal static unsafe ag.iterator* ConstructMapIterator(ag.iterator* self, eh._Node* _Pnode, ag* _Plist)
+    internal static unsafe ParamTree.iterator* ConstructMapIterator(ParamTree.iterator* self, TreeNodeBase._Node* _Pnode, ParamTree* _Plist)
     {
         *(int*)self = 0;
         *(int*)((byte*)self + 4) = (int)_Pnode;
@@ -284,7 +284,7 @@ internal partial class Module1
         return self;
     }
 
-    internal static unsafe ag.const_iterator* ConstructMapConstIterator(ag.const_iterator* self, eh._Node* _Pnode, ag* _Plist)
+    internal static unsafe ParamTree.const_iterator* ConstructMapConstIterator(ParamTree.const_iterator* self, TreeNodeBase._Node* _Pnode, ParamTree* _Plist)
     {
         *(int*)self = 0;
         *(int*)((byte*)self + 4) = (int)_Pnode;
@@ -296,29 +296,29 @@ internal partial class Module1
         return self;
     }
 
-    internal static unsafe eh._Node** MapNodeRightLink(eh._Node* _Pnode)
+    internal static unsafe TreeNodeBase._Node** MapNodeRightLink(TreeNodeBase._Node* _Pnode)
     {
-        return (eh._Node**)((byte*)_Pnode + 8);
+        return (TreeNodeBase._Node**)((byte*)_Pnode + 8);
     }
 
-    internal static unsafe sbyte* MapNodeIsNil(eh._Node* _Pnode)
+    internal static unsafe sbyte* MapNodeIsNil(TreeNodeBase._Node* _Pnode)
     {
         return (sbyte*)((byte*)_Pnode + 57);
     }
 
-    internal static unsafe eh._Node** MapRightmost(ag* self)
+    internal static unsafe TreeNodeBase._Node** MapRightmost(ParamTree* self)
     {
-        return (eh._Node**)(*(int*)((byte*)self + 4) + 8);
+        return (TreeNodeBase._Node**)(*(int*)((byte*)self + 4) + 8);
     }
 
-    internal static unsafe void DestroyPair(eq* self)
+    internal static unsafe void DestroyPair(ParamPair* self)
     {
-        DestroyNarrowString((aa*)self);
+        DestroyNarrowString((NativeNarrowString*)self);
     }
 
-    internal static unsafe eh._Node* MapIteratorNode(ag.const_iterator* self)
+    internal static unsafe TreeNodeBase._Node* MapIteratorNode(ParamTree.const_iterator* self)
     {
-        return (eh._Node*)(*(int*)((byte*)self + 4));
+        return (TreeNodeBase._Node*)(*(int*)((byte*)self + 4));
     }
 
     /// <summary>
@@ -326,7 +326,7 @@ internal partial class Module1
     /// raises an invalid-parameter report before the node pointers are compared.
     /// </summary>
     [return: MarshalAs(UnmanagedType.U1)]
-    internal static unsafe bool MapIteratorEqual(ag.const_iterator* self, ag.const_iterator* _Right)
+    internal static unsafe bool MapIteratorEqual(ParamTree.const_iterator* self, ParamTree.const_iterator* _Right)
     {
         uint num = (uint)(*(int*)self);
         if (num == 0 || (int)num != *(int*)_Right)
@@ -337,7 +337,7 @@ internal partial class Module1
     }
 
     [return: MarshalAs(UnmanagedType.U1)]
-    internal static unsafe bool MapIteratorNotEqual(ag.const_iterator* self, ag.const_iterator* _Right)
+    internal static unsafe bool MapIteratorNotEqual(ParamTree.const_iterator* self, ParamTree.const_iterator* _Right)
     {
         uint num = (uint)(*(int*)self);
         if (num == 0 || (int)num != *(int*)_Right)
@@ -347,19 +347,19 @@ internal partial class Module1
         return *(int*)((byte*)self + 4) != *(int*)((byte*)_Right + 4);
     }
 
-    internal static unsafe ag.iterator* DecrementMapIterator(ag.iterator* self)
+    internal static unsafe ParamTree.iterator* DecrementMapIterator(ParamTree.iterator* self)
     {
-        MapIteratorPrevious((ag.const_iterator*)self);
+        MapIteratorPrevious((ParamTree.const_iterator*)self);
         return self;
     }
 
-    internal static unsafe ag.const_iterator* DecrementMapIterator(ag.const_iterator* self)
+    internal static unsafe ParamTree.const_iterator* DecrementMapIterator(ParamTree.const_iterator* self)
     {
         MapIteratorPrevious(self);
         return self;
     }
 
-    internal static unsafe ag.iterator* MapEnd(ag* self, ag.iterator* dest)
+    internal static unsafe ParamTree.iterator* MapEnd(ParamTree* self, ParamTree.iterator* dest)
     {
         *(int*)((byte*)dest + 4) = *(int*)((byte*)self + 4);
         *(int*)dest = (int)self;
@@ -372,17 +372,17 @@ internal partial class Module1
     /// read before the node is destroyed and deleted. Nodes with the flag at +57 set mark the end
     /// and are never freed.
     /// </summary>
-    internal static unsafe void EraseMapSubtree(ag* self, eh._Node* _Rootnode)
+    internal static unsafe void EraseMapSubtree(ParamTree* self, TreeNodeBase._Node* _Rootnode)
     {
-        eh._Node* ptr = _Rootnode;
+        TreeNodeBase._Node* ptr = _Rootnode;
         if (*(sbyte*)((byte*)_Rootnode + 57) == 0)
         {
-            ag* plist = (ag*)((byte*)self + 1);
+            ParamTree* plist = (ParamTree*)((byte*)self + 1);
             do
             {
-                EraseMapSubtree(self, (eh._Node*)(*(int*)((byte*)ptr + 8)));
-                ptr = (eh._Node*)(*(int*)ptr);
-                DestroyMapNode((ej*)plist, _Rootnode);
+                EraseMapSubtree(self, (TreeNodeBase._Node*)(*(int*)((byte*)ptr + 8)));
+                ptr = (TreeNodeBase._Node*)(*(int*)ptr);
+                DestroyMapNode((NodeAllocator*)plist, _Rootnode);
                 delete((void*)_Rootnode);
                 _Rootnode = ptr;
             }
@@ -390,22 +390,22 @@ internal partial class Module1
         }
     }
 
-    internal static unsafe void DestroyMapNode(ej* self, eh._Node* _Ptr)
+    internal static unsafe void DestroyMapNode(NodeAllocator* self, TreeNodeBase._Node* _Ptr)
     {
-        eq* ptr = (eq*)((byte*)_Ptr + 12);
-        DestroyNarrowString((aa*)ptr);
+        ParamPair* ptr = (ParamPair*)((byte*)_Ptr + 12);
+        DestroyNarrowString((NativeNarrowString*)ptr);
     }
 
-    internal static unsafe void DestroyMapNode(eh._Node* _Ptr)
+    internal static unsafe void DestroyMapNode(TreeNodeBase._Node* _Ptr)
     {
-        eq* ptr = (eq*)((byte*)_Ptr + 12);
-        DestroyNarrowString((aa*)ptr);
+        ParamPair* ptr = (ParamPair*)((byte*)_Ptr + 12);
+        DestroyNarrowString((NativeNarrowString*)ptr);
     }
 
-    internal static unsafe void* DeletingDestructor(eh._Node* self, uint flags)
+    internal static unsafe void* DeletingDestructor(TreeNodeBase._Node* self, uint flags)
     {
-        eq* ptr = (eq*)((byte*)self + 12);
-        DestroyNarrowString((aa*)ptr);
+        ParamPair* ptr = (ParamPair*)((byte*)self + 12);
+        DestroyNarrowString((NativeNarrowString*)ptr);
         if ((flags & 1) != 0)
         {
             delete((void*)self);
@@ -413,10 +413,10 @@ internal partial class Module1
         return self;
     }
 
-    internal static unsafe void MapNodeDestructor(eh._Node* self)
+    internal static unsafe void MapNodeDestructor(TreeNodeBase._Node* self)
     {
-        eq* ptr = (eq*)((byte*)self + 12);
-        DestroyNarrowString((aa*)ptr);
+        ParamPair* ptr = (ParamPair*)((byte*)self + 12);
+        DestroyNarrowString((NativeNarrowString*)ptr);
     }
 
     internal static unsafe void SwapBytes(sbyte* _Left, sbyte* _Right)
@@ -426,11 +426,11 @@ internal partial class Module1
         *_Right = tmp;
     }
 
-    internal static unsafe void DestroyNodePointer(ek* self, eh._Node** _Ptr)
+    internal static unsafe void DestroyNodePointer(NodePointerAllocator* self, TreeNodeBase._Node** _Ptr)
     {
     }
 
-    internal static unsafe void DestroyNodePointer(eh._Node** _Ptr)
+    internal static unsafe void DestroyNodePointer(TreeNodeBase._Node** _Ptr)
     {
     }
 
@@ -439,10 +439,10 @@ internal partial class Module1
     /// itself, with its +57 flag set, and a count at +8 of zero. Other code stops at nodes with
     /// that flag.
     /// </summary>
-    internal static unsafe ag* ConstructMapTree(ag* self, ah* _Parg, ea* _Al)
+    internal static unsafe ParamTree* ConstructMapTree(ParamTree* self, StringLess* _Parg, ParamAllocator* _Al)
     {
-        ah parg = *_Parg;
-        eh._Node* head = NewMapNode(self);
+        StringLess parg = *_Parg;
+        TreeNodeBase._Node* head = NewMapNode(self);
         *(int*)((byte*)self + 4) = (int)head;
         *(sbyte*)((byte*)head + 57) = 1;
         *(int*)((byte*)head + 4) = (int)head;
@@ -452,40 +452,40 @@ internal partial class Module1
         return self;
     }
 
-    internal static unsafe ei* ConstructMapTree(ei* self, ah* _Parg, ea* _Al)
+    internal static unsafe TreeValue* ConstructMapTree(TreeValue* self, StringLess* _Parg, ParamAllocator* _Al)
     {
-        ah parg = *_Parg;
+        StringLess parg = *_Parg;
         return self;
     }
 
-    internal static unsafe em* ConstructMapTree(em* self, ah* _Parg, ea* _Al)
+    internal static unsafe TreePointerBase* ConstructMapTree(TreePointerBase* self, StringLess* _Parg, ParamAllocator* _Al)
     {
-        ah parg = *_Parg;
+        StringLess parg = *_Parg;
         return self;
     }
 
-    internal static unsafe eh* ConstructMapTree(eh* self, ah* _Parg, ea* _Al)
+    internal static unsafe TreeNodeBase* ConstructMapTree(TreeNodeBase* self, StringLess* _Parg, ParamAllocator* _Al)
     {
-        ah parg = *_Parg;
+        StringLess parg = *_Parg;
         return self;
     }
 
-    internal static unsafe ep* ConstructMapTree(ep* self, ah _Parg)
-    {
-        return self;
-    }
-
-    internal static unsafe ej* CopyAllocator(ej* self, ea* other)
+    internal static unsafe TreeTraits* ConstructMapTree(TreeTraits* self, StringLess _Parg)
     {
         return self;
     }
 
-    internal static unsafe ek* CopyAllocator(ek* self, ea* other)
+    internal static unsafe NodeAllocator* CopyAllocator(NodeAllocator* self, ParamAllocator* other)
     {
         return self;
     }
 
-    internal static unsafe void ConstructNodePointer(ek* self, eh._Node** _Ptr, eh._Node** _Val)
+    internal static unsafe NodePointerAllocator* CopyAllocator(NodePointerAllocator* self, ParamAllocator* other)
+    {
+        return self;
+    }
+
+    internal static unsafe void ConstructNodePointer(NodePointerAllocator* self, TreeNodeBase._Node** _Ptr, TreeNodeBase._Node** _Val)
     {
         if (_Ptr != null)
         {
@@ -493,7 +493,7 @@ internal partial class Module1
         }
     }
 
-    internal static unsafe void ConstructNodePointer(eh._Node** _Ptr, eh._Node** _Val)
+    internal static unsafe void ConstructNodePointer(TreeNodeBase._Node** _Ptr, TreeNodeBase._Node** _Val)
     {
         if (_Ptr != null)
         {
@@ -501,7 +501,7 @@ internal partial class Module1
         }
     }
 
-    internal static unsafe ea* CopyAllocator(ea* self)
+    internal static unsafe ParamAllocator* CopyAllocator(ParamAllocator* self)
     {
         return self;
     }
@@ -687,7 +687,7 @@ internal partial class Module1
     /// An index out of range raises an invalid-parameter report. The +8 inside the chosen 52-byte
     /// layer is what AssignWideString receives.
     /// </summary>
-    internal static unsafe void SetLayerName(CScene* self, uint index, w* name)
+    internal static unsafe void SetLayerName(CScene* self, uint index, NativeWideString* name)
     {
         bool inRange = false;
         uint result = (uint)(*(int*)((byte*)self + 8 + 4));
@@ -707,7 +707,7 @@ internal partial class Module1
     /// Same bounds check as SetLayerName. The four floats found through MapValueAt at +36 in the layer are copied
     /// into dest, so the caller does not keep a pointer into the layer.
     /// </summary>
-    internal static unsafe sVector4* GetLayerParam(CScene* self, sVector4* dest, uint layer_index, aa* name)
+    internal static unsafe sVector4* GetLayerParam(CScene* self, sVector4* dest, uint layer_index, NativeNarrowString* name)
     {
         sVector4* voidPtr;
         bool inRange = false;
@@ -730,9 +730,9 @@ internal partial class Module1
     }
 
     [SpecialName]
-    internal unsafe static ad* ConstructMap(ad* self, ad* other)
+    internal unsafe static ParamMap* ConstructMap(ParamMap* self, ParamMap* other)
     {
-        ConstructMapTree((ag*)self, (ah*)other, (ea*)other);
+        ConstructMapTree((ParamTree*)self, (StringLess*)other, (ParamAllocator*)other);
         return self;
     }
 
@@ -776,7 +776,7 @@ internal partial class Module1
         return self;
     }
 
-    internal static unsafe gr* ConstructWideStringVector(gr* self)
+    internal static unsafe WideStringVector* ConstructWideStringVector(WideStringVector* self)
     {
         *(int*)((byte*)self + 4) = 0;
         *(int*)((byte*)self + 8) = 0;
@@ -784,7 +784,7 @@ internal partial class Module1
         return self;
     }
 
-    internal static unsafe void DestroyWideStringVector(gr* self)
+    internal static unsafe void DestroyWideStringVector(WideStringVector* self)
     {
         TidyWideStringVector(self);
     }
@@ -794,7 +794,7 @@ internal partial class Module1
     /// just clears. Otherwise there are three cases, from cheapest to dearest: the source fits in
     /// the current size, fits in the capacity, or needs a fresh block.
     /// </summary>
-    internal static unsafe gr* AssignWideStringVector(gr* self, gr* _Right)
+    internal static unsafe WideStringVector* AssignWideStringVector(WideStringVector* self, WideStringVector* _Right)
     {
         if (self != _Right)
         {
@@ -826,14 +826,14 @@ internal partial class Module1
                 // surplus elements left between the new end and the old end.
                 if ((uint)n <= (uint)size)
                 {
-                    w* first = AssignWideStrings(_Left, rightLast, b);
-                    w* t = (w*)(*(int*)((byte*)self + 8));
+                    NativeWideString* first = AssignWideStrings(_Left, rightLast, b);
+                    NativeWideString* t = (NativeWideString*)(*(int*)((byte*)self + 8));
                     if (first != t)
                     {
                         do
                         {
                             DestroyWideString(first);
-                            first = (w*)((byte*)first + 28);
+                            first = (NativeWideString*)((byte*)first + 28);
                         }
                         while (first != t);
                     }
@@ -865,7 +865,7 @@ internal partial class Module1
                     // 5 with a 4-element source means 2 copies and 2 constructions.
                     if ((uint)n <= (uint)capacity)
                     {
-                        w* last = (w*)(WideStringVectorSize(self) * 28u + _Left);
+                        NativeWideString* last = (NativeWideString*)(WideStringVectorSize(self) * 28u + _Left);
                         AssignWideStrings(_Left, last, b);
                         *(int*)((byte*)self + 8) = (int)ConstructWideStrings(self, last, *(int*)((byte*)_Right + 8), *(int*)((byte*)self + 8));
                     }
@@ -875,14 +875,14 @@ internal partial class Module1
                         // freed before the new allocation, so old and new storage never coexist.
                         if (b != 0)
                         {
-                            w* end = (w*)(*(int*)((byte*)self + 8));
-                            w* item = (w*)b;
+                            NativeWideString* end = (NativeWideString*)(*(int*)((byte*)self + 8));
+                            NativeWideString* item = (NativeWideString*)b;
                             if (item != end)
                             {
                                 do
                                 {
                                     DestroyWideString(item);
-                                    item = (w*)((byte*)item + 28);
+                                    item = (NativeWideString*)((byte*)item + 28);
                                 }
                                 while (item != end);
                             }
@@ -904,9 +904,9 @@ internal partial class Module1
     /// <summary>
     /// Begin iterator; the same begin-not-after-end check as LayerVectorEnd.
     /// </summary>
-    internal static unsafe gq* WideStringVectorBegin(gr* self, gq* dest)
+    internal static unsafe WideStringIterator* WideStringVectorBegin(WideStringVector* self, WideStringIterator* dest)
     {
-        w* first = (w*)(*(int*)((byte*)self + 4));
+        NativeWideString* first = (NativeWideString*)(*(int*)((byte*)self + 4));
         *(int*)dest = 0;
         if ((uint)first > (uint)(*(int*)((byte*)self + 8)))
         {
@@ -917,9 +917,9 @@ internal partial class Module1
         return dest;
     }
 
-    internal static unsafe gq* WideStringVectorEnd(gr* self, gq* dest)
+    internal static unsafe WideStringIterator* WideStringVectorEnd(WideStringVector* self, WideStringIterator* dest)
     {
-        w* first = (w*)(*(int*)((byte*)self + 8));
+        NativeWideString* first = (NativeWideString*)(*(int*)((byte*)self + 8));
         *(int*)dest = 0;
         if ((uint)(*(int*)((byte*)self + 4)) > (uint)first)
         {
@@ -930,7 +930,7 @@ internal partial class Module1
         return dest;
     }
 
-    internal static unsafe ce* ConstructLayerVector(ce* self)
+    internal static unsafe LayerVector* ConstructLayerVector(LayerVector* self)
     {
         *(int*)((byte*)self + 4) = 0;
         *(int*)((byte*)self + 8) = 0;
@@ -938,7 +938,7 @@ internal partial class Module1
         return self;
     }
 
-    internal static unsafe void DestroyLayerVector(ce* self)
+    internal static unsafe void DestroyLayerVector(LayerVector* self)
     {
         TidyLayerVector(self);
     }
@@ -947,7 +947,7 @@ internal partial class Module1
     /// Empty when no block exists or when begin equals end.
     /// </summary>
     [return: MarshalAs(UnmanagedType.U1)]
-    internal static unsafe bool IsLayerVectorEmpty(ce* self)
+    internal static unsafe bool IsLayerVectorEmpty(LayerVector* self)
     {
         int result;
         uint count = (uint)(*(int*)((byte*)self + 4));
@@ -966,7 +966,7 @@ internal partial class Module1
     /// Same bounds check as the scene accessors. It returns the address of the element inside the
     /// vector, which stays valid only while the vector is not reallocated.
     /// </summary>
-    internal static unsafe eLayer* LayerVectorAt(ce* self, uint _Pos)
+    internal static unsafe eLayer* LayerVectorAt(LayerVector* self, uint _Pos)
     {
         bool inRange = false;
         uint count = (uint)(*(int*)((byte*)self + 4));
@@ -982,18 +982,18 @@ internal partial class Module1
         return (eLayer*)((int)(_Pos * 52) + *(int*)((byte*)self + 4));
     }
 
-    internal static unsafe ha* ConstructEffectPointer(ha* self, IEffect* ptr)
+    internal static unsafe EffectPointer* ConstructEffectPointer(EffectPointer* self, IEffect* ptr)
     {
         *(int*)self = (int)ptr;
         return self;
     }
 
-    internal static unsafe IEffect* GetEffect(ha* self)
+    internal static unsafe IEffect* GetEffect(EffectPointer* self)
     {
         return (IEffect*)(*(int*)self);
     }
 
-    internal static unsafe hb* ConstructDisplayItemVector(hb* self)
+    internal static unsafe DisplayItemVector* ConstructDisplayItemVector(DisplayItemVector* self)
     {
         *(int*)((byte*)self + 4) = 0;
         *(int*)((byte*)self + 8) = 0;
@@ -1005,7 +1005,7 @@ internal partial class Module1
     /// The elements are plain pointers, so only the block is freed. All three pointers are then
     /// cleared, so a second call does nothing.
     /// </summary>
-    internal static unsafe void TidyDisplayItemVector(hb* self)
+    internal static unsafe void TidyDisplayItemVector(DisplayItemVector* self)
     {
         uint owner = (uint)(*(int*)((byte*)self + 4));
         if (owner != 0)
@@ -1018,7 +1018,7 @@ internal partial class Module1
     }
 
     [return: MarshalAs(UnmanagedType.U1)]
-    internal static unsafe bool DisplayItemIteratorNotEqual(hc* self, hc* _Right)
+    internal static unsafe bool DisplayItemIteratorNotEqual(DisplayItemIterator* self, DisplayItemIterator* _Right)
     {
         uint num = (uint)(*(int*)self);
         if (num == 0 || (int)num != *(int*)_Right)
@@ -1031,7 +1031,7 @@ internal partial class Module1
     /// <summary>
     /// Capacity, measured to the block's limit at +12. WideStringVectorSize measures to the used end at +8 instead.
     /// </summary>
-    internal static unsafe uint WideStringVectorCapacity(gr* self)
+    internal static unsafe uint WideStringVectorCapacity(WideStringVector* self)
     {
         uint result = (uint)(*(int*)((byte*)self + 4));
         int result2;
@@ -1049,7 +1049,7 @@ internal partial class Module1
     /// <summary>
     /// Size. A null begin means no block has been allocated, which counts as 0.
     /// </summary>
-    internal static unsafe uint WideStringVectorSize(gr* self)
+    internal static unsafe uint WideStringVectorSize(WideStringVector* self)
     {
         uint result = (uint)(*(int*)((byte*)self + 4));
         int result2;
@@ -1069,7 +1069,7 @@ internal partial class Module1
     /// vector with no block and returns false.
     /// </summary>
     [return: MarshalAs(UnmanagedType.U1)]
-    internal static unsafe bool AllocateWideStringVector(gr* self, uint _Capacity)
+    internal static unsafe bool AllocateWideStringVector(WideStringVector* self, uint _Capacity)
     {
         *(int*)((byte*)self + 4) = 0;
         *(int*)((byte*)self + 8) = 0;
@@ -1084,22 +1084,22 @@ internal partial class Module1
         {
             ThrowWideStringVectorTooLong();
         }
-        w* first = AllocateWideStrings((hd*)self, _Capacity);
+        NativeWideString* first = AllocateWideStrings((WideStringAllocator*)self, _Capacity);
         *(int*)((byte*)self + 4) = (int)first;
         *(int*)((byte*)self + 8) = (int)first;
         *(int*)((byte*)self + 12) = (int)((int)_Capacity * 28 + (nint)first);
         return true;
     }
 
-    internal static unsafe void DestroyWideStringRange(gr* self, w* _First, w* _Last)
+    internal static unsafe void DestroyWideStringRange(WideStringVector* self, NativeWideString* _First, NativeWideString* _Last)
     {
-        w* ptr = _First;
+        NativeWideString* ptr = _First;
         if (_First != _Last)
         {
             do
             {
                 DestroyWideString(ptr);
-                ptr = (w*)((byte*)ptr + 28);
+                ptr = (NativeWideString*)((byte*)ptr + 28);
             }
             while (ptr != _Last);
         }
@@ -1109,21 +1109,21 @@ internal partial class Module1
     /// Destroys each 28-byte element, then frees the block. The cleared pointers make a repeated
     /// call do nothing.
     /// </summary>
-    internal static unsafe void TidyWideStringVector(gr* self)
+    internal static unsafe void TidyWideStringVector(WideStringVector* self)
     {
-        w* owner;
-        w* last;
+        NativeWideString* owner;
+        NativeWideString* last;
         uint count = (uint)(*(int*)((byte*)self + 4));
         if (count != 0)
         {
-            last = (w*)(*(int*)((byte*)self + 8));
-            owner = (w*)count;
+            last = (NativeWideString*)(*(int*)((byte*)self + 8));
+            owner = (NativeWideString*)count;
             if (owner != last)
             {
                 do
                 {
                     DestroyWideString(owner);
-                    owner = (w*)((byte*)owner + 28);
+                    owner = (NativeWideString*)((byte*)owner + 28);
                 }
                 while (owner != last);
             }
@@ -1134,38 +1134,38 @@ internal partial class Module1
         *(int*)((byte*)self + 12) = 0;
     }
 
-    internal static unsafe hj* ConstructVectorVal(hj* self, hd* _Al)
+    internal static unsafe WideStringVectorVal* ConstructVectorVal(WideStringVectorVal* self, WideStringAllocator* _Al)
     {
         return self;
     }
 
-    internal static unsafe hd* CopyAllocator(hd* self)
+    internal static unsafe WideStringAllocator* CopyAllocator(WideStringAllocator* self)
     {
         return self;
     }
 
     [SpecialName]
-    internal static unsafe hd* CopyAllocator(hd* self, hd* other)
+    internal static unsafe WideStringAllocator* CopyAllocator(WideStringAllocator* self, WideStringAllocator* other)
     {
         return self;
     }
 
-    internal static unsafe void DeallocateElements(hd* self, w* _Ptr, uint count)
+    internal static unsafe void DeallocateElements(WideStringAllocator* self, NativeWideString* _Ptr, uint count)
     {
         delete((void*)_Ptr);
     }
 
-    internal static unsafe ea* MapAllocator(ag* self, ea* dest)
+    internal static unsafe ParamAllocator* MapAllocator(ParamTree* self, ParamAllocator* dest)
     {
         return dest;
     }
 
-    internal static unsafe ah* MapKeyCompare(ag* self, ah* dest)
+    internal static unsafe StringLess* MapKeyCompare(ParamTree* self, StringLess* dest)
     {
         return dest;
     }
 
-    internal static unsafe uint LayerVectorCapacity(ce* self)
+    internal static unsafe uint LayerVectorCapacity(LayerVector* self)
     {
         uint result = (uint)(*(int*)((byte*)self + 4));
         int result2;
@@ -1181,7 +1181,7 @@ internal partial class Module1
     }
 
     [return: MarshalAs(UnmanagedType.U1)]
-    internal static unsafe bool AllocateLayerVector(ce* self, uint _Capacity)
+    internal static unsafe bool AllocateLayerVector(LayerVector* self, uint _Capacity)
     {
         *(int*)((byte*)self + 4) = 0;
         *(int*)((byte*)self + 8) = 0;
@@ -1195,21 +1195,21 @@ internal partial class Module1
         {
             ThrowLayerVectorTooLong();
         }
-        eLayer* first = AllocateLayers((hf*)self, _Capacity);
+        eLayer* first = AllocateLayers((LayerAllocator*)self, _Capacity);
         *(int*)((byte*)self + 4) = (int)first;
         *(int*)((byte*)self + 8) = (int)first;
         *(int*)((byte*)self + 12) = (int)((int)_Capacity * 52 + (nint)first);
         return true;
     }
 
-    internal static unsafe void DestroyLayerRange(ce* self, eLayer* _First, eLayer* _Last)
+    internal static unsafe void DestroyLayerRange(LayerVector* self, eLayer* _First, eLayer* _Last)
     {
         eLayer* ptr = _First;
         if (_First != _Last)
         {
             do
             {
-                DestroyLayer((hf*)self, ptr);
+                DestroyLayer((LayerAllocator*)self, ptr);
                 ptr = (eLayer*)((byte*)ptr + 52);
             }
             while (ptr != _Last);
@@ -1219,7 +1219,7 @@ internal partial class Module1
     /// <summary>
     /// Same teardown as TidyWideStringVector for 52-byte layers, with each element released through DestroyLayer.
     /// </summary>
-    internal static unsafe void TidyLayerVector(ce* self)
+    internal static unsafe void TidyLayerVector(LayerVector* self)
     {
         eLayer* owner;
         eLayer* last;
@@ -1232,7 +1232,7 @@ internal partial class Module1
             {
                 do
                 {
-                    DestroyLayer((hf*)self, owner);
+                    DestroyLayer((LayerAllocator*)self, owner);
                     owner = (eLayer*)((byte*)owner + 52);
                 }
                 while (owner != last);
@@ -1244,23 +1244,23 @@ internal partial class Module1
         *(int*)((byte*)self + 12) = 0;
     }
 
-    internal static unsafe hk* ConstructVectorVal(hk* self, hf* _Al)
+    internal static unsafe LayerVectorVal* ConstructVectorVal(LayerVectorVal* self, LayerAllocator* _Al)
     {
         return self;
     }
 
-    internal static unsafe hf* CopyAllocator(hf* self)
+    internal static unsafe LayerAllocator* CopyAllocator(LayerAllocator* self)
     {
         return self;
     }
 
     [SpecialName]
-    internal static unsafe hf* CopyAllocator(hf* self, hf* other)
+    internal static unsafe LayerAllocator* CopyAllocator(LayerAllocator* self, LayerAllocator* other)
     {
         return self;
     }
 
-    internal static unsafe uint StringVectorCapacity(cf* self)
+    internal static unsafe uint StringVectorCapacity(StringVector* self)
     {
         uint result = (uint)(*(int*)((byte*)self + 4));
         int result2;
@@ -1279,7 +1279,7 @@ internal partial class Module1
     /// Same-container check as in MapIteratorEqual, then the distance in 52-byte elements. Example: a byte gap
     /// of 156 gives 3.
     /// </summary>
-    internal static unsafe int LayerIteratorDifference(cn* self, co* _Right)
+    internal static unsafe int LayerIteratorDifference(LayerIterator* self, LayerConstIterator* _Right)
     {
         uint num = (uint)(*(int*)self);
         if (num == 0 || (int)num != *(int*)_Right)
@@ -1290,7 +1290,7 @@ internal partial class Module1
     }
 
     [return: MarshalAs(UnmanagedType.U1)]
-    internal static unsafe bool AllocateDisplayItemVector(hb* self, uint _Capacity)
+    internal static unsafe bool AllocateDisplayItemVector(DisplayItemVector* self, uint _Capacity)
     {
         *(int*)((byte*)self + 4) = 0;
         *(int*)((byte*)self + 8) = 0;
@@ -1304,7 +1304,7 @@ internal partial class Module1
         {
             ThrowDisplayItemVectorTooLong();
         }
-        SWFDisplayItem** first = AllocateDisplayItems((hh*)self, _Capacity);
+        SWFDisplayItem** first = AllocateDisplayItems((DisplayItemAllocator*)self, _Capacity);
         *(int*)((byte*)self + 4) = (int)first;
         *(int*)((byte*)self + 8) = (int)first;
         *(int*)((byte*)self + 12) = (int)((int)_Capacity * 4 + (nint)first);

@@ -8,10 +8,11 @@ using ArtWaver;
 
 /// <summary>
 /// The scene, a block of native memory from Module1.@new (32-bit fields at fixed offsets):
-/// +8   the layer vector (std.ce: begin at +4, end at +8, capacity end at +12 of it) of 52-byte
-///      eLayer elements: +0 filter index into Module1.Filters, +4 visible (1/0), +8 name (28-byte
-///      wide string, w), +36 parameter map (name to sVector4), +48 mask (GC handle of an 8-bit
-///      style System.Drawing.Bitmap at the picture's size, white = effect on, black = off)
+/// +8   the layer vector (std.LayerVector: begin at +4, end at +8, capacity end at +12 of it) of
+///      52-byte eLayer elements: +0 filter index into Module1.Filters, +4 visible (1/0), +8 name
+///      (28-byte NativeWideString), +36 parameter map (std.ParamMap, name to sVector4), +48 mask
+///      (GC handle of an 8-bit style System.Drawing.Bitmap at the picture's size, white = effect
+///      on, black = off)
 /// +24  zoom percent (double)
 /// +32  picture: GC handle of the loaded System.Drawing.Bitmap, -1 = no picture
 /// +72  picture width, +76 picture height
@@ -76,7 +77,7 @@ internal unsafe partial class Module1
     /// </summary>
     internal static void DeleteScene(CScene* scene)
     {
-        DestroyLayerVector((ce*)((byte*)scene + 8));
+        DestroyLayerVector((LayerVector*)((byte*)scene + 8));
         SetScenePicture(scene, null);
         delete(scene);
     }
@@ -87,7 +88,7 @@ internal unsafe partial class Module1
     /// </summary>
     internal static int StartEngine(CScene* self)
     {
-        ConstructLayerVector((ce*)((byte*)self + 8));
+        ConstructLayerVector((LayerVector*)((byte*)self + 8));
         *(double*)((byte*)self + 24) = 100.0;
         *(int*)((byte*)self + 32) = -1;
         *(int*)((byte*)self + 192) = 1;
@@ -137,17 +138,17 @@ internal unsafe partial class Module1
         *(int*)((byte*)self + 76) = picture == null ? 0 : picture.Height;
     }
 
-    internal static w* NewWideString(string text)
+    internal static NativeWideString* NewWideString(string text)
     {
-        w* result = (w*)@new(28u);
+        NativeWideString* result = (NativeWideString*)@new(28u);
         ConstructEmptyString(result, 2);
         AssignWideString(result, text);
         return result;
     }
 
-    internal static aa* NewNarrowString(string text)
+    internal static NativeNarrowString* NewNarrowString(string text)
     {
-        aa* result = (aa*)@new(28u);
+        NativeNarrowString* result = (NativeNarrowString*)@new(28u);
         ConstructEmptyString(result, 1);
         AssignNarrowString(result, text);
         return result;
@@ -156,18 +157,18 @@ internal unsafe partial class Module1
     /// <summary>
     /// An empty parameter map in a 12-byte block of its own.
     /// </summary>
-    internal static ad* NewMap()
+    internal static ParamMap* NewMap()
     {
-        ad* map = (ad*)@new(12u);
-        ah order;
-        ea allocator;
-        ConstructMapTree((ag*)map, &order, &allocator);
+        ParamMap* map = (ParamMap*)@new(12u);
+        StringLess order;
+        ParamAllocator allocator;
+        ConstructMapTree((ParamTree*)map, &order, &allocator);
         return map;
     }
 
-    internal static void SetMapValue(ad* map, string name, sVector4* value)
+    internal static void SetMapValue(ParamMap* map, string name, sVector4* value)
     {
-        aa* key = NewNarrowString(name);
+        NativeNarrowString* key = NewNarrowString(name);
         *MapValueAt((int)map, key) = *value;
         DestroyNarrowString(key);
         delete(key);
@@ -176,25 +177,25 @@ internal unsafe partial class Module1
     /// <summary>
     /// Sets every entry of from into map.
     /// </summary>
-    internal static void CopyMap(ad* map, ad* from)
+    internal static void CopyMap(ParamMap* map, ParamMap* from)
     {
-        ag.const_iterator it;
-        eh._Node* head = (eh._Node*)*(int*)((byte*)from + 4);
-        ConstructMapConstIterator(&it, (eh._Node*)*(int*)head, (ag*)from);
+        ParamTree.const_iterator it;
+        TreeNodeBase._Node* head = (TreeNodeBase._Node*)*(int*)((byte*)from + 4);
+        ConstructMapConstIterator(&it, (TreeNodeBase._Node*)*(int*)head, (ParamTree*)from);
         for (; MapIteratorNode(&it) != head; MapIteratorNext(&it))
         {
-            *MapValueAt((int)map, (aa*)((byte*)MapIteratorNode(&it) + 12)) = *(sVector4*)((byte*)MapIteratorNode(&it) + 40);
+            *MapValueAt((int)map, (NativeNarrowString*)((byte*)MapIteratorNode(&it) + 12)) = *(sVector4*)((byte*)MapIteratorNode(&it) + 40);
         }
     }
 
     internal static string LayerName(CScene* scene, int index)
     {
-        return WideToString((w*)((byte*)LayerVectorAt((ce*)((byte*)scene + 8), (uint)index) + 8));
+        return WideToString((NativeWideString*)((byte*)LayerVectorAt((LayerVector*)((byte*)scene + 8), (uint)index) + 8));
     }
 
     internal static Filter LayerFilter(CScene* scene, int index)
     {
-        return Filters[*(int*)LayerVectorAt((ce*)((byte*)scene + 8), (uint)index)];
+        return Filters[*(int*)LayerVectorAt((LayerVector*)((byte*)scene + 8), (uint)index)];
     }
 
     /// <summary>
@@ -203,7 +204,7 @@ internal unsafe partial class Module1
     internal static sVector4 LayerParam(CScene* scene, int index, string name)
     {
         sVector4 value;
-        aa* key = NewNarrowString(name);
+        NativeNarrowString* key = NewNarrowString(name);
         GetLayerParam(scene, &value, (uint)index, key);
         DestroyNarrowString(key);
         delete(key);
@@ -212,13 +213,13 @@ internal unsafe partial class Module1
 
     internal static System.Drawing.Bitmap LayerMask(CScene* scene, int index)
     {
-        int handle = *(int*)((byte*)LayerVectorAt((ce*)((byte*)scene + 8), (uint)index) + 48);
+        int handle = *(int*)((byte*)LayerVectorAt((LayerVector*)((byte*)scene + 8), (uint)index) + 48);
         return (System.Drawing.Bitmap)GCHandle.FromIntPtr((IntPtr)handle).Target;
     }
 
     internal static void SetLayerMask(CScene* scene, int index, System.Drawing.Bitmap mask)
     {
-        int* handle = (int*)((byte*)LayerVectorAt((ce*)((byte*)scene + 8), (uint)index) + 48);
+        int* handle = (int*)((byte*)LayerVectorAt((LayerVector*)((byte*)scene + 8), (uint)index) + 48);
         if (*handle != 0)
         {
             GCHandle.FromIntPtr((IntPtr)(*handle)).Free();
@@ -251,7 +252,7 @@ internal unsafe partial class Module1
     /// Opens a gap of one layer at index in the layer vector (growing its block when full) and
     /// returns the raw element there.
     /// </summary>
-    internal static byte* InsertLayerSlot(ce* layers, uint index)
+    internal static byte* InsertLayerSlot(LayerVector* layers, uint index)
     {
         uint count = LayerCount(layers);
         if (count == LayerVectorCapacity(layers))
@@ -279,37 +280,37 @@ internal unsafe partial class Module1
     /// </summary>
     internal static void NotifyLayerAdd(CScene* scene, uint index, int filter, NameString* name, bool visible, map_string_string* parameters, FileInfo mask)
     {
-        byte* layer = InsertLayerSlot((ce*)((byte*)scene + 8), index);
+        byte* layer = InsertLayerSlot((LayerVector*)((byte*)scene + 8), index);
         *(int*)layer = filter;
         *(int*)(layer + 4) = visible ? 1 : 0;
         ConstructEmptyString(layer + 8, 2);
-        AssignWideString((w*)(layer + 8), (w*)name);
-        ah order;
-        ea allocator;
-        ConstructMapTree((ag*)(layer + 36), &order, &allocator);
-        CopyMap((ad*)(layer + 36), (ad*)parameters);
+        AssignWideString((NativeWideString*)(layer + 8), (NativeWideString*)name);
+        StringLess order;
+        ParamAllocator allocator;
+        ConstructMapTree((ParamTree*)(layer + 36), &order, &allocator);
+        CopyMap((ParamMap*)(layer + 36), (ParamMap*)parameters);
         *(int*)(layer + 48) = 0;
         SetLayerMask(scene, (int)index, NewMask(scene, mask));
     }
 
     internal static void NotifyLayerDelete(CScene* scene, uint index)
     {
-        ce* layers = (ce*)((byte*)scene + 8);
+        LayerVector* layers = (LayerVector*)((byte*)scene + 8);
         byte* layer = (byte*)LayerVectorAt(layers, index);
         uint count = LayerCount(layers);
-        DestroyLayer((hf*)layers, (eLayer*)layer);
+        DestroyLayer((LayerAllocator*)layers, (eLayer*)layer);
         Buffer.MemoryCopy(layer + 52, layer, (count - index - 1u) * 52u, (count - index - 1u) * 52u);
         *(int*)((byte*)layers + 8) -= 52;
     }
 
     internal static void NotifyParamChanged(CScene* scene, uint layer, ParamString* name, sVector4* value)
     {
-        *MapValueAt((int)((byte*)LayerVectorAt((ce*)((byte*)scene + 8), layer) + 36), (aa*)name) = *value;
+        *MapValueAt((int)((byte*)LayerVectorAt((LayerVector*)((byte*)scene + 8), layer) + 36), (NativeNarrowString*)name) = *value;
     }
 
     internal static void NotifyLayerVisible(CScene* scene, uint layer, bool visible)
     {
-        *(int*)((byte*)LayerVectorAt((ce*)((byte*)scene + 8), layer) + 4) = visible ? 1 : 0;
+        *(int*)((byte*)LayerVectorAt((LayerVector*)((byte*)scene + 8), layer) + 4) = visible ? 1 : 0;
     }
 
     /// <summary>
@@ -318,7 +319,7 @@ internal unsafe partial class Module1
     /// </summary>
     internal static void MoveLayer(CScene* scene, uint from, uint to)
     {
-        ce* layers = (ce*)((byte*)scene + 8);
+        LayerVector* layers = (LayerVector*)((byte*)scene + 8);
         byte* source = (byte*)LayerVectorAt(layers, from);
         byte* target = (byte*)LayerVectorAt(layers, to);
         byte* saved = stackalloc byte[52];
@@ -353,17 +354,17 @@ internal unsafe partial class Module1
                 writer.Write((int)count);
                 for (uint i = 0; i < count; i++)
                 {
-                    byte* layer = (byte*)LayerVectorAt((ce*)((byte*)scene + 8), i);
+                    byte* layer = (byte*)LayerVectorAt((LayerVector*)((byte*)scene + 8), i);
                     writer.Write(Filters[*(int*)layer].Name);
                     writer.Write(LayerName(scene, (int)i));
                     writer.Write(*(int*)(layer + 4) != 0);
-                    eh._Node* head = (eh._Node*)*(int*)(layer + 36 + 4);
+                    TreeNodeBase._Node* head = (TreeNodeBase._Node*)*(int*)(layer + 36 + 4);
                     writer.Write(*(int*)(layer + 36 + 8));
-                    ag.const_iterator it;
-                    for (ConstructMapConstIterator(&it, (eh._Node*)*(int*)head, (ag*)(layer + 36)); MapIteratorNode(&it) != head; MapIteratorNext(&it))
+                    ParamTree.const_iterator it;
+                    for (ConstructMapConstIterator(&it, (TreeNodeBase._Node*)*(int*)head, (ParamTree*)(layer + 36)); MapIteratorNode(&it) != head; MapIteratorNext(&it))
                     {
                         sVector4* v = (sVector4*)((byte*)MapIteratorNode(&it) + 40);
-                        writer.Write(NarrowToString((aa*)((byte*)MapIteratorNode(&it) + 12)));
+                        writer.Write(NarrowToString((NativeNarrowString*)((byte*)MapIteratorNode(&it) + 12)));
                         writer.Write(v->x);
                         writer.Write(v->y);
                         writer.Write(v->z);
@@ -446,12 +447,12 @@ internal unsafe partial class Module1
         }
         lock (SceneLock)
         {
-            TidyLayerVector((ce*)((byte*)scene + 8));
+            TidyLayerVector((LayerVector*)((byte*)scene + 8));
             SetScenePicture(scene, picture);
             for (int i = 0; i < layers.Count; i++)
             {
-                w* name = NewWideString(layers[i].Name);
-                ad* parameters = NewMap();
+                NativeWideString* name = NewWideString(layers[i].Name);
+                ParamMap* parameters = NewMap();
                 foreach (KeyValuePair<string, sVector4> p in layers[i].Params)
                 {
                     sVector4 v = p.Value;

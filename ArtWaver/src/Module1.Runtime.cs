@@ -39,10 +39,10 @@ internal unsafe partial class Module1
     internal static bool lb;
     internal static bool lc;
     internal static bool ll;
-    internal static g.Progress.State kl;
-    internal static g.Progress.State kq;
-    internal static g.Progress.State kv;
-    internal static g.Progress.State ky;
+    internal static CrtImplementationDetails.Progress.State kl;
+    internal static CrtImplementationDetails.Progress.State kq;
+    internal static CrtImplementationDetails.Progress.State kv;
+    internal static CrtImplementationDetails.Progress.State ky;
 
     internal static bool IsNativeInitialized()
     {
@@ -62,7 +62,7 @@ internal unsafe partial class Module1
         __native_startup_state = __enative_startup_state.__initialized;
     }
 
-    internal static void InitializePerAppDomain(g.LanguageSupport* self)
+    internal static void InitializePerAppDomain(CrtImplementationDetails.LanguageSupport* self)
     {
         InitializeDefaultAppDomain(self);
         InitializeUninitializer(self);
@@ -92,7 +92,7 @@ internal unsafe partial class Module1
         _exit_callback();
     }
 
-    internal static void SetBoxedHandle(g.o* self, object value)
+    internal static void SetBoxedHandle(CrtImplementationDetails.BoxedHandle* self, object value)
     {
         *(int*)self = (int)GCHandle.ToIntPtr(GCHandle.Alloc(value));
     }
@@ -165,18 +165,18 @@ internal unsafe partial class Module1
     internal static void ThrowLayerVectorTooLong() { throw new OutOfMemoryException("vector<eLayer> too long"); }
     internal static void ThrowDisplayItemVectorTooLong() { throw new OutOfMemoryException("vector<SWFDisplayItem*> too long"); }
 
-    internal static aa* AllocateStrings(an* self, uint count) { return (aa*)@new(count * 28u); }
-    internal static w* AllocateWideStrings(hd* self, uint count) { return (w*)@new(count * 28u); }
-    internal static eLayer* AllocateLayers(hf* self, uint count) { return (eLayer*)@new(count * 52u); }
-    internal static SWFDisplayItem** AllocateDisplayItems(hh* self, uint count) { return (SWFDisplayItem**)@new(count * 4u); }
+    internal static NativeNarrowString* AllocateStrings(StringAllocator* self, uint count) { return (NativeNarrowString*)@new(count * 28u); }
+    internal static NativeWideString* AllocateWideStrings(WideStringAllocator* self, uint count) { return (NativeWideString*)@new(count * 28u); }
+    internal static eLayer* AllocateLayers(LayerAllocator* self, uint count) { return (eLayer*)@new(count * 52u); }
+    internal static SWFDisplayItem** AllocateDisplayItems(DisplayItemAllocator* self, uint count) { return (SWFDisplayItem**)@new(count * 4u); }
 
     /// <summary>
     /// Destroys one layer: its name, its parameter map and its mask (a GC handle at +48).
     /// </summary>
-    internal static void DestroyLayer(hf* self, eLayer* layer)
+    internal static void DestroyLayer(LayerAllocator* self, eLayer* layer)
     {
-        DestroyWideString((w*)((byte*)layer + 8));
-        DestroyMap((ad*)((byte*)layer + 36));
+        DestroyWideString((NativeWideString*)((byte*)layer + 8));
+        DestroyMap((ParamMap*)((byte*)layer + 36));
         if (*(int*)((byte*)layer + 48) != 0)
         {
             GCHandle.FromIntPtr((IntPtr)(*(int*)((byte*)layer + 48))).Free();
@@ -245,22 +245,22 @@ internal unsafe partial class Module1
         *(short*)((byte*)self + 4) = 0;
     }
 
-    internal static void DestroyNarrowString(aa* self) { DestroyChars(self, 1); }
-    internal static void DestroyWideString(w* self) { DestroyChars(self, 2); }
-    internal static sbyte* NarrowStringToChars(aa* self) { return (sbyte*)StringBuffer(self, 1); }
-    internal static void AssignWideString(int self, w* name) { AssignWideString((w*)self, name); }
+    internal static void DestroyNarrowString(NativeNarrowString* self) { DestroyChars(self, 1); }
+    internal static void DestroyWideString(NativeWideString* self) { DestroyChars(self, 2); }
+    internal static sbyte* NarrowStringToChars(NativeNarrowString* self) { return (sbyte*)StringBuffer(self, 1); }
+    internal static void AssignWideString(int self, NativeWideString* name) { AssignWideString((NativeWideString*)self, name); }
 
     /// <summary>
     /// Ordinal less-than of two narrow strings, the parameter maps' key order.
     /// </summary>
-    internal static bool NarrowStringLess(aa* left, aa* right)
+    internal static bool NarrowStringLess(NativeNarrowString* left, NativeNarrowString* right)
     {
         return string.CompareOrdinal(NarrowToString(left), NarrowToString(right)) < 0;
     }
 
-    internal static char* WideStringToChars(w* self) { return (char*)StringBuffer(self, 2); }
+    internal static char* WideStringToChars(NativeWideString* self) { return (char*)StringBuffer(self, 2); }
 
-    internal static void AssignWideString(w* self, w* other)
+    internal static void AssignWideString(NativeWideString* self, NativeWideString* other)
     {
         if (self != other)
         {
@@ -268,7 +268,7 @@ internal unsafe partial class Module1
         }
     }
 
-    internal static void AssignWideString(w* self, string text)
+    internal static void AssignWideString(NativeWideString* self, string text)
     {
         fixed (char* chars = text)
         {
@@ -276,7 +276,7 @@ internal unsafe partial class Module1
         }
     }
 
-    internal static void AssignNarrowString(aa* self, string text)
+    internal static void AssignNarrowString(NativeNarrowString* self, string text)
     {
         byte[] bytes = System.Text.Encoding.UTF8.GetBytes(text);
         fixed (byte* chars = bytes)
@@ -285,71 +285,71 @@ internal unsafe partial class Module1
         }
     }
 
-    internal static string NarrowToString(aa* self)
+    internal static string NarrowToString(NativeNarrowString* self)
     {
         return new string(NarrowStringToChars(self), 0, *(int*)((byte*)self + 20), System.Text.Encoding.UTF8);
     }
 
-    internal static string WideToString(w* self)
+    internal static string WideToString(NativeWideString* self)
     {
         return new string(WideStringToChars(self), 0, *(int*)((byte*)self + 20));
     }
 
     // C_Layer_Interface: the layer's name and parameter blocks the actions keep.
-    internal static char* CStr(NameString* name) { return WideStringToChars((w*)name); }
-    internal static void DeAlloc(NameString* name) { DestroyWideString((w*)name); }
+    internal static char* CStr(NameString* name) { return WideStringToChars((NativeWideString*)name); }
+    internal static void DeAlloc(NameString* name) { DestroyWideString((NativeWideString*)name); }
     internal static void Delete(void* block) { delete(block); }
-    internal static void ClearMap(map_string_string* map) { DestroyMap((ad*)map); }
-    internal static void ClearString(ParamString* name) { DestroyNarrowString((aa*)name); }
+    internal static void ClearMap(map_string_string* map) { DestroyMap((ParamMap*)map); }
+    internal static void ClearString(ParamString* name) { DestroyNarrowString((NativeNarrowString*)name); }
 
     // Vectors of wide strings.
 
-    internal static void ClearWideStringVector(gr* self)
+    internal static void ClearWideStringVector(WideStringVector* self)
     {
-        DestroyWideStringRange(self, (w*)*(int*)((byte*)self + 4), (w*)*(int*)((byte*)self + 8));
+        DestroyWideStringRange(self, (NativeWideString*)*(int*)((byte*)self + 4), (NativeWideString*)*(int*)((byte*)self + 8));
         *(int*)((byte*)self + 8) = *(int*)((byte*)self + 4);
     }
 
     /// <summary>
     /// Assigns [first, last) over the strings from dest on and returns the end of what it wrote.
     /// </summary>
-    internal static w* AssignWideStrings(uint first, int last, uint dest)
+    internal static NativeWideString* AssignWideStrings(uint first, int last, uint dest)
     {
-        for (w* from = (w*)first; from != (w*)last; from = (w*)((byte*)from + 28), dest += 28)
+        for (NativeWideString* from = (NativeWideString*)first; from != (NativeWideString*)last; from = (NativeWideString*)((byte*)from + 28), dest += 28)
         {
-            AssignWideString((w*)dest, from);
+            AssignWideString((NativeWideString*)dest, from);
         }
-        return (w*)dest;
+        return (NativeWideString*)dest;
     }
 
-    internal static w* AssignWideStrings(uint first, w* last, uint dest) { return AssignWideStrings(first, (int)last, dest); }
+    internal static NativeWideString* AssignWideStrings(uint first, NativeWideString* last, uint dest) { return AssignWideStrings(first, (int)last, dest); }
 
     /// <summary>
     /// Copy-constructs [first, last) into raw memory at dest and returns the new end.
     /// </summary>
-    internal static w* ConstructWideStrings(gr* self, int first, int last, int dest)
+    internal static NativeWideString* ConstructWideStrings(WideStringVector* self, int first, int last, int dest)
     {
-        for (w* from = (w*)first; from != (w*)last; from = (w*)((byte*)from + 28), dest += 28)
+        for (NativeWideString* from = (NativeWideString*)first; from != (NativeWideString*)last; from = (NativeWideString*)((byte*)from + 28), dest += 28)
         {
             ConstructEmptyString((void*)dest, 2);
-            AssignWideString((w*)dest, from);
+            AssignWideString((NativeWideString*)dest, from);
         }
-        return (w*)dest;
+        return (NativeWideString*)dest;
     }
 
-    internal static w* ConstructWideStrings(gr* self, w* first, int last, int dest) { return ConstructWideStrings(self, (int)first, last, dest); }
+    internal static NativeWideString* ConstructWideStrings(WideStringVector* self, NativeWideString* first, int last, int dest) { return ConstructWideStrings(self, (int)first, last, dest); }
 
     // Parameter maps (a binary search tree under the head node; the head is every leaf's nil).
 
-    private static eh._Node* Left(eh._Node* node) { return (eh._Node*)*(int*)node; }
-    private static eh._Node* Parent(eh._Node* node) { return (eh._Node*)*(int*)((byte*)node + 4); }
-    private static eh._Node* Right(eh._Node* node) { return (eh._Node*)*(int*)((byte*)node + 8); }
-    private static bool IsNil(eh._Node* node) { return *(sbyte*)((byte*)node + 57) != 0; }
-    private static aa* Key(eh._Node* node) { return (aa*)((byte*)node + 12); }
+    private static TreeNodeBase._Node* Left(TreeNodeBase._Node* node) { return (TreeNodeBase._Node*)*(int*)node; }
+    private static TreeNodeBase._Node* Parent(TreeNodeBase._Node* node) { return (TreeNodeBase._Node*)*(int*)((byte*)node + 4); }
+    private static TreeNodeBase._Node* Right(TreeNodeBase._Node* node) { return (TreeNodeBase._Node*)*(int*)((byte*)node + 8); }
+    private static bool IsNil(TreeNodeBase._Node* node) { return *(sbyte*)((byte*)node + 57) != 0; }
+    private static NativeNarrowString* Key(TreeNodeBase._Node* node) { return (NativeNarrowString*)((byte*)node + 12); }
 
-    internal static eh._Node* NewMapNode(ag* self)
+    internal static TreeNodeBase._Node* NewMapNode(ParamTree* self)
     {
-        eh._Node* node = (eh._Node*)@new(60u);
+        TreeNodeBase._Node* node = (TreeNodeBase._Node*)@new(60u);
         *(int*)node = 0;
         *(int*)((byte*)node + 4) = 0;
         *(int*)((byte*)node + 8) = 0;
@@ -361,11 +361,11 @@ internal unsafe partial class Module1
     /// <summary>
     /// find: the node holding key, or the head when there is none.
     /// </summary>
-    internal static eh._Node* FindMapNode(ag* self, aa* key)
+    internal static TreeNodeBase._Node* FindMapNode(ParamTree* self, NativeNarrowString* key)
     {
-        eh._Node* head = (eh._Node*)*(int*)((byte*)self + 4);
-        eh._Node* best = head;
-        for (eh._Node* node = Parent(head); !IsNil(node);)
+        TreeNodeBase._Node* head = (TreeNodeBase._Node*)*(int*)((byte*)self + 4);
+        TreeNodeBase._Node* best = head;
+        for (TreeNodeBase._Node* node = Parent(head); !IsNil(node);)
         {
             if (!NarrowStringLess(Key(node), key))
             {
@@ -384,16 +384,16 @@ internal unsafe partial class Module1
     /// operator[]: the value stored under key, inserted as zeros when missing. map is the address
     /// of the 12-byte map header.
     /// </summary>
-    internal static sVector4* MapValueAt(int map, aa* key)
+    internal static sVector4* MapValueAt(int map, NativeNarrowString* key)
     {
-        ag* self = (ag*)map;
-        eh._Node* head = (eh._Node*)*(int*)((byte*)self + 4);
-        eh._Node* found = FindMapNode(self, key);
+        ParamTree* self = (ParamTree*)map;
+        TreeNodeBase._Node* head = (TreeNodeBase._Node*)*(int*)((byte*)self + 4);
+        TreeNodeBase._Node* found = FindMapNode(self, key);
         if (found == head)
         {
-            eh._Node* parent = head;
+            TreeNodeBase._Node* parent = head;
             bool addLeft = true;
-            for (eh._Node* node = Parent(head); !IsNil(node); node = addLeft ? Left(node) : Right(node))
+            for (TreeNodeBase._Node* node = Parent(head); !IsNil(node); node = addLeft ? Left(node) : Right(node))
             {
                 parent = node;
                 addLeft = NarrowStringLess(key, Key(node));
@@ -435,9 +435,9 @@ internal unsafe partial class Module1
     /// <summary>
     /// ++iterator: the next node in key order; past the last one it reaches the head.
     /// </summary>
-    internal static void MapIteratorNext(ag.const_iterator* self)
+    internal static void MapIteratorNext(ParamTree.const_iterator* self)
     {
-        eh._Node* node = MapIteratorNode(self);
+        TreeNodeBase._Node* node = MapIteratorNode(self);
         if (IsNil(node))
         {
             _invalid_parameter_noinfo();
@@ -453,7 +453,7 @@ internal unsafe partial class Module1
         }
         else
         {
-            eh._Node* parent;
+            TreeNodeBase._Node* parent;
             while (!IsNil(parent = Parent(node)) && node == Right(parent))
             {
                 node = parent;
@@ -466,9 +466,9 @@ internal unsafe partial class Module1
     /// <summary>
     /// --iterator: the previous node in key order; from the head it goes to the last node.
     /// </summary>
-    internal static void MapIteratorPrevious(ag.const_iterator* self)
+    internal static void MapIteratorPrevious(ParamTree.const_iterator* self)
     {
-        eh._Node* node = MapIteratorNode(self);
+        TreeNodeBase._Node* node = MapIteratorNode(self);
         if (IsNil(node))
         {
             node = Right(node);
@@ -483,7 +483,7 @@ internal unsafe partial class Module1
         }
         else
         {
-            eh._Node* parent;
+            TreeNodeBase._Node* parent;
             while (!IsNil(parent = Parent(node)) && node == Left(parent))
             {
                 node = parent;
@@ -500,12 +500,12 @@ internal unsafe partial class Module1
     /// <summary>
     /// Map destructor: frees every node, then the head.
     /// </summary>
-    internal static void DestroyMap(ad* self)
+    internal static void DestroyMap(ParamMap* self)
     {
-        eh._Node* head = (eh._Node*)*(int*)((byte*)self + 4);
+        TreeNodeBase._Node* head = (TreeNodeBase._Node*)*(int*)((byte*)self + 4);
         if (head != null)
         {
-            EraseMapSubtree((ag*)self, Parent(head));
+            EraseMapSubtree((ParamTree*)self, Parent(head));
             delete(head);
         }
         *(int*)((byte*)self + 4) = 0;

@@ -95,35 +95,35 @@ internal unsafe partial class Module1
 
     internal static void ResetFirstProgressState()
     {
-        kv = g.Progress.State.NotStarted;
+        kv = CrtImplementationDetails.Progress.State.NotStarted;
     }
 
     internal static void ResetSecondProgressState()
     {
-        kq = g.Progress.State.NotStarted;
+        kq = CrtImplementationDetails.Progress.State.NotStarted;
     }
 
     internal static void ResetThirdProgressState()
     {
-        ky = g.Progress.State.NotStarted;
+        ky = CrtImplementationDetails.Progress.State.NotStarted;
     }
 
     internal static void ResetFourthProgressState()
     {
-        kl = g.Progress.State.NotStarted;
+        kl = CrtImplementationDetails.Progress.State.NotStarted;
     }
 
-    internal static void InitializeDefaultAppDomain(g.LanguageSupport* self)
+    internal static void InitializeDefaultAppDomain(CrtImplementationDetails.LanguageSupport* self)
     {
         // The message is the one reported by the error path if default-domain setup fails.
-        SetGcRootTarget((j*)self, "The C++ module failed to load while attempting to initialize the default appdomain.\n");
+        SetGcRootTarget((gcroot*)self, "The C++ module failed to load while attempting to initialize the default appdomain.\n");
         InitializeNative();
     }
 
     [DebuggerStepThrough]
-    internal static void InitializeUninitializer(g.LanguageSupport* self)
+    internal static void InitializeUninitializer(CrtImplementationDetails.LanguageSupport* self)
     {
-        SetGcRootTarget((j*)self, "The C++ module failed to load during registration for the unload events.\n");
+        SetGcRootTarget((gcroot*)self, "The C++ module failed to load during registration for the unload events.\n");
         RegisterModuleUninitializer(new EventHandler(DomainUnload));
     }
 
@@ -170,7 +170,7 @@ internal unsafe partial class Module1
 
     [DebuggerStepThrough]
     [ReliabilityContract(Consistency.WillNotCorruptState, Cer.Success)]
-    internal static void Cleanup(g.LanguageSupport* self, Exception innerException)
+    internal static void Cleanup(CrtImplementationDetails.LanguageSupport* self, Exception innerException)
     {
         try
         {
@@ -189,7 +189,7 @@ internal unsafe partial class Module1
 
     [ReliabilityContract(Consistency.WillNotCorruptState, Cer.Success)]
     [DebuggerStepThrough]
-    internal static void Initialize(g.LanguageSupport* self)
+    internal static void Initialize(CrtImplementationDetails.LanguageSupport* self)
     {
         bool counted = false;
         // The inner finally keeps the increment and the counted flag together. A failure during InitializePerAppDomain
@@ -199,7 +199,7 @@ internal unsafe partial class Module1
         {
             // The handle target is set before any step that can fail, so the catch block can
             // report this message.
-            SetGcRootTarget((j*)self, "The C++ module failed to load.\n");
+            SetGcRootTarget((gcroot*)self, "The C++ module failed to load.\n");
             RuntimeHelpers.PrepareConstrainedRegions();
             try
             {
@@ -219,23 +219,23 @@ internal unsafe partial class Module1
             {
                 Cleanup(self, ex);
             }
-            ThrowModuleLoadException(GetGcRootTarget((j*)self), ex);
+            ThrowModuleLoadException(GetGcRootTarget((gcroot*)self), ex);
         }
     }
 
-    internal static g.LanguageSupport* ConstructLanguageSupport(g.LanguageSupport* self)
+    internal static CrtImplementationDetails.LanguageSupport* ConstructLanguageSupport(CrtImplementationDetails.LanguageSupport* self)
     {
-        ConstructGcRoot((j*)self);
+        ConstructGcRoot((gcroot*)self);
         return self;
     }
 
-    internal static void DestroyLanguageSupport(g.LanguageSupport* self)
+    internal static void DestroyLanguageSupport(CrtImplementationDetails.LanguageSupport* self)
     {
-        DestroyGcRoot((j*)self);
+        DestroyGcRoot((gcroot*)self);
     }
 
     [DebuggerStepThrough]
-    internal static j* ConstructGcRoot(j* self)
+    internal static gcroot* ConstructGcRoot(gcroot* self)
     {
         // The GC handle's value is stored as a 32-bit int in the first field. These helpers assume
         // pointers fit in 4 bytes.
@@ -245,7 +245,7 @@ internal unsafe partial class Module1
     }
 
     [DebuggerStepThrough]
-    internal static void DestroyGcRoot(j* self)
+    internal static void DestroyGcRoot(gcroot* self)
     {
         GCHandle handle = (GCHandle)new IntPtr(*(int*)self);
         handle.Free();
@@ -253,14 +253,14 @@ internal unsafe partial class Module1
     }
 
     [DebuggerStepThrough]
-    internal static j* SetGcRootTarget(j* self, string t)
+    internal static gcroot* SetGcRootTarget(gcroot* self, string t)
     {
         GCHandle handle = (GCHandle)new IntPtr(*(int*)self);
         handle.Target = t;
         return self;
     }
 
-    internal static string GetGcRootTarget(j* self)
+    internal static string GetGcRootTarget(gcroot* self)
     {
         GCHandle handle = (GCHandle)new IntPtr(*(int*)self);
         return (string)handle.Target;
@@ -315,14 +315,14 @@ internal unsafe partial class Module1
     }
 
     [DebuggerStepThrough]
-    internal static void ConstructBoxedHandle(g.o* self, object value)
+    internal static void ConstructBoxedHandle(CrtImplementationDetails.BoxedHandle* self, object value)
     {
         *(int*)self = 0;
         SetBoxedHandle(self, value);
     }
 
     [DebuggerStepThrough]
-    internal static ValueType GetBoxedHandleValue(g.o* self)
+    internal static ValueType GetBoxedHandleValue(CrtImplementationDetails.BoxedHandle* self)
     {
         uint handleValue = (uint)(*(int*)self);
         // A zero field means no handle was ever set, and null is returned.
@@ -336,7 +336,7 @@ internal unsafe partial class Module1
     [DebuggerStepThrough]
     internal static ModuleHandle GetThisModuleHandle()
     {
-        return typeof(g.ThisModule).Module.ModuleHandle;
+        return typeof(CrtImplementationDetails.ThisModule).Module.ModuleHandle;
     }
 
     [DebuggerStepThrough]
@@ -445,13 +445,13 @@ internal unsafe partial class Module1
         return new ResourceManager("ArtWaver.Common", Assembly.GetExecutingAssembly());
     }
 
-    internal static std._Nonscalar_ptr_iterator_tag GetPointerCategory(std.aa** first, std.aa** last)
+    internal static std._Nonscalar_ptr_iterator_tag GetPointerCategory(std.NativeNarrowString** first, std.NativeNarrowString** last)
     {
         std._Nonscalar_ptr_iterator_tag category = default(std._Nonscalar_ptr_iterator_tag);
         return category;
     }
 
-    internal static void DestroyRange(std.aa* _First, std.aa* _Last, std.an* _Al, std._Nonscalar_ptr_iterator_tag __unnamed003)
+    internal static void DestroyRange(std.NativeNarrowString* _First, std.NativeNarrowString* _Last, std.StringAllocator* _Al, std._Nonscalar_ptr_iterator_tag __unnamed003)
     {
         if (_First != _Last)
         {
@@ -460,23 +460,23 @@ internal unsafe partial class Module1
             do
             {
                 DestroyNarrowString(_First);
-                _First = (std.aa*)((byte*)_First + 28);
+                _First = (std.NativeNarrowString*)((byte*)_First + 28);
             }
             while (_First != _Last);
         }
     }
 
-    internal static void DestroyWithAllocator(std.an* self, std.aa* _Ptr)
+    internal static void DestroyWithAllocator(std.StringAllocator* self, std.NativeNarrowString* _Ptr)
     {
         DestroyNarrowString(_Ptr);
     }
 
-    internal static void DestroyElement(std.aa* _Ptr)
+    internal static void DestroyElement(std.NativeNarrowString* _Ptr)
     {
         DestroyNarrowString(_Ptr);
     }
 
-    internal static void* DeletingDestructor(std.aa* self, uint flags)
+    internal static void* DeletingDestructor(std.NativeNarrowString* self, uint flags)
     {
         DestroyNarrowString(self);
         // Bit 1 of flags decides whether the memory is freed after the element is destroyed.
@@ -490,10 +490,10 @@ internal unsafe partial class Module1
 
     internal static sbyte* RuntimeErrorWhat(std.runtime_error* self)
     {
-        return NarrowStringToChars((std.aa*)((byte*)self + 12));
+        return NarrowStringToChars((std.NativeNarrowString*)((byte*)self + 12));
     }
 
-    internal static ArtWaver.eLayer* LayerAt(std.ce* self, uint _Pos)
+    internal static ArtWaver.eLayer* LayerAt(std.LayerVector* self, uint _Pos)
     {
         uint first = (uint)(*(int*)((byte*)self + 4));
         // A zero start pointer counts as an empty vector. Any position at or past the element
@@ -508,7 +508,7 @@ internal unsafe partial class Module1
         return (ArtWaver.eLayer*)(_Pos * 52u + (uint)(*(int*)((byte*)self + 4)));
     }
 
-    internal static uint LayerCount(std.ce* self)
+    internal static uint LayerCount(std.LayerVector* self)
     {
         uint first = (uint)(*(int*)((byte*)self + 4));
         int result;
@@ -574,13 +574,13 @@ internal unsafe partial class Module1
         }
     }
 
-    internal static float RectWidth(r* self)
+    internal static float RectWidth(sArea* self)
     {
         // The width is right minus left. It is negative if the edges are reversed.
         return *(float*)((byte*)self + 8) - *(float*)self;
     }
 
-    internal static float RectHeight(r* self)
+    internal static float RectHeight(sArea* self)
     {
         return *(float*)((byte*)self + 12) - *(float*)((byte*)self + 4);
     }
@@ -614,7 +614,7 @@ internal unsafe partial class Module1
         return self;
     }
 
-    internal static std.cf* ConstructStringVector(std.cf* self)
+    internal static std.StringVector* ConstructStringVector(std.StringVector* self)
     {
         *(int*)((byte*)self + 4) = 0;
         *(int*)((byte*)self + 8) = 0;
@@ -622,23 +622,23 @@ internal unsafe partial class Module1
         return self;
     }
 
-    internal static std.cg* ConstructVectorVal(std.cg* self, std.an* _Al)
+    internal static std.StringVectorVal* ConstructVectorVal(std.StringVectorVal* self, std.StringAllocator* _Al)
     {
         return self;
     }
 
-    internal static std.an* CopyAllocator(std.an* self, std.an* other)
+    internal static std.StringAllocator* CopyAllocator(std.StringAllocator* self, std.StringAllocator* other)
     {
         return self;
     }
 
-    internal static std.an* CopyAllocator(std.an* self)
+    internal static std.StringAllocator* CopyAllocator(std.StringAllocator* self)
     {
         return self;
     }
 
     [return: MarshalAs(UnmanagedType.U1)]
-    internal static bool AllocateStringVector(std.cf* self, uint _Capacity)
+    internal static bool AllocateStringVector(std.StringVector* self, uint _Capacity)
     {
         *(int*)((byte*)self + 4) = 0;
         *(int*)((byte*)self + 8) = 0;
@@ -656,46 +656,46 @@ internal unsafe partial class Module1
         {
             ThrowStringVectorTooLong();
         }
-        std.aa* storage = AllocateStrings((std.an*)self, _Capacity);
+        std.NativeNarrowString* storage = AllocateStrings((std.StringAllocator*)self, _Capacity);
         *(int*)((byte*)self + 4) = (int)storage;
         *(int*)((byte*)self + 8) = (int)storage;
         *(int*)((byte*)self + 12) = (int)_Capacity * 28 + (int)storage;
         return true;
     }
 
-    internal static uint StringVectorMaxSize(std.cf* self)
+    internal static uint StringVectorMaxSize(std.StringVector* self)
     {
         return 153391689u;
     }
 
-    internal static uint AllocatorMaxSize(std.an* self)
+    internal static uint AllocatorMaxSize(std.StringAllocator* self)
     {
         return 153391689u;
     }
 
     internal static sbyte* LogicErrorWhat(std.logic_error* self)
     {
-        return NarrowStringToChars((std.aa*)((byte*)self + 12));
+        return NarrowStringToChars((std.NativeNarrowString*)((byte*)self + 12));
     }
 
-    internal static void DestroyStringVector(std.cf* self)
+    internal static void DestroyStringVector(std.StringVector* self)
     {
         TidyStringVector(self);
     }
 
-    internal static void TidyStringVector(std.cf* self)
+    internal static void TidyStringVector(std.StringVector* self)
     {
         uint first = (uint)(*(int*)((byte*)self + 4));
         if (first != 0u)
         {
-            std.aa* last = (std.aa*)(*(int*)((byte*)self + 8));
-            std.aa* current = (std.aa*)first;
+            std.NativeNarrowString* last = (std.NativeNarrowString*)(*(int*)((byte*)self + 8));
+            std.NativeNarrowString* current = (std.NativeNarrowString*)first;
             if (current != last)
             {
                 do
                 {
                     DestroyNarrowString(current);
-                    current = (std.aa*)((byte*)current + 28);
+                    current = (std.NativeNarrowString*)((byte*)current + 28);
                 }
                 while (current != last);
             }
@@ -708,41 +708,41 @@ internal unsafe partial class Module1
         *(int*)((byte*)self + 12) = 0;
     }
 
-    internal static void DestroyStringRange(std.cf* self, std.aa* _First, std.aa* _Last)
+    internal static void DestroyStringRange(std.StringVector* self, std.NativeNarrowString* _First, std.NativeNarrowString* _Last)
     {
-        std.aa* current = _First;
+        std.NativeNarrowString* current = _First;
         if (_First != _Last)
         {
             do
             {
                 DestroyNarrowString(current);
-                current = (std.aa*)((byte*)current + 28);
+                current = (std.NativeNarrowString*)((byte*)current + 28);
             }
             while (current != _Last);
         }
     }
 
-    internal static void DestroyRange(std.aa* _First, std.aa* _Last, std.an* _Al)
+    internal static void DestroyRange(std.NativeNarrowString* _First, std.NativeNarrowString* _Last, std.StringAllocator* _Al)
     {
-        std.aa* current = _First;
+        std.NativeNarrowString* current = _First;
         if (_First != _Last)
         {
             do
             {
                 DestroyNarrowString(current);
-                current = (std.aa*)((byte*)current + 28);
+                current = (std.NativeNarrowString*)((byte*)current + 28);
             }
             while (current != _Last);
         }
     }
 
-    internal static void DeallocateElements(std.an* self, std.aa* _Ptr, uint __unnamed001)
+    internal static void DeallocateElements(std.StringAllocator* self, std.NativeNarrowString* _Ptr, uint __unnamed001)
     {
         delete((void*)_Ptr);
     }
 
     [return: MarshalAs(UnmanagedType.U1)]
-    internal static bool StringIteratorNotEqual(std.ck* self, std.ck* _Right)
+    internal static bool StringIteratorNotEqual(std.StringConstIterator* self, std.StringConstIterator* _Right)
     {
         uint container = (uint)(*(int*)self);
         // Comparing iterators is only allowed when both refer to the same non-null container.
@@ -755,7 +755,7 @@ internal unsafe partial class Module1
     }
 
     [return: MarshalAs(UnmanagedType.U1)]
-    internal static bool StringIteratorEqual(std.ck* self, std.ck* _Right)
+    internal static bool StringIteratorEqual(std.StringConstIterator* self, std.StringConstIterator* _Right)
     {
         uint container = (uint)(*(int*)self);
         if (container == 0u || (int)container != *(int*)_Right)
@@ -765,9 +765,9 @@ internal unsafe partial class Module1
         return *(int*)((byte*)self + 4) == *(int*)((byte*)_Right + 4);
     }
 
-    internal static std.cj* StringVectorEnd(std.cf* self, std.cj* result)
+    internal static std.StringIterator* StringVectorEnd(std.StringVector* self, std.StringIterator* result)
     {
-        std.aa* last = (std.aa*)(*(int*)((byte*)self + 8));
+        std.NativeNarrowString* last = (std.NativeNarrowString*)(*(int*)((byte*)self + 8));
         *(int*)result = 0;
         // Both ends are read before the check. The end iterator is only built when the start does
         // not lie above the last pointer.
@@ -780,7 +780,7 @@ internal unsafe partial class Module1
         return result;
     }
 
-    internal static std.cj* ConstructStringIterator(std.cj* self, std.aa* _Ptr, std._Container_base* _Pvector)
+    internal static std.StringIterator* ConstructStringIterator(std.StringIterator* self, std.NativeNarrowString* _Ptr, std._Container_base* _Pvector)
     {
         *(int*)self = 0;
         // The pointer must lie within the container's [start, last] range, with last included, so
@@ -794,7 +794,7 @@ internal unsafe partial class Module1
         return self;
     }
 
-    internal static std.ck* ConstructStringConstIterator(std.ck* self, std.aa* _Ptr, std._Container_base* _Pvector)
+    internal static std.StringConstIterator* ConstructStringConstIterator(std.StringConstIterator* self, std.NativeNarrowString* _Ptr, std._Container_base* _Pvector)
     {
         *(int*)self = 0;
         if (_Pvector == null || (uint)(*(int*)((byte*)_Pvector + 4)) > (uint)_Ptr || !((uint)_Ptr <= (uint)(*(int*)((byte*)_Pvector + 8))))
@@ -806,7 +806,7 @@ internal unsafe partial class Module1
         return self;
     }
 
-    internal static std.cl* ClearRangedIterator(std.cl* self)
+    internal static std.RangedIterator* ClearRangedIterator(std.RangedIterator* self)
     {
         *(int*)self = 0;
         return self;
@@ -818,7 +818,7 @@ internal unsafe partial class Module1
         return self;
     }
 
-    internal static int StringIteratorDifference(std.cj* self, std.ck* _Right)
+    internal static int StringIteratorDifference(std.StringIterator* self, std.StringConstIterator* _Right)
     {
         uint container = (uint)(*(int*)self);
         if (container == 0u || (int)container != *(int*)_Right)
@@ -830,7 +830,7 @@ internal unsafe partial class Module1
         return (*(int*)((byte*)self + 4) - *(int*)((byte*)_Right + 4)) / 28;
     }
 
-    internal static int StringConstIteratorDifference(std.ck* self, std.ck* _Right)
+    internal static int StringConstIteratorDifference(std.StringConstIterator* self, std.StringConstIterator* _Right)
     {
         uint container = (uint)(*(int*)self);
         if (container == 0u || (int)container != *(int*)_Right)
@@ -840,9 +840,9 @@ internal unsafe partial class Module1
         return (*(int*)((byte*)self + 4) - *(int*)((byte*)_Right + 4)) / 28;
     }
 
-    internal static std.cj* StringVectorBegin(std.cf* self, std.cj* result)
+    internal static std.StringIterator* StringVectorBegin(std.StringVector* self, std.StringIterator* result)
     {
-        std.aa* first = (std.aa*)(*(int*)((byte*)self + 4));
+        std.NativeNarrowString* first = (std.NativeNarrowString*)(*(int*)((byte*)self + 4));
         *(int*)result = 0;
         if (!((uint)first <= (uint)(*(int*)((byte*)self + 8))))
         {
@@ -882,7 +882,7 @@ internal unsafe partial class Module1
         return self;
     }
 
-    internal static r* ConstructRect(r* self)
+    internal static sArea* ConstructRect(sArea* self)
     {
         *(float*)((byte*)self + 12) = 0f;
         *(float*)((byte*)self + 8) = 0f;
@@ -891,7 +891,7 @@ internal unsafe partial class Module1
         return self;
     }
 
-    internal static void ClearRect(r* self)
+    internal static void ClearRect(sArea* self)
     {
         *(float*)((byte*)self + 12) = 0f;
         *(float*)((byte*)self + 8) = 0f;
@@ -899,7 +899,7 @@ internal unsafe partial class Module1
         *(float*)self = 0f;
     }
 
-    internal static r* ConstructRect(r* self, float left, float top, float right, float bottom)
+    internal static sArea* ConstructRect(sArea* self, float left, float top, float right, float bottom)
     {
         *(float*)self = left;
         *(float*)((byte*)self + 4) = top;
@@ -908,14 +908,14 @@ internal unsafe partial class Module1
         return self;
     }
 
-    internal static u* ConstructPoint(u* self, float x, float y)
+    internal static sVector2* ConstructPoint(sVector2* self, float x, float y)
     {
         *(float*)self = x;
         *(float*)((byte*)self + 4) = y;
         return self;
     }
 
-    internal static ab* ConstructIntRect(ab* self)
+    internal static sAreaInt* ConstructIntRect(sAreaInt* self)
     {
         *(int*)((byte*)self + 12) = 0;
         *(int*)((byte*)self + 8) = 0;
@@ -924,7 +924,7 @@ internal unsafe partial class Module1
         return self;
     }
 
-    internal static void ClearIntRect(ab* self)
+    internal static void ClearIntRect(sAreaInt* self)
     {
         *(int*)((byte*)self + 12) = 0;
         *(int*)((byte*)self + 8) = 0;
@@ -933,13 +933,13 @@ internal unsafe partial class Module1
     }
 
     [return: MarshalAs(UnmanagedType.U1)]
-    internal static bool RectContains(r* self, float x, float y)
+    internal static bool RectContains(sArea* self, float x, float y)
     {
         // Both edges are inclusive. A point on the right or bottom edge counts as inside.
         return x >= *(float*)self && y >= *(float*)((byte*)self + 4) && x <= *(float*)((byte*)self + 8) && y <= *(float*)((byte*)self + 12);
     }
 
-    internal static u* RectTopRight(r* self, u* result)
+    internal static sVector2* RectTopRight(sArea* self, sVector2* result)
     {
         float x = *(float*)((byte*)self + 8);
         float y = *(float*)((byte*)self + 4);
@@ -948,7 +948,7 @@ internal unsafe partial class Module1
         return result;
     }
 
-    internal static u* RectBottomRight(r* self, u* result)
+    internal static sVector2* RectBottomRight(sArea* self, sVector2* result)
     {
         float x = *(float*)((byte*)self + 8);
         float y = *(float*)((byte*)self + 12);
@@ -957,7 +957,7 @@ internal unsafe partial class Module1
         return result;
     }
 
-    internal static u* RectTopLeft(r* self, u* result)
+    internal static sVector2* RectTopLeft(sArea* self, sVector2* result)
     {
         float x = *(float*)self;
         float y = *(float*)((byte*)self + 4);
@@ -966,7 +966,7 @@ internal unsafe partial class Module1
         return result;
     }
 
-    internal static u* RectBottomLeft(r* self, u* result)
+    internal static sVector2* RectBottomLeft(sArea* self, sVector2* result)
     {
         float x = *(float*)self;
         float y = *(float*)((byte*)self + 12);
@@ -978,7 +978,7 @@ internal unsafe partial class Module1
     /// <summary>
     /// Left and right move by dx, and top and bottom move by dy, so width and height stay the same.
     /// </summary>
-    internal static void OffsetRect(r* self, float dx, float dy)
+    internal static void OffsetRect(sArea* self, float dx, float dy)
     {
         *(float*)self = *(float*)self + dx;
         *(float*)((byte*)self + 8) = *(float*)((byte*)self + 8) + dx;
@@ -986,7 +986,7 @@ internal unsafe partial class Module1
         *(float*)((byte*)self + 12) = *(float*)((byte*)self + 12) + dy;
     }
 
-    internal static ab* ConstructIntRect(ab* self, int left, int top, int right, int bottom)
+    internal static sAreaInt* ConstructIntRect(sAreaInt* self, int left, int top, int right, int bottom)
     {
         *(int*)self = left;
         *(int*)((byte*)self + 4) = top;
@@ -996,19 +996,19 @@ internal unsafe partial class Module1
     }
 
     [return: MarshalAs(UnmanagedType.U1)]
-    internal static bool IntRectIsEmpty(ab* self)
+    internal static bool IntRectIsEmpty(sAreaInt* self)
     {
         // Empty when it has no width or no height: a 0-wide, 3-high rect counts as empty, and a
         // 5-wide, 5-high one does not.
         return *(int*)((byte*)self + 12) <= *(int*)((byte*)self + 4) || *(int*)((byte*)self + 8) <= *(int*)self;
     }
 
-    internal static int IntRectWidth(ab* self)
+    internal static int IntRectWidth(sAreaInt* self)
     {
         return *(int*)((byte*)self + 8) - *(int*)self;
     }
 
-    internal static int IntRectHeight(ab* self)
+    internal static int IntRectHeight(sAreaInt* self)
     {
         return *(int*)((byte*)self + 12) - *(int*)((byte*)self + 4);
     }
@@ -1017,7 +1017,7 @@ internal unsafe partial class Module1
     /// Each edge is widened to cover rct. For example, (0,0,10,10) united with (5,-2,20,8) gives
     /// (0,-2,20,10). An all-zero self still counts as a rect at the origin.
     /// </summary>
-    internal static void UnionIntRect(ab* self, ab* rct)
+    internal static void UnionIntRect(sAreaInt* self, sAreaInt* rct)
     {
         int left = *(int*)rct;
         if (*(int*)self > left)
@@ -1041,7 +1041,7 @@ internal unsafe partial class Module1
         }
     }
 
-    internal static uint StringVectorSize(std.cf* self)
+    internal static uint StringVectorSize(std.StringVector* self)
     {
         uint first = (uint)(*(int*)((byte*)self + 4));
         int result;
@@ -1058,7 +1058,7 @@ internal unsafe partial class Module1
         return (uint)result;
     }
 
-    internal static std.cn* LayerVectorBegin(std.ce* self, std.cn* result)
+    internal static std.LayerIterator* LayerVectorBegin(std.LayerVector* self, std.LayerIterator* result)
     {
         ArtWaver.eLayer* first = (ArtWaver.eLayer*)(*(int*)((byte*)self + 4));
         *(int*)result = 0;
@@ -1071,7 +1071,7 @@ internal unsafe partial class Module1
         return result;
     }
 
-    internal static std.cn* ConstructLayerIterator(std.cn* self, ArtWaver.eLayer* _Ptr, std._Container_base* _Pvector)
+    internal static std.LayerIterator* ConstructLayerIterator(std.LayerIterator* self, ArtWaver.eLayer* _Ptr, std._Container_base* _Pvector)
     {
         *(int*)self = 0;
         if (_Pvector == null || (uint)(*(int*)((byte*)_Pvector + 4)) > (uint)_Ptr || !((uint)_Ptr <= (uint)(*(int*)((byte*)_Pvector + 8))))
@@ -1083,7 +1083,7 @@ internal unsafe partial class Module1
         return self;
     }
 
-    internal static std.co* ConstructLayerConstIterator(std.co* self, ArtWaver.eLayer* _Ptr, std._Container_base* _Pvector)
+    internal static std.LayerConstIterator* ConstructLayerConstIterator(std.LayerConstIterator* self, ArtWaver.eLayer* _Ptr, std._Container_base* _Pvector)
     {
         *(int*)self = 0;
         if (_Pvector == null || (uint)(*(int*)((byte*)_Pvector + 4)) > (uint)_Ptr || !((uint)_Ptr <= (uint)(*(int*)((byte*)_Pvector + 8))))
@@ -1095,14 +1095,14 @@ internal unsafe partial class Module1
         return self;
     }
 
-    internal static std.cp* ClearLayerIteratorBase(std.cp* self)
+    internal static std.LayerIteratorBase* ClearLayerIteratorBase(std.LayerIteratorBase* self)
     {
         *(int*)self = 0;
         return self;
     }
 
     [return: MarshalAs(UnmanagedType.U1)]
-    internal static bool LayerIteratorNotEqual(std.co* self, std.co* _Right)
+    internal static bool LayerIteratorNotEqual(std.LayerConstIterator* self, std.LayerConstIterator* _Right)
     {
         uint container = (uint)(*(int*)self);
         if (container == 0u || (int)container != *(int*)_Right)
@@ -1113,7 +1113,7 @@ internal unsafe partial class Module1
     }
 
     [return: MarshalAs(UnmanagedType.U1)]
-    internal static bool LayerIteratorEqual(std.co* self, std.co* _Right)
+    internal static bool LayerIteratorEqual(std.LayerConstIterator* self, std.LayerConstIterator* _Right)
     {
         uint container = (uint)(*(int*)self);
         if (container == 0u || (int)container != *(int*)_Right)

@@ -19,25 +19,25 @@ internal partial class Module1
 	internal static int PendingCount;
 
 	[FixedAddressValueType]
-	internal static g.Progress.State CurrentProgressState;
+	internal static CrtImplementationDetails.Progress.State CurrentProgressState;
 
 	[FixedAddressValueType]
 	internal static bool IsRunning;
 
 	[FixedAddressValueType]
-	internal static g.Progress.State LastProgressState;
+	internal static CrtImplementationDetails.Progress.State LastProgressState;
 
 	[FixedAddressValueType]
 	internal static int RetryCount;
 
 	[FixedAddressValueType]
-	internal static g.Progress.State PendingProgressState;
+	internal static CrtImplementationDetails.Progress.State PendingProgressState;
 
 	[FixedAddressValueType]
-	internal static g.Progress.State FinalProgressState;
+	internal static CrtImplementationDetails.Progress.State FinalProgressState;
 
 	[FixedAddressValueType]
-	internal static g.ProgressHandle ActiveHandle;
+	internal static CrtImplementationDetails.ProgressHandle ActiveHandle;
 
 	/// <summary>
 	/// PreserveSig hands back the native return value unchanged. No failure result is turned into a

@@ -1,14 +1,8 @@
-// Native types that the decompiled code names but whose definitions were lost with the C++ half.
+// The native types that the code names, whose definitions live with the C++ half.
 // They are only handled through pointers at fixed 32-bit offsets, so each is a plain struct; the
 // few fields declared are the ones the code reads by name, and the ones that are copied or made on
 // the stack have their native size.
 
-// One thing under several names: the 16-byte int rectangle (left, top, right, bottom), the layer
-// vector and the layer's wide-string name.
-global using NativeRect = ab;
-global using sAreaInt = ab;
-global using NativeVectorHeader = std.ce;
-global using NativeWideString = std.w;
 // The names that the managed files use for members of Module1.
 global using _Utils = Module1;
 global using C_Layer_Interface = Module1;
@@ -19,12 +13,12 @@ using System.Runtime.InteropServices;
 
 [StructLayout(LayoutKind.Sequential, Size = 16)]
 
-public struct ab { }
+public struct sAreaInt { }
 [StructLayout(LayoutKind.Sequential, Size = 16)]
-public struct r { }
+public struct sArea { }
 [StructLayout(LayoutKind.Sequential, Size = 8)]
-public struct u { }
-public struct j { }
+public struct sVector2 { }
+public struct gcroot { }
 [StructLayout(LayoutKind.Sequential, Size = 8)]
 public struct CLocker { }
 [StructLayout(LayoutKind.Sequential, Size = 20)]
@@ -74,12 +68,12 @@ namespace ArtWaver
     public struct sDcDrawParams { }
 }
 
-namespace g
+namespace CrtImplementationDetails
 {
     public struct LanguageSupport { }
     public struct ProgressHandle { }
     public struct ThisModule { }
-    public struct o { }
+    public struct BoxedHandle { }
     public struct Progress
     {
         public enum State { NotStarted, Started, Finished }
@@ -137,23 +131,23 @@ namespace std
     public struct _Iterator_base { }
     public struct _Nonscalar_ptr_iterator_tag { }
     [StructLayout(LayoutKind.Sequential, Size = 28)]
-    public struct aa { }
-    public struct an { }
+    public struct NativeNarrowString { }
+    public struct StringAllocator { }
     [StructLayout(LayoutKind.Sequential, Size = 16)]
-    public struct ce { }
+    public struct LayerVector { }
     [StructLayout(LayoutKind.Sequential, Size = 16)]
-    public struct cf { }
-    public struct cg { }
+    public struct StringVector { }
+    public struct StringVectorVal { }
     [StructLayout(LayoutKind.Sequential, Size = 8)]
-    public struct cj { }
+    public struct StringIterator { }
     [StructLayout(LayoutKind.Sequential, Size = 8)]
-    public struct ck { }
-    public struct cl { }
+    public struct StringConstIterator { }
+    public struct RangedIterator { }
     [StructLayout(LayoutKind.Sequential, Size = 8)]
-    public struct cn { }
+    public struct LayerIterator { }
     [StructLayout(LayoutKind.Sequential, Size = 8)]
-    public struct co { }
-    public struct cp { }
+    public struct LayerConstIterator { }
+    public struct LayerIteratorBase { }
     public struct exception { }
     public struct ios_base { }
     public struct bad_cast { }
@@ -164,41 +158,41 @@ namespace std
         public struct facet { }
         public struct NativeLocaleId { }
     }
-    public struct ad { }
-    public struct ag
+    public struct ParamMap { }
+    public struct ParamTree
     {
         [StructLayout(LayoutKind.Sequential, Size = 8)]
         public struct iterator { }
         [StructLayout(LayoutKind.Sequential, Size = 8)]
         public struct const_iterator { }
     }
-    public struct ah { }
-    public struct ea { }
-    public struct eh
+    public struct StringLess { }
+    public struct ParamAllocator { }
+    public struct TreeNodeBase
     {
         public struct _Node { }
     }
-    public struct ei { }
-    public struct ej { }
-    public struct ek { }
-    public struct em { }
-    public struct eo { }
-    public struct ep { }
-    public struct eq { }
+    public struct TreeValue { }
+    public struct NodeAllocator { }
+    public struct NodePointerAllocator { }
+    public struct TreePointerBase { }
+    public struct TreeIteratorBase { }
+    public struct TreeTraits { }
+    public struct ParamPair { }
     [StructLayout(LayoutKind.Sequential, Size = 8)]
-    public struct gq { }
+    public struct WideStringIterator { }
     [StructLayout(LayoutKind.Sequential, Size = 16)]
-    public struct gr { }
-    public struct ha { }
+    public struct WideStringVector { }
+    public struct EffectPointer { }
     [StructLayout(LayoutKind.Sequential, Size = 16)]
-    public struct hb { }
+    public struct DisplayItemVector { }
     [StructLayout(LayoutKind.Sequential, Size = 8)]
-    public struct hc { }
-    public struct hd { }
-    public struct hf { }
-    public struct hh { }
-    public struct hj { }
-    public struct hk { }
+    public struct DisplayItemIterator { }
+    public struct WideStringAllocator { }
+    public struct LayerAllocator { }
+    public struct DisplayItemAllocator { }
+    public struct WideStringVectorVal { }
+    public struct LayerVectorVal { }
     [StructLayout(LayoutKind.Sequential, Size = 28)]
-    public struct w { }
+    public struct NativeWideString { }
 }

@@ -33,7 +33,7 @@ namespace ArtWaver
 			int selected = *(int*)((byte*)scene + 196);
 			for (int i = 0; i < count; i++)
 			{
-				byte* layer = (byte*)Module1.LayerVectorAt((std.ce*)((byte*)scene + 8), (uint)i);
+				byte* layer = (byte*)Module1.LayerVectorAt((std.LayerVector*)((byte*)scene + 8), (uint)i);
 				Bitmap mask = Module1.LayerMask(scene, i);
 				if (*(int*)(layer + 4) != 0)
 				{

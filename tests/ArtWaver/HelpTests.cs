@@ -220,7 +220,7 @@ namespace Tests.ArtWaver
 			});
 			editor.Call("PerformAddLayer", 0);
 			Assert.Equal(1u, Module1.LayerCount(editor.Scene));
-			Assert.Equal(aurora, *(int*)Module1.LayerVectorAt((std.ce*)((byte*)editor.Scene + 8), 0));
+			Assert.Equal(aurora, *(int*)Module1.LayerVectorAt((std.LayerVector*)((byte*)editor.Scene + 8), 0));
 		}
 
 		[Fact]

@@ -175,7 +175,7 @@ namespace Tests.ArtWaver
 				Undo(editor);
 				Assert.Equal(new[] { "Water", "Fire" }, Names(editor));
 				Assert.False(((LayerItem)list.Items[0]).Visible);
-				Assert.Equal(0, *(int*)((byte*)Module1.LayerVectorAt((std.ce*)((byte*)editor.Scene + 8), 0) + 4));
+				Assert.Equal(0, *(int*)((byte*)Module1.LayerVectorAt((std.LayerVector*)((byte*)editor.Scene + 8), 0) + 4));
 				Assert.Equal(Color.Black.ToArgb(), Module1.LayerMask(editor.Scene, 0).GetPixel(5, 5).ToArgb());
 				Assert.Equal(Color.White.ToArgb(), Module1.LayerMask(editor.Scene, 0).GetPixel(20, 20).ToArgb());
 				list.SelectedIndex = 0;
@@ -259,7 +259,7 @@ namespace Tests.ArtWaver
 				LayerList list = editor.Get<LayerList>("lbLayers");
 				Rectangle row = list.GetItemRectangle(0);
 				Ui.Call(list, "OnMouseDown", new MouseEventArgs(MouseButtons.Left, 1, row.Right - 12, row.Top + 10, 0));
-				byte* layer = (byte*)Module1.LayerVectorAt((std.ce*)((byte*)editor.Scene + 8), 0);
+				byte* layer = (byte*)Module1.LayerVectorAt((std.LayerVector*)((byte*)editor.Scene + 8), 0);
 				Assert.Equal(0, *(int*)(layer + 4));
 				editor.Call("plView_MouseDown", null, Ui.Left(30, 30));
 				Assert.False(editor.Get<bool>("m_bDrawingMask"));

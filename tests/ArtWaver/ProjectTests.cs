@@ -42,7 +42,7 @@ namespace Tests.ArtWaver
 			LayerList list = editor.Get<LayerList>("lbLayers");
 			for (int i = 0; i < Module1.LayerCount(editor.Scene); i++)
 			{
-				byte* layer = (byte*)Module1.LayerVectorAt((std.ce*)((byte*)editor.Scene + 8), (uint)i);
+				byte* layer = (byte*)Module1.LayerVectorAt((std.LayerVector*)((byte*)editor.Scene + 8), (uint)i);
 				text += "|" + Module1.LayerName(editor.Scene, i) + "," + Module1.Filters[*(int*)layer].Name + "," + *(int*)(layer + 4) + "," + list.Items[i] + "," + ((LayerItem)list.Items[i]).Visible;
 				foreach (FilterParam p in Module1.Filters[*(int*)layer].Params)
 				{

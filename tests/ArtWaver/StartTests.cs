@@ -31,15 +31,15 @@ namespace Tests.ArtWaver
 		{
 			CScene* scene = Module1.NewScene();
 			Module1.StartEngine(scene);
-			std.ad* parameters = Module1.NewMap();
+			std.ParamMap* parameters = Module1.NewMap();
 			for (uint i = 0; i < 3; i++)
 			{
-				std.w* name = Module1.NewWideString("layer " + i);
+				std.NativeWideString* name = Module1.NewWideString("layer " + i);
 				Module1.NotifyLayerAdd(scene, i, 0, (std.NameString*)name, true, (std.map_string_string*)parameters, null);
 				Module1.DestroyWideString(name);
 			}
 			Assert.Equal(3u, Module1.LayerCount(scene));
-			std.w* longName = Module1.NewWideString("a name longer than the inline buffer");
+			std.NativeWideString* longName = Module1.NewWideString("a name longer than the inline buffer");
 			Module1.SetLayerName(scene, 1, longName);
 			Assert.Equal("a name longer than the inline buffer", Module1.LayerName(scene, 1));
 			Assert.Equal("layer 2", Module1.LayerName(scene, 2));

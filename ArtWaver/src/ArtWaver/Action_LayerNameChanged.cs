@@ -4,6 +4,7 @@ namespace ArtWaver
 	using System.Runtime.CompilerServices;
 	using System.Windows.Forms;
 	using ctrls;
+	using std;
 
 	/// <summary>
 	/// One rename of one layer. It holds the old and new names as native wide strings that Free
@@ -63,7 +64,7 @@ namespace ArtWaver
 
 		public override unsafe void Undo()
 		{
-			NativeVectorHeader* layers;
+			LayerVector* layers;
 			uint begin;
 			int index;
 			int count;
@@ -73,7 +74,7 @@ namespace ArtWaver
 			// The layer vector sits at Scene+8, with its begin pointer at +4 and end at +8. Each
 			// layer is 52 bytes, and its name is at +8. For example, a 156-byte span holds 3
 			// layers, and layer 2's name is at begin+112.
-			layers = (NativeVectorHeader*) (((long) this.m_pManager.Scene) +8);
+			layers = (LayerVector*) (((long) this.m_pManager.Scene) +8);
 			begin =(uint) *((int*) (((long) layers) +4));
 			// A zero begin pointer means the vector is empty, so any index is invalid.
 			if (0 != begin)
@@ -92,14 +93,14 @@ namespace ArtWaver
 
 		public override unsafe void Redo()
 		{
-			NativeVectorHeader* layers;
+			LayerVector* layers;
 			uint begin;
 			int index;
 			int count;
 			bool valid = false;
 			NativeWideString* name =this.m_NewName;
 			index =this.m_LayerIndex;
-			layers = (NativeVectorHeader*) (((long) this.m_pManager.Scene) +8);
+			layers = (LayerVector*) (((long) this.m_pManager.Scene) +8);
 			begin =(uint) *((int*) (((long) layers) +4));
 			if (0 != begin)
 			{

@@ -174,7 +174,7 @@ namespace ArtWaver
         /// <summary>
         /// A Flash movie through Ming: seconds times FPS frames, each a JPEG bitmap at the dialog's
         /// quality put on the stage, with the MP3 file (if any) as the movie's sound stream. The
-        /// handles live at +4 of small wrappers from @new, which Module1's ah* calls take.
+        /// handles live at +4 of small wrappers from @new, which Module1's Movie* calls take.
         /// </summary>
         private unsafe void operationSWF()
         {

@@ -32,7 +32,7 @@ namespace ArtWaver
             lbLayers.Items.Clear();
             lock (Module1.SceneLock)
             {
-                Module1.TidyLayerVector((std.ce*)((IntPtr)m_pScene + 8));
+                Module1.TidyLayerVector((std.LayerVector*)((IntPtr)m_pScene + 8));
                 Module1.SetScenePicture(m_pScene, null);
             }
             lbLayers_SelectedIndexChanged(lbLayers, EventArgs.Empty);
@@ -79,7 +79,7 @@ namespace ArtWaver
             for (int i = 0; i < Module1.LayerCount(m_pScene); i++)
             {
                 ctrls.LayerItem item = new ctrls.LayerItem(Module1.LayerName(m_pScene, i));
-                item.Visible = *(int*)((byte*)Module1.LayerVectorAt((std.ce*)((IntPtr)m_pScene + 8), (uint)i) + 4) != 0;
+                item.Visible = *(int*)((byte*)Module1.LayerVectorAt((std.LayerVector*)((IntPtr)m_pScene + 8), (uint)i) + 4) != 0;
                 lbLayers.Items.Add(item);
             }
             lbLayers.SelectedIndex = lbLayers.Items.Count > 0 ? 0 : -1;

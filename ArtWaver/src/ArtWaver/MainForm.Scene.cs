@@ -82,7 +82,7 @@ namespace ArtWaver
             float* view = (float*)((IntPtr)m_pScene + 176);
             float dx = plView.sbH.Enabled ? -plView.sbH.Value - view[0] : 0f;
             float dy = plView.sbV.Enabled ? -plView.sbV.Value - view[1] : 0f;
-            Module1.OffsetRect((r*)view, dx, dy);
+            Module1.OffsetRect((sArea*)view, dx, dy);
         }
 
         /// <summary>
@@ -290,7 +290,7 @@ namespace ArtWaver
             Point from = m_bDrawMaskChangesApplied ? m_LastMaskPoint : at;
             int radius = (int)(BDialog.vcBrushSize.Value / 2.0);
             Bitmap mask = Module1.LayerMask(m_pScene, *(int*)((IntPtr)m_pScene + 196));
-            ab area;
+            sAreaInt area;
             Module1.ConstructIntRect(&area, Math.Max(0, Math.Min(at.X, from.X) - radius), Math.Max(0, Math.Min(at.Y, from.Y) - radius),
                 Math.Min(mask.Width, Math.Max(at.X, from.X) + radius + 1), Math.Min(mask.Height, Math.Max(at.Y, from.Y) + radius + 1));
             m_LastMaskPoint = at;

@@ -49,7 +49,7 @@ namespace ArtWaver
         protected Pen BrushPen;
         protected Pen BrushPen1;
         protected Bitmap br;
-        protected unsafe ab* MaskDirtyRect;
+        protected unsafe sAreaInt* MaskDirtyRect;
 
         protected bool m_bDrawMaskChangesApplied;
         protected bool m_bDrawingMask;
@@ -233,9 +233,9 @@ namespace ArtWaver
                 m_MouseY = 0;
                 m_bDrawingMask = false;
 
-                ab* ptr1 = (ab*)Module1.@new(16u);
+                sAreaInt* ptr1 = (sAreaInt*)Module1.@new(16u);
                 bool enableExceptionSemantics = false;
-                ab* ptr2;
+                sAreaInt* ptr2;
 
                 try
                 {
@@ -580,7 +580,7 @@ namespace ArtWaver
                 return;
             m_bDrawingMask = true;
             m_bDrawMaskChangesApplied = false;
-            ab* maskDirtyRect = MaskDirtyRect;
+            sAreaInt* maskDirtyRect = MaskDirtyRect;
             *(int*)((IntPtr)maskDirtyRect + 12) = 0;
             *(int*)((IntPtr)maskDirtyRect + 8) = 0;
             *(int*)((IntPtr)maskDirtyRect + 4) = 0;
@@ -837,7 +837,7 @@ namespace ArtWaver
                 if (lbLayers.Items.Count == 0 && *(int*)((IntPtr)m_pScene + 32) == -1)
                     return;
             }
-            std.ce* ceName = (std.ce*)((IntPtr)m_pScene + 8);
+            std.LayerVector* ceName = (std.LayerVector*)((IntPtr)m_pScene + 8);
             uint num1 = (uint)*(int*)((IntPtr)ceName + 4);
             int num2 = num1 == 0U ? 0 : (*(int*)((IntPtr)ceName + 8) - (int)num1) / 52;
             PerformAddLayer(num2);

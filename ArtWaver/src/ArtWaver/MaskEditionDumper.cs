@@ -16,10 +16,10 @@ namespace ArtWaver
 		private bool m_bForceReset;
 
 		/// <summary>
-		/// NativeRect is read as four ints: left at +0, top at +4, right at +8, bottom at +12. For
+		/// sAreaInt is read as four ints: left at +0, top at +4, right at +8, bottom at +12. For
 		/// example, {10, 20, 110, 70} gives a 100x50 PNG copied from (10, 20) of the mask.
 		/// </summary>
-		private unsafe FileInfo DumpTexture(NativeRect* imageRect)
+		private unsafe FileInfo DumpTexture(sAreaInt* imageRect)
 		{
 			string path;
 			if (!(0 == (ulong) imageRect))
@@ -88,7 +88,7 @@ namespace ArtWaver
 			this.m_bForceReset = true;
 		}
 
-		public unsafe FileInfo DumpSourceMask(int LayerIndex, NativeRect* imageRect)
+		public unsafe FileInfo DumpSourceMask(int LayerIndex, sAreaInt* imageRect)
 		{
 			this.PrepareDump(LayerIndex);
 			FileInfo info =this.DumpTexture(imageRect);
@@ -96,7 +96,7 @@ namespace ArtWaver
 			return info;
 		}
 
-		public unsafe FileInfo DumpCurrentMaskAndUpdateSource(int LayerIndex, NativeRect* imageRect)
+		public unsafe FileInfo DumpCurrentMaskAndUpdateSource(int LayerIndex, sAreaInt* imageRect)
 		{
 			string fileName;
 			Bitmap bitmap =this.ShotTexture(LayerIndex, imageRect);
@@ -110,7 +110,7 @@ namespace ArtWaver
 			return info;
 		}
 
-		public unsafe FileInfo DumpCurrentMask(int LayerIndex, NativeRect* imageRect)
+		public unsafe FileInfo DumpCurrentMask(int LayerIndex, sAreaInt* imageRect)
 		{
 			Bitmap bitmap =this.ShotTexture(LayerIndex, imageRect);
 			string fileName =Path.GetTempFileName();

@@ -30,7 +30,7 @@ namespace ArtWaver
 			foreach (FilterParam p in filter.Params)
 			{
 				sVector4 v = p.Default;
-				Module1.SetMapValue((std.ad*)m_mapParams, p.Name, &v);
+				Module1.SetMapValue((std.ParamMap*)m_mapParams, p.Name, &v);
 			}
 			m_ActionName = Manager.ResManager.GetString("Action_LayerAdd");
 		}
@@ -42,14 +42,14 @@ namespace ArtWaver
 		public Action_LayerAddRemove(UndoRedoManager Manager, UInt32 LayerIndex)
 			: base(Manager)
 		{
-			byte* layer = (byte*)Module1.LayerVectorAt((std.ce*)((byte*)Manager.Scene + 8), LayerIndex);
+			byte* layer = (byte*)Module1.LayerVectorAt((std.LayerVector*)((byte*)Manager.Scene + 8), LayerIndex);
 			m_bIsActionAdd = false;
 			m_LayerIndex = LayerIndex;
 			m_FilterIndex = *(int*)layer;
 			m_bVisible = *(int*)(layer + 4) != 0;
-			m_LayerName = (std.NameString*)Module1.NewWideString(Module1.WideToString((std.w*)(layer + 8)));
+			m_LayerName = (std.NameString*)Module1.NewWideString(Module1.WideToString((std.NativeWideString*)(layer + 8)));
 			m_mapParams = (std.map_string_string*)Module1.NewMap();
-			Module1.CopyMap((std.ad*)m_mapParams, (std.ad*)(layer + 36));
+			Module1.CopyMap((std.ParamMap*)m_mapParams, (std.ParamMap*)(layer + 36));
 			m_MaskFile = Manager.MaskDumper.DumpSourceMask((int)LayerIndex, null);
 			m_ActionName = Manager.ResManager.GetString("Action_LayerRemove");
 		}
@@ -74,7 +74,7 @@ namespace ArtWaver
 			m_ParamIndex = ParamIndex;
 			m_pParamName = (std.ParamString*)Module1.NewNarrowString(ParamName);
 			m_pVecOld = (sVector4*)Module1.@new(16u);
-			Module1.GetLayerParam(Manager.Scene, m_pVecOld, (uint)LayerIndex, (std.aa*)m_pParamName);
+			Module1.GetLayerParam(Manager.Scene, m_pVecOld, (uint)LayerIndex, (std.NativeNarrowString*)m_pParamName);
 			m_pVecNew = (sVector4*)Module1.@new(16u);
 			*m_pVecNew = NewValue;
 			m_ActionName = Manager.ResManager.GetString(GetType().Name);
@@ -206,7 +206,7 @@ namespace ArtWaver
 		/// A copy of the layer's present mask, of the rectangle or whole when there is none or it
 		/// is empty.
 		/// </summary>
-		public unsafe Bitmap ShotTexture(int LayerIndex, NativeRect* imageRect)
+		public unsafe Bitmap ShotTexture(int LayerIndex, sAreaInt* imageRect)
 		{
 			Bitmap mask = Module1.LayerMask(this.m_pScene, LayerIndex);
 			if (imageRect == null || Module1.IntRectIsEmpty(imageRect))
