@@ -5,6 +5,11 @@ using std;
 using Gdiplus;
 using ArtWaver;
 
+/// <summary>
+/// The members of the native containers (the layer vector, the parameter maps' trees, the vectors
+/// of wide strings and of display items) and the scene's accessors, beside the timer and the GDI+
+/// and SWF movie wrappers.
+/// </summary>
 internal partial class Module1
 {
     /// <summary>
@@ -592,9 +597,9 @@ internal partial class Module1
     }
 
     /// <summary>
-    /// GDI+ is started only by the first live helper and stopped by the last one (DestroyGdiplusHelper), counted in
-    /// tq. The four fields written first are the startup input: version 1, then no debug callback
-    /// and both suppress flags off.
+    /// GDI+ is started only by the first live helper and stopped by the last one
+    /// (DestroyGdiplusHelper), counted in GdiplusHelperCount. The four fields written first are the
+    /// startup input: version 1, then no debug callback and both suppress flags off.
     /// </summary>
     internal static unsafe gdiplus_helper* ConstructGdiplusHelper(gdiplus_helper* self)
     {
@@ -602,19 +607,20 @@ internal partial class Module1
         *(int*)((byte*)self + 4) = 0;
         *(int*)((byte*)self + 8) = 0;
         *(int*)((byte*)self + 12) = 0;
-        if (tq == 0)
+        if (GdiplusHelperCount == 0)
         {
-            // The startup token is written at +16 and read back by DestroyGdiplusHelper for GdiplusShutdown.
+            // The startup token is written at +16 and read back by DestroyGdiplusHelper for
+            // GdiplusShutdown.
             GdiplusStartup((uint*)((byte*)self + 16), (GdiplusStartupInput*)self, null);
         }
-        tq++;
+        GdiplusHelperCount++;
         return self;
     }
 
     internal static unsafe void DestroyGdiplusHelper(gdiplus_helper* self)
     {
-        tq--;
-        if (tq == 0)
+        GdiplusHelperCount--;
+        if (GdiplusHelperCount == 0)
         {
             GdiplusShutdown((uint)(*(int*)((byte*)self + 16)));
         }
@@ -704,8 +710,8 @@ internal partial class Module1
     }
 
     /// <summary>
-    /// Same bounds check as SetLayerName. The four floats found through MapValueAt at +36 in the layer are copied
-    /// into dest, so the caller does not keep a pointer into the layer.
+    /// Same bounds check as SetLayerName. The four floats found through MapValueAt at +36 in the
+    /// layer are copied into dest, so the caller does not keep a pointer into the layer.
     /// </summary>
     internal static unsafe sVector4* GetLayerParam(CScene* self, sVector4* dest, uint layer_index, NativeNarrowString* name)
     {
@@ -888,8 +894,8 @@ internal partial class Module1
                             }
                             delete((void*)(*(int*)((byte*)self + 4)));
                         }
-                        // AllocateWideStringVector allocates exactly the source count, so the capacity after this
-                        // equals the size.
+                        // AllocateWideStringVector allocates exactly the source count, so the
+                        // capacity after this equals the size.
                         if (AllocateWideStringVector(self, WideStringVectorSize(_Right)))
                         {
                             *(int*)((byte*)self + 8) = (int)ConstructWideStrings(self, *(int*)((byte*)_Right + 4), *(int*)((byte*)_Right + 8), *(int*)((byte*)self + 4));
@@ -1029,7 +1035,8 @@ internal partial class Module1
     }
 
     /// <summary>
-    /// Capacity, measured to the block's limit at +12. WideStringVectorSize measures to the used end at +8 instead.
+    /// Capacity, measured to the block's limit at +12. WideStringVectorSize measures to the used
+    /// end at +8 instead.
     /// </summary>
     internal static unsafe uint WideStringVectorCapacity(WideStringVector* self)
     {
@@ -1078,8 +1085,8 @@ internal partial class Module1
         {
             return false;
         }
-        // 153391689 * 28 = 4294967292, just under 2^32. Larger counts are handed to ThrowWideStringVectorTooLong before the
-        // byte size below is computed.
+        // 153391689 * 28 = 4294967292, just under 2^32. Larger counts are handed to
+        // ThrowWideStringVectorTooLong before the byte size below is computed.
         if (153391689u < _Capacity)
         {
             ThrowWideStringVectorTooLong();
@@ -1190,7 +1197,8 @@ internal partial class Module1
         {
             return false;
         }
-        // 82595524 * 52 = 4294967248, just under 2^32. Larger counts go to ThrowLayerVectorTooLong before sizing.
+        // 82595524 * 52 = 4294967248, just under 2^32. Larger counts go to ThrowLayerVectorTooLong
+        // before sizing.
         if (82595524u < _Capacity)
         {
             ThrowLayerVectorTooLong();
@@ -1217,7 +1225,8 @@ internal partial class Module1
     }
 
     /// <summary>
-    /// Same teardown as TidyWideStringVector for 52-byte layers, with each element released through DestroyLayer.
+    /// Same teardown as TidyWideStringVector for 52-byte layers, with each element released through
+    /// DestroyLayer.
     /// </summary>
     internal static unsafe void TidyLayerVector(LayerVector* self)
     {
@@ -1276,8 +1285,8 @@ internal partial class Module1
     }
 
     /// <summary>
-    /// Same-container check as in MapIteratorEqual, then the distance in 52-byte elements. Example: a byte gap
-    /// of 156 gives 3.
+    /// Same-container check as in MapIteratorEqual, then the distance in 52-byte elements. Example:
+    /// a byte gap of 156 gives 3.
     /// </summary>
     internal static unsafe int LayerIteratorDifference(LayerIterator* self, LayerConstIterator* _Right)
     {
@@ -1299,7 +1308,8 @@ internal partial class Module1
         {
             return false;
         }
-        // 1073741823 * 4 = 4294967292, just under 2^32. Larger counts go to ThrowDisplayItemVectorTooLong before sizing.
+        // 1073741823 * 4 = 4294967292, just under 2^32. Larger counts go to
+        // ThrowDisplayItemVectorTooLong before sizing.
         if (1073741823u < _Capacity)
         {
             ThrowDisplayItemVectorTooLong();

@@ -13,7 +13,7 @@ internal enum __enative_startup_state
 }
 
 /// <summary>
-/// Members that only the decompiled helpers use: the C runtime start-up state and the native
+/// Members that only the other pieces' helpers use: the C runtime start-up state and the native
 /// containers' element functions. Strings are the 28-byte native strings (+4 the inline buffer or
 /// the heap pointer, +20 the length, +24 the capacity); maps are trees of 60-byte nodes (+0 left,
 /// +4 parent, +8 right, +12 the 28-byte key, +40 the sVector4 value, +56 colour, +57 head flag)
@@ -27,22 +27,22 @@ internal unsafe partial class Module1
     internal static delegate*<void>* __onexitbegin_app_domain;
     internal static delegate*<void>* __onexitend_app_domain;
     internal static uint __exit_list_size_app_domain;
-    internal static delegate*<void>* lt;
-    internal static delegate*<void>* ls;
-    internal static uint lr;
-    internal static int ki;
-    internal static int ks;
-    internal static int ld;
-    internal static int tq;
-    internal static bool kn;
-    internal static bool la;
-    internal static bool lb;
-    internal static bool lc;
-    internal static bool ll;
-    internal static CrtImplementationDetails.Progress.State kl;
-    internal static CrtImplementationDetails.Progress.State kq;
-    internal static CrtImplementationDetails.Progress.State kv;
-    internal static CrtImplementationDetails.Progress.State ky;
+    internal static delegate*<void>* __onexitbegin_m;
+    internal static delegate*<void>* __onexitend_m;
+    internal static uint __exit_list_size;
+    internal static int Uninitialized;
+    internal static int Initialized;
+    internal static int DomainCount;
+    internal static int GdiplusHelperCount;
+    internal static bool ModuleInitialized;
+    internal static bool InitializedPerModule;
+    internal static bool InitializedPerAppDomain;
+    internal static bool InitializedNative;
+    internal static bool CexitNeeded;
+    internal static CrtImplementationDetails.Progress.State FourthProgressState;
+    internal static CrtImplementationDetails.Progress.State SecondProgressState;
+    internal static CrtImplementationDetails.Progress.State FirstProgressState;
+    internal static CrtImplementationDetails.Progress.State ThirdProgressState;
 
     internal static bool IsNativeInitialized()
     {
@@ -57,8 +57,8 @@ internal unsafe partial class Module1
     internal static void InitializeNative()
     {
         _initatexit_m();
-        lc = true;
-        ll = true;
+        InitializedNative = true;
+        CexitNeeded = true;
         __native_startup_state = __enative_startup_state.__initialized;
     }
 
@@ -68,8 +68,8 @@ internal unsafe partial class Module1
         InitializeUninitializer(self);
         _initatexit_app_domain();
         RegisterAppDomainExit();
-        ks = 1;
-        lb = true;
+        Initialized = 1;
+        InitializedPerAppDomain = true;
     }
 
     internal static void RunNativeExitCallback()
@@ -79,12 +79,12 @@ internal unsafe partial class Module1
 
     internal static bool IsModuleInitialized()
     {
-        return kn;
+        return ModuleInitialized;
     }
 
     internal static void SetModuleInitialized()
     {
-        kn = true;
+        ModuleInitialized = true;
     }
 
     internal static void ModuleExitCallback()
@@ -137,11 +137,11 @@ internal unsafe partial class Module1
 
     internal static void _exit_callback()
     {
-        if (lt != null)
+        if (__onexitbegin_m != null)
         {
-            RunExitList(lt, ls);
-            Marshal.FreeHGlobal((IntPtr)lt);
-            lt = ls = null;
+            RunExitList(__onexitbegin_m, __onexitend_m);
+            Marshal.FreeHGlobal((IntPtr)__onexitbegin_m);
+            __onexitbegin_m = __onexitend_m = null;
         }
     }
 

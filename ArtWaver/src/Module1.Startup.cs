@@ -15,6 +15,11 @@ using System.Resources;
 
 [assembly: AssemblyVersion("1.3.2.341")]
 
+/// <summary>
+/// The C runtime's start-up and the single-instance hand-off at the program's start, then the
+/// helpers of the native value types: strings and their vectors, the layer vector, the locker,
+/// rectangles and vectors.
+/// </summary>
 internal unsafe partial class Module1
 {
     [return: MarshalAs(UnmanagedType.U1)]
@@ -67,50 +72,51 @@ internal unsafe partial class Module1
     [return: MarshalAs(UnmanagedType.U1)]
     internal static bool NeedsInitialization()
     {
-        // Initialization is needed in either of two cases: IsNativeInitialized holds and la is clear, or IsDefaultDomain holds,
-        // lc is clear and startup is still uninitialized.
-        return IsNativeInitialized() && !la || IsDefaultDomain() && !lc && __native_startup_state == __enative_startup_state.__uninitialized;
+        // Initialization is needed in either of two cases: IsNativeInitialized holds and
+        // InitializedPerModule is clear, or IsDefaultDomain holds, InitializedNative is clear and
+        // startup is still uninitialized.
+        return IsNativeInitialized() && !InitializedPerModule || IsDefaultDomain() && !InitializedNative && __native_startup_state == __enative_startup_state.__uninitialized;
     }
 
     [return: MarshalAs(UnmanagedType.U1)]
     internal static bool NeedsUninitialization()
     {
-        return lb;
+        return InitializedPerAppDomain;
     }
 
     internal static void ResetInitializedFlag()
     {
-        ks = 0;
+        Initialized = 0;
     }
 
     internal static void ResetUninitializedFlag()
     {
-        ki = 0;
+        Uninitialized = 0;
     }
 
     internal static void ResetDomainFlag()
     {
-        kn = false;
+        ModuleInitialized = false;
     }
 
     internal static void ResetFirstProgressState()
     {
-        kv = CrtImplementationDetails.Progress.State.NotStarted;
+        FirstProgressState = CrtImplementationDetails.Progress.State.NotStarted;
     }
 
     internal static void ResetSecondProgressState()
     {
-        kq = CrtImplementationDetails.Progress.State.NotStarted;
+        SecondProgressState = CrtImplementationDetails.Progress.State.NotStarted;
     }
 
     internal static void ResetThirdProgressState()
     {
-        ky = CrtImplementationDetails.Progress.State.NotStarted;
+        ThirdProgressState = CrtImplementationDetails.Progress.State.NotStarted;
     }
 
     internal static void ResetFourthProgressState()
     {
-        kl = CrtImplementationDetails.Progress.State.NotStarted;
+        FourthProgressState = CrtImplementationDetails.Progress.State.NotStarted;
     }
 
     internal static void InitializeDefaultAppDomain(CrtImplementationDetails.LanguageSupport* self)
@@ -135,17 +141,17 @@ internal unsafe partial class Module1
     internal static int NativeExitCallback(void* cookie)
     {
         _exit_callback();
-        // The flags are cleared after the exit callback. _cexit runs only when ll was set, and the
-        // startup state is then reset to uninitialized, so a later check of NeedsInitialization
-        // can succeed again.
-        la = false;
-        if (ll)
+        // The flags are cleared after the exit callback. _cexit runs only when CexitNeeded was set,
+        // and the startup state is then reset to uninitialized, so a later check of
+        // NeedsInitialization can succeed again.
+        InitializedPerModule = false;
+        if (CexitNeeded)
         {
             _cexit();
             __native_startup_state = __enative_startup_state.__uninitialized;
-            ll = false;
+            CexitNeeded = false;
         }
-        lc = false;
+        InitializedNative = false;
         return 0;
     }
 
@@ -153,13 +159,15 @@ internal unsafe partial class Module1
     [PrePrepareMethod]
     internal static void DomainUnload(object source, EventArgs arguments)
     {
-        // The exchange on ki makes the unload work run at most once per domain. ks must be
-        // nonzero, so a domain that never finished initializing does nothing here.
-        if (ks != 0 && Interlocked.Exchange(ref ki, 1) == 0)
+        // The exchange on Uninitialized makes the unload work run at most once per domain.
+        // Initialized must be nonzero, so a domain that never finished initializing does nothing
+        // here.
+        if (Initialized != 0 && Interlocked.Exchange(ref Uninitialized, 1) == 0)
         {
-            // Only the call that brings the shared counter ld to zero runs RunNativeExitCallback after the exit
-            // callbacks. Earlier domains only run their own callbacks.
-            bool lastDomain = Interlocked.Decrement(ref ld) == 0;
+            // Only the call that brings the shared counter DomainCount to zero runs
+            // RunNativeExitCallback after the exit callbacks. Earlier domains only run their own
+            // callbacks.
+            bool lastDomain = Interlocked.Decrement(ref DomainCount) == 0;
             _app_exit_callback();
             if (lastDomain)
             {
@@ -174,7 +182,7 @@ internal unsafe partial class Module1
     {
         try
         {
-            bool lastDomain = Interlocked.Decrement(ref ld) == 0;
+            bool lastDomain = Interlocked.Decrement(ref DomainCount) == 0;
             RunAppExitCallbacks();
             if (lastDomain)
             {
@@ -192,8 +200,9 @@ internal unsafe partial class Module1
     internal static void Initialize(CrtImplementationDetails.LanguageSupport* self)
     {
         bool counted = false;
-        // The inner finally keeps the increment and the counted flag together. A failure during InitializePerAppDomain
-        // then only calls Cleanup when ld was actually raised, so the counter stays balanced.
+        // The inner finally keeps the increment and the counted flag together. A failure during
+        // InitializePerAppDomain then only calls Cleanup when DomainCount was actually raised, so
+        // the counter stays balanced.
         RuntimeHelpers.PrepareConstrainedRegions();
         try
         {
@@ -206,7 +215,7 @@ internal unsafe partial class Module1
             }
             finally
             {
-                Interlocked.Increment(ref ld);
+                Interlocked.Increment(ref DomainCount);
                 counted = true;
             }
             InitializePerAppDomain(self);
@@ -291,9 +300,9 @@ internal unsafe partial class Module1
             // 128 bytes hold 32 four-byte entries, which matches the size of 32 written below. The
             // begin and end pointers start equal, so the list starts empty.
             IntPtr intPtr = Marshal.AllocHGlobal(128);
-            lt = (delegate*<void>*)intPtr.ToPointer();
-            ls = lt;
-            lr = 32u;
+            __onexitbegin_m = (delegate*<void>*)intPtr.ToPointer();
+            __onexitend_m = __onexitbegin_m;
+            __exit_list_size = 32u;
             result = 1;
         }
         return result;
@@ -451,7 +460,7 @@ internal unsafe partial class Module1
         return category;
     }
 
-    internal static void DestroyRange(std.NativeNarrowString* _First, std.NativeNarrowString* _Last, std.StringAllocator* _Al, std._Nonscalar_ptr_iterator_tag __unnamed003)
+    internal static void DestroyRange(std.NativeNarrowString* _First, std.NativeNarrowString* _Last, std.StringAllocator* _Al, std._Nonscalar_ptr_iterator_tag category)
     {
         if (_First != _Last)
         {
@@ -650,8 +659,8 @@ internal unsafe partial class Module1
             return false;
         }
         // 153391689 elements of 28 bytes each come to 4294967292 bytes, which still fits in 32
-        // bits. Any larger capacity is handed to ThrowStringVectorTooLong before allocation, so the size product cannot
-        // wrap.
+        // bits. Any larger capacity is handed to ThrowStringVectorTooLong before allocation, so the
+        // size product cannot wrap.
         if (153391689u < _Capacity)
         {
             ThrowStringVectorTooLong();
@@ -736,7 +745,7 @@ internal unsafe partial class Module1
         }
     }
 
-    internal static void DeallocateElements(std.StringAllocator* self, std.NativeNarrowString* _Ptr, uint __unnamed001)
+    internal static void DeallocateElements(std.StringAllocator* self, std.NativeNarrowString* _Ptr, uint count)
     {
         delete((void*)_Ptr);
     }

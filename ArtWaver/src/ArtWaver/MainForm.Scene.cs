@@ -74,7 +74,8 @@ namespace ArtWaver
         }
 
         /// <summary>
-        /// Lays the view rectangle out for the view's size (CenterView), then moves it by the scroll bars.
+        /// Lays the view rectangle out for the view's size (CenterView), then moves it by the
+        /// scroll bars.
         /// </summary>
         private unsafe void SetViewport()
         {
