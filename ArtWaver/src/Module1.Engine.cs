@@ -278,7 +278,7 @@ internal unsafe partial class Module1
     /// Puts a layer into the scene at index: filter, visibility, a copy of the name and of the
     /// parameters, and a mask made from the file (or all white without one).
     /// </summary>
-    internal static void NotifyLayerAdd(CScene* scene, uint index, int filter, NameString* name, bool visible, map_string_string* parameters, FileInfo mask)
+    internal static void NotifyLayerAdd(CScene* scene, uint index, int filter, NativeWideString* name, bool visible, ParamMap* parameters, FileInfo mask)
     {
         byte* layer = InsertLayerSlot((LayerVector*)((byte*)scene + 8), index);
         *(int*)layer = filter;
@@ -303,7 +303,7 @@ internal unsafe partial class Module1
         *(int*)((byte*)layers + 8) -= 52;
     }
 
-    internal static void NotifyParamChanged(CScene* scene, uint layer, ParamString* name, sVector4* value)
+    internal static void NotifyParamChanged(CScene* scene, uint layer, NativeNarrowString* name, sVector4* value)
     {
         *MapValueAt((int)((byte*)LayerVectorAt((LayerVector*)((byte*)scene + 8), layer) + 36), (NativeNarrowString*)name) = *value;
     }
@@ -458,7 +458,7 @@ internal unsafe partial class Module1
                     sVector4 v = p.Value;
                     SetMapValue(parameters, p.Key, &v);
                 }
-                NotifyLayerAdd(scene, (uint)i, layers[i].Filter, (NameString*)name, layers[i].Visible, (map_string_string*)parameters, null);
+                NotifyLayerAdd(scene, (uint)i, layers[i].Filter, name, layers[i].Visible, parameters, null);
                 SetLayerMask(scene, i, layers[i].Mask);
                 DestroyWideString(name);
                 delete(name);

@@ -295,13 +295,6 @@ internal unsafe partial class Module1
         return new string(WideStringToChars(self), 0, *(int*)((byte*)self + 20));
     }
 
-    // C_Layer_Interface: the layer's name and parameter blocks the actions keep.
-    internal static char* CStr(NameString* name) { return WideStringToChars((NativeWideString*)name); }
-    internal static void DeAlloc(NameString* name) { DestroyWideString((NativeWideString*)name); }
-    internal static void Delete(void* block) { delete(block); }
-    internal static void ClearMap(map_string_string* map) { DestroyMap((ParamMap*)map); }
-    internal static void ClearString(ParamString* name) { DestroyNarrowString((NativeNarrowString*)name); }
-
     // Vectors of wide strings.
 
     internal static void ClearWideStringVector(WideStringVector* self)

@@ -3,12 +3,6 @@
 // few fields declared are the ones the code reads by name, and the ones that are copied or made on
 // the stack have their native size.
 
-// The names that the managed files use for members of Module1.
-global using _Utils = Module1;
-global using C_Layer_Interface = Module1;
-global using C_ActionManager = Module1;
-
-
 using System.Runtime.InteropServices;
 
 [StructLayout(LayoutKind.Sequential, Size = 16)]
@@ -109,9 +103,6 @@ namespace std
 {
     public struct CopyAssignB { }
     public struct CopyAssignC { }
-    public struct NameString { }
-    public struct ParamString { }
-    public struct map_string_string { }
     public struct NativeAllocator { }
     public struct NativeBuffer { }
     public struct NativeCharConverter { }

@@ -35,7 +35,7 @@ namespace Tests.ArtWaver
 			for (uint i = 0; i < 3; i++)
 			{
 				std.NativeWideString* name = Module1.NewWideString("layer " + i);
-				Module1.NotifyLayerAdd(scene, i, 0, (std.NameString*)name, true, (std.map_string_string*)parameters, null);
+				Module1.NotifyLayerAdd(scene, i, 0, name, true, parameters, null);
 				Module1.DestroyWideString(name);
 			}
 			Assert.Equal(3u, Module1.LayerCount(scene));

@@ -24,21 +24,21 @@ namespace ArtWaver
 		public unsafe Action_LayerNameChanged(UndoRedoManager Manager, int LayerIndex, string NewName) : base(Manager)
 		{
 			this.m_LayerIndex = LayerIndex;
-			this.m_OldName = (NativeWideString*) _Utils.NewWideString(_Utils.LayerName(Manager.Scene, LayerIndex));
-			this.m_NewName = (NativeWideString*) _Utils.NewWideString(NewName);
+			this.m_OldName = Module1.NewWideString(Module1.LayerName(Manager.Scene, LayerIndex));
+			this.m_NewName = Module1.NewWideString(NewName);
 			this.m_ActionName = Manager.ResManager.GetString(this.GetType().Name);
 		}
 
 		protected override unsafe void UndoSetControlValue()
 		{
 			TextBox textBox = this.m_pManager.GetLayerNameTextBox() as TextBox;
-			textBox.Text = new string(_Utils.WideStringToChars(this.m_OldName));
+			textBox.Text = new string(Module1.WideStringToChars(this.m_OldName));
 		}
 
 		protected override unsafe void RedoSetControlValue()
 		{
 			TextBox textBox = this.m_pManager.GetLayerNameTextBox() as TextBox;
-			textBox.Text = new string(_Utils.WideStringToChars(this.m_NewName));
+			textBox.Text = new string(Module1.WideStringToChars(this.m_NewName));
 		}
 
 		public override unsafe void Free()
@@ -47,8 +47,8 @@ namespace ArtWaver
 			NativeWideString* oldName =this.m_OldName;
 			if (null != oldName)
 			{
-				_Utils.DestroyWideString(oldName);
-				_Utils.delete((void*) oldName);
+				Module1.DestroyWideString(oldName);
+				Module1.delete(oldName);
 				// Nulling after delete makes a second Free, such as Dispose after ClearActions, do
 				// nothing.
 				this.m_OldName = null;
@@ -56,8 +56,8 @@ namespace ArtWaver
 			newName =this.m_NewName;
 			if (null != newName)
 			{
-				_Utils.DestroyWideString(newName);
-				_Utils.delete((void*) newName);
+				Module1.DestroyWideString(newName);
+				Module1.delete(newName);
 				this.m_NewName = null;
 			}
 		}
@@ -84,10 +84,10 @@ namespace ArtWaver
 			}
 			if (!valid)
 			{
-				_Utils._invalid_parameter_noinfo();
+				Module1._invalid_parameter_noinfo();
 			}
 			// Pointers are read as 32-bit ints, so these offsets hold only in a 32-bit process.
-			_Utils.AssignWideString((NativeWideString*) (*((int*) (((long) layers) +4)) + index * 52 + 8), name);
+			Module1.AssignWideString((NativeWideString*) (*((int*) (((long) layers) +4)) + index * 52 + 8), name);
 			this.UndoSetControlValue();
 		}
 
@@ -109,9 +109,9 @@ namespace ArtWaver
 			}
 			if (!valid)
 			{
-				_Utils._invalid_parameter_noinfo();
+				Module1._invalid_parameter_noinfo();
 			}
-			_Utils.AssignWideString((NativeWideString*) (*((int*) (((long) layers) +4)) + index * 52 + 8), name);
+			Module1.AssignWideString((NativeWideString*) (*((int*) (((long) layers) +4)) + index * 52 + 8), name);
 			this.RedoSetControlValue();
 		}
 
@@ -122,7 +122,7 @@ namespace ArtWaver
 			{
 				// This action keeps its old name and takes the later new name, so A→B followed by
 				// B→C becomes A→C.
-				_Utils.AssignWideString(this.m_NewName, changedThis.m_NewName);
+				Module1.AssignWideString(this.m_NewName, changedThis.m_NewName);
 				return true;
 			}
 			return false;

@@ -51,13 +51,13 @@ namespace ArtWaver
 
 		public override unsafe void Undo()
 		{
-			_Utils.MoveLayer(this.m_pManager.Scene, (uint) this.m_NewPosition, (uint) this.m_OldPosition);
+			Module1.MoveLayer(this.m_pManager.Scene, (uint) this.m_NewPosition, (uint) this.m_OldPosition);
 			this.UndoSetControlValue();
 		}
 
 		public override unsafe void Redo()
 		{
-			_Utils.MoveLayer(this.m_pManager.Scene, (uint) this.m_OldPosition, (uint) this.m_NewPosition);
+			Module1.MoveLayer(this.m_pManager.Scene, (uint) this.m_OldPosition, (uint) this.m_NewPosition);
 			this.RedoSetControlValue();
 		}
 

@@ -25,12 +25,12 @@ namespace ArtWaver
 			m_LayerIndex = LayerIndex;
 			m_FilterIndex = FilterIndex;
 			m_bVisible = true;
-			m_LayerName = (std.NameString*)Module1.NewWideString(filter.Name);
-			m_mapParams = (std.map_string_string*)Module1.NewMap();
+			m_LayerName = Module1.NewWideString(filter.Name);
+			m_mapParams = Module1.NewMap();
 			foreach (FilterParam p in filter.Params)
 			{
 				sVector4 v = p.Default;
-				Module1.SetMapValue((std.ParamMap*)m_mapParams, p.Name, &v);
+				Module1.SetMapValue(m_mapParams, p.Name, &v);
 			}
 			m_ActionName = Manager.ResManager.GetString("Action_LayerAdd");
 		}
@@ -47,16 +47,16 @@ namespace ArtWaver
 			m_LayerIndex = LayerIndex;
 			m_FilterIndex = *(int*)layer;
 			m_bVisible = *(int*)(layer + 4) != 0;
-			m_LayerName = (std.NameString*)Module1.NewWideString(Module1.WideToString((std.NativeWideString*)(layer + 8)));
-			m_mapParams = (std.map_string_string*)Module1.NewMap();
-			Module1.CopyMap((std.ParamMap*)m_mapParams, (std.ParamMap*)(layer + 36));
+			m_LayerName = Module1.NewWideString(Module1.WideToString((std.NativeWideString*)(layer + 8)));
+			m_mapParams = Module1.NewMap();
+			Module1.CopyMap(m_mapParams, (std.ParamMap*)(layer + 36));
 			m_MaskFile = Manager.MaskDumper.DumpSourceMask((int)LayerIndex, null);
 			m_ActionName = Manager.ResManager.GetString("Action_LayerRemove");
 		}
 
 		void InternalRedo()
 		{
-			C_ActionManager.NotifyLayerAdd(m_pManager.Scene, m_LayerIndex, m_FilterIndex, m_LayerName, m_bVisible, m_mapParams, m_MaskFile);
+			Module1.NotifyLayerAdd(m_pManager.Scene, m_LayerIndex, m_FilterIndex, m_LayerName, m_bVisible, m_mapParams, m_MaskFile);
 			RedoSetControlValue();
 			m_pManager.MaskDumper.ForceReset();
 		}
@@ -72,9 +72,9 @@ namespace ArtWaver
 		{
 			m_LayerIndex = LayerIndex;
 			m_ParamIndex = ParamIndex;
-			m_pParamName = (std.ParamString*)Module1.NewNarrowString(ParamName);
+			m_pParamName = Module1.NewNarrowString(ParamName);
 			m_pVecOld = (sVector4*)Module1.@new(16u);
-			Module1.GetLayerParam(Manager.Scene, m_pVecOld, (uint)LayerIndex, (std.NativeNarrowString*)m_pParamName);
+			Module1.GetLayerParam(Manager.Scene, m_pVecOld, (uint)LayerIndex, m_pParamName);
 			m_pVecNew = (sVector4*)Module1.@new(16u);
 			*m_pVecNew = NewValue;
 			m_ActionName = Manager.ResManager.GetString(GetType().Name);

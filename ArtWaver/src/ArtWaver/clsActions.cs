@@ -10,11 +10,11 @@ namespace ArtWaver
 {
 	unsafe public partial class Action_LayerAddRemove : Action_Base, IDisposable
 	{
-		protected std.NameString* m_LayerName;
+		protected std.NativeWideString* m_LayerName;
 		protected Int32 m_FilterIndex;
 		protected Boolean m_bVisible;
 		protected UInt32 m_LayerIndex;
-		protected std.map_string_string* m_mapParams;
+		protected std.ParamMap* m_mapParams;
 		protected FileInfo m_MaskFile;
 
 		protected Boolean m_bIsActionAdd;
@@ -36,7 +36,7 @@ namespace ArtWaver
 			// Mono's Insert leaves SelectedIndex as it was, and setting the same index raises no
 			// SelectedIndexChanged: cleared first, the layer panel follows the new selection.
 			((ListBox)list).SelectedIndex = -1;
-			((ListBox)list).Items.Insert((int)m_LayerIndex, new LayerItem(new string(C_Layer_Interface.CStr(m_LayerName))) { Visible = m_bVisible });
+			((ListBox)list).Items.Insert((int)m_LayerIndex, new LayerItem(new string(Module1.WideStringToChars(m_LayerName))) { Visible = m_bVisible });
 			((ListBox)list).SelectedIndex = (int)m_LayerIndex ;
 			// Resets the list's drop target so a later drag does not reuse a stale index after the
 			// insert.
@@ -56,14 +56,14 @@ namespace ArtWaver
 		{
 			if (m_LayerName != null)
 			{
-				C_Layer_Interface.DeAlloc(m_LayerName);
-				C_Layer_Interface.Delete((void*)m_LayerName);
+				Module1.DestroyWideString(m_LayerName);
+				Module1.delete(m_LayerName);
 				m_LayerName = null;
 			}
 			if (null != m_mapParams)
 			{
-				C_Layer_Interface.ClearMap(m_mapParams);
-				C_Layer_Interface.Delete((void*)m_mapParams);
+				Module1.DestroyMap(m_mapParams);
+				Module1.delete(m_mapParams);
 				m_mapParams = null;
 			}
 
@@ -109,7 +109,7 @@ namespace ArtWaver
 		/// </summary>
 		void InternalUndo()
 		{
-			C_ActionManager.NotifyLayerDelete(m_pManager.Scene, m_LayerIndex);
+			Module1.NotifyLayerDelete(m_pManager.Scene, m_LayerIndex);
 			UndoSetControlValue();
 			// The mask dumper is reset after the layer set changes, because cached mask dumps are
 			// tied to layer indices that have now shifted.
@@ -133,7 +133,7 @@ namespace ArtWaver
 	{
 		protected Int32 m_LayerIndex;
 		protected Int32 m_ParamIndex;
-		protected std.ParamString* m_pParamName;
+		protected std.NativeNarrowString* m_pParamName;
 		protected sVector4* m_pVecOld;
 		protected sVector4* m_pVecNew;
 
@@ -162,18 +162,18 @@ namespace ArtWaver
 		{
 			if (null != m_pParamName)
 			{
-				C_Layer_Interface.ClearString(m_pParamName);
-				C_Layer_Interface.Delete((void*)m_pParamName);
+				Module1.DestroyNarrowString(m_pParamName);
+				Module1.delete(m_pParamName);
 				m_pParamName = null;
 			}
 			if (null != m_pVecOld)
 			{
-				C_Layer_Interface.Delete((void*)m_pVecOld);
+				Module1.delete(m_pVecOld);
 				m_pVecOld = null;
 			}
 			if (null != m_pVecNew)
 			{
-				C_Layer_Interface.Delete((void*)m_pVecNew);
+				Module1.delete(m_pVecNew);
 				m_pVecNew = null;
 			}
 		}
@@ -182,13 +182,13 @@ namespace ArtWaver
 		{
 			// The scene gets the old vector first and the editor is updated after, so the control
 			// reflects what the scene now holds.
-			C_ActionManager.NotifyParamChanged(m_pManager.Scene, (uint)m_LayerIndex, m_pParamName, m_pVecOld);
+			Module1.NotifyParamChanged(m_pManager.Scene, (uint)m_LayerIndex, m_pParamName, m_pVecOld);
 			UndoSetControlValue();
 		}
 
 		override public void Redo()
 		{
-			C_ActionManager.NotifyParamChanged(m_pManager.Scene, (uint)m_LayerIndex, m_pParamName, m_pVecNew);
+			Module1.NotifyParamChanged(m_pManager.Scene, (uint)m_LayerIndex, m_pParamName, m_pVecNew);
 			RedoSetControlValue();
 		}
 
@@ -306,7 +306,7 @@ namespace ArtWaver
 		{
 			if (m_pImageRect != null)
 			{
-				C_Layer_Interface.Delete((void*)m_pImageRect);
+				Module1.delete(m_pImageRect);
 				m_pImageRect = null;
 			}
 			if (null != m_NewMask)
