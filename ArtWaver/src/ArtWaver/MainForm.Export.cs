@@ -44,7 +44,7 @@ namespace ArtWaver
             {
                 SettingsHolder.Instance.SaveFileName = dlg.FileName;
                 m_WorkerOperation = operation;
-                int num = (int)PDialog.ShowDialog();
+                PDialog.ShowDialog();
             }
             Utils.FullCollect();
         }

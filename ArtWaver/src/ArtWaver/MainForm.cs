@@ -95,17 +95,11 @@ namespace ArtWaver
 
         private void SetCaption(string filename)
         {
-            SettingsHolder instance = SettingsHolder.Instance;
-            string str1 = "Solleren ArtWaver RC2";
-            Text = str1 + " :: ";
+            Text = "Solleren ArtWaver RC2" + " :: ";
             if (string.IsNullOrEmpty(filename))
             {
-                instance = SettingsHolder.Instance;
-                string str2 = "noname.arw";
-                Text += str2;
-                instance = SettingsHolder.Instance;
-                string path = "noname.arw";
-                SettingsHolder.Instance.CurrentProject = Path.GetFileNameWithoutExtension(path);
+                Text += "noname.arw";
+                SettingsHolder.Instance.CurrentProject = Path.GetFileNameWithoutExtension("noname.arw");
             }
             else
             {
@@ -194,7 +188,6 @@ namespace ArtWaver
 
             if (string.IsNullOrEmpty(SettingsHolder.Instance.CurrentProject))
             {
-                SettingsHolder instance = SettingsHolder.Instance;
                 saveFileDialog.FileName = "noname.arw";
             }
             else
@@ -274,18 +267,14 @@ namespace ArtWaver
 
                 cbZoom.SelectedItem = SettingsHolder.Instance.Zoom100;
 
-                Color black = Color.Black;
-                BrushPen = new Pen(black);
-                Color white = Color.White;
-                BrushPen1 = new Pen(white);
+                BrushPen = new Pen(Color.Black);
+                BrushPen1 = new Pen(Color.White);
 
                 m_ValueControlsCounter = 0;
 
                 SetCaption(string.Empty);
-                IntPtr handle = plView.plBox.Handle;
-                SettingsHolder.Instance.plBoxHandle = handle.ToPointer();
-                IntPtr plViewHandle = plView.Handle;
-                SettingsHolder.Instance.plViewHandle = plViewHandle.ToPointer();
+                SettingsHolder.Instance.plBoxHandle = plView.plBox.Handle.ToPointer();
+                SettingsHolder.Instance.plViewHandle = plView.Handle.ToPointer();
 
                 SettingsHolder.Instance.StartupFile = openfile;
 
@@ -307,8 +296,8 @@ namespace ArtWaver
 
         private unsafe bool CreateEngine()
         {
-            int num = Module1.StartEngine(m_pScene);
-            if (num > 0)
+            int error = Module1.StartEngine(m_pScene);
+            if (error > 0)
             {
                 string[] strArray = new string[3]
                 {
@@ -316,8 +305,7 @@ namespace ArtWaver
           ResourceString("RunError2"),
           ResourceString("RunError3")
                 };
-                int index = num - 1;
-                MessageBox.Show(strArray[index], ResourceString("SystemReportCaption"), MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
+                MessageBox.Show(strArray[error - 1], ResourceString("SystemReportCaption"), MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
                 return false;
             }
             UndoRedoManager.Instance.Scene = m_pScene;
@@ -325,9 +313,8 @@ namespace ArtWaver
             UndoRedoManager.Instance.GetParamEditorNeeded += new UndoRedoManager.GetParamEditorHandler(GetParamEditor);
             UndoRedoManager.Instance.GetLayersListBoxNeeded += new UndoRedoManager.GetLayersListBoxHandler(GetLayersListBox);
             UndoRedoManager.Instance.GetLayerNameTextBoxNeeded += new UndoRedoManager.GetLayerNameTextBoxHandler(GetLayerNameTextBox);
-            Thread thread = new Thread(ThreadRender_Function);
-            ThreadRender = thread;
-            thread.Priority = ThreadPriority.BelowNormal;
+            ThreadRender = new Thread(ThreadRender_Function);
+            ThreadRender.Priority = ThreadPriority.BelowNormal;
             return true;
         }
 
@@ -340,7 +327,7 @@ namespace ArtWaver
                 {
                     SettingsHolder.Instance.LastOpenedProject = filename;
                     m_WorkerOperation = WorkerOperation.OPERATION_OPEN;
-                    int num = (int)PDialog.ShowDialog();
+                    PDialog.ShowDialog();
                 }
             }
             else
@@ -362,19 +349,15 @@ namespace ArtWaver
             }
             else
             {
-                NewLayerDialog newLayerDialog = new NewLayerDialog(m_pScene, SettingsHolder.Instance.ResStrings);
-                fmNewLayer = newLayerDialog;
-                newLayerDialog.bnOk.Enabled = false;
+                fmNewLayer = new NewLayerDialog(m_pScene, SettingsHolder.Instance.ResStrings);
+                fmNewLayer.bnOk.Enabled = false;
                 fmNewLayer.Owner = this;
-                ProcessDialog processDialog = new ProcessDialog(bWorker);
-                PDialog = processDialog;
-                processDialog.Owner = this;
-                BrushDialog brushDialog = new BrushDialog(bnBrushSet);
-                BDialog = brushDialog;
-                brushDialog.Owner = this;
-                StartupDialog startupDialog = new StartupDialog();
-                SPDialog = startupDialog;
-                startupDialog.Owner = this;
+                PDialog = new ProcessDialog(bWorker);
+                PDialog.Owner = this;
+                BDialog = new BrushDialog(bnBrushSet);
+                BDialog.Owner = this;
+                SPDialog = new StartupDialog();
+                SPDialog.Owner = this;
                 ThreadRender.Start();
                 EventDeviceInitialized.WaitOne();
                 if (!string.IsNullOrEmpty(SettingsHolder.Instance.StartupFile))
@@ -390,7 +373,7 @@ namespace ArtWaver
                 {
 
                     m_WorkerOperation = WorkerOperation.OPERATION_LOADMASKS;
-                    int num = (int)PDialog.ShowDialog();
+                    PDialog.ShowDialog();
                 }
                 else
                     operationLOADMASKS(true);
@@ -402,9 +385,7 @@ namespace ArtWaver
             UndoRedoManager.Instance.ClearActions();
             Module1.delete(MaskDirtyRect);
             EventStopRender.Set();
-            IContainer components = this.components;
-            Thread threadRender = ThreadRender;
-            if (null != threadRender && threadRender.IsAlive && !threadRender.Join(2000))
+            if (null != ThreadRender && ThreadRender.IsAlive && !ThreadRender.Join(2000))
                 ThreadRender.Abort();
             components?.Dispose();
         }
@@ -423,8 +404,8 @@ namespace ArtWaver
 
         private int Saturate(int value)
         {
-            if (value > (int)byte.MaxValue)
-                value = (int)byte.MaxValue;
+            if (value > byte.MaxValue)
+                value = byte.MaxValue;
             else if (value < 0)
                 value = 0;
             return value;
@@ -531,30 +512,26 @@ namespace ArtWaver
         {
             if (*(int*)((IntPtr)m_pScene + 32) == -1 || cbZoom.SelectedIndex <= 0)
                 return;
-            int index = cbZoom.SelectedIndex - 1;
-            cbZoom.SelectedIndex = index;
+            cbZoom.SelectedIndex = cbZoom.SelectedIndex - 1;
         }
 
         private unsafe void bnZoomMax_Click(object sender, EventArgs e)
         {
             if (*(int*)((IntPtr)m_pScene + 32) == -1)
                 return;
-            int num1 = cbZoom.Items.Count - 1;
-            if (cbZoom.SelectedIndex >= num1)
+            if (cbZoom.SelectedIndex >= cbZoom.Items.Count - 1)
                 return;
-            int num2 = cbZoom.SelectedIndex + 1;
-            cbZoom.SelectedIndex = num2;
+            cbZoom.SelectedIndex = cbZoom.SelectedIndex + 1;
         }
 
         private unsafe void cbZoom_SelectedIndexChanged(object sender, EventArgs e)
         {
-            double num1 = 100.0;
+            double zoom = 100.0;
             string text = cbZoom.SelectedItem.ToString().Replace("%", "").Trim();
             if (!string.IsNullOrEmpty(text))
-                num1 = (double)(int)double.Parse(text);
-            decimal num2 = new decimal((int)num1);
-            cbZoom.Text = num2.ToString() + "%";
-            *(double*)((IntPtr)m_pScene + 24) = num1;
+                zoom = (int)double.Parse(text);
+            cbZoom.Text = (int)zoom + "%";
+            *(double*)((IntPtr)m_pScene + 24) = zoom;
             ComputeScrolling();
         }
 
@@ -686,7 +663,7 @@ namespace ArtWaver
         private void MainForm_KeyDown(object sender, KeyEventArgs e)
         {
             if (e.KeyCode == Keys.F1)
-                contentsToolStripMenuItem_Click((object)null, (EventArgs)null);
+                contentsToolStripMenuItem_Click(null, null);
             switch (e.KeyCode)
             {
                 case Keys.OemCloseBrackets:
@@ -765,7 +742,7 @@ namespace ArtWaver
             {
                 SettingsHolder.Instance.SaveFileName = SaveFileDialog1.FileName;
                 m_WorkerOperation = WorkerOperation.OPERATION_SAVEAS;
-                int num = (int)PDialog.ShowDialog();
+                PDialog.ShowDialog();
             }
             Utils.FullCollect();
         }
@@ -779,7 +756,7 @@ namespace ArtWaver
                 {
                     SettingsHolder.Instance.SaveFileName = saveSceneDialog.FileName;
                     m_WorkerOperation = WorkerOperation.OPERATION_SAVEAS;
-                    int num = (int)PDialog.ShowDialog();
+                    PDialog.ShowDialog();
                 }
                 Utils.FullCollect();
             }
@@ -787,7 +764,7 @@ namespace ArtWaver
             {
                 SettingsHolder.Instance.SaveFileName = SettingsHolder.Instance.LastOpenedProject;
                 m_WorkerOperation = WorkerOperation.OPERATION_SAVE;
-                int num = (int)PDialog.ShowDialog();
+                PDialog.ShowDialog();
             }
         }
 
@@ -803,7 +780,7 @@ namespace ArtWaver
             {
                 SettingsHolder.Instance.LastOpenedProject = OpenFileDialog1.FileName;
                 m_WorkerOperation = WorkerOperation.OPERATION_OPEN;
-                int num = (int)PDialog.ShowDialog();
+                PDialog.ShowDialog();
             }
             Utils.FullCollect();
         }
@@ -824,7 +801,7 @@ namespace ArtWaver
             {
                 SettingsHolder.Instance.SaveFileName = saveFileDialog.FileName;
                 m_WorkerOperation = WorkerOperation.OPERATION_SCR;
-                int num = (int)PDialog.ShowDialog();
+                PDialog.ShowDialog();
             }
             Utils.FullCollect();
         }
@@ -837,10 +814,10 @@ namespace ArtWaver
                 if (lbLayers.Items.Count == 0 && *(int*)((IntPtr)m_pScene + 32) == -1)
                     return;
             }
-            std.LayerVector* ceName = (std.LayerVector*)((IntPtr)m_pScene + 8);
-            uint num1 = (uint)*(int*)((IntPtr)ceName + 4);
-            int num2 = num1 == 0U ? 0 : (*(int*)((IntPtr)ceName + 8) - (int)num1) / 52;
-            PerformAddLayer(num2);
+            std.LayerVector* layers = (std.LayerVector*)((IntPtr)m_pScene + 8);
+            uint begin = (uint)*(int*)((IntPtr)layers + 4);
+            int count = begin == 0U ? 0 : (*(int*)((IntPtr)layers + 8) - (int)begin) / 52;
+            PerformAddLayer(count);
         }
 
         private void addBeforeToolStripMenuItem_Click(object sender, EventArgs e)
@@ -920,18 +897,16 @@ namespace ArtWaver
         {
             Point point = lbLayers.PointToClient(new Point(e.X, e.Y));
 
-            int num = lbLayers.IndexFromPoint(point);
-            if (lbLayers.DropIndex != num)
-                lbLayers.DropIndex = num;
+            int index = lbLayers.IndexFromPoint(point);
+            if (lbLayers.DropIndex != index)
+                lbLayers.DropIndex = index;
             if (point.Y < 5 && lbLayers.TopIndex != 0)
             {
-                int num2 = lbLayers.TopIndex - 1;
-                lbLayers.TopIndex = num2;
+                lbLayers.TopIndex = lbLayers.TopIndex - 1;
             }
             if (point.Y > lbLayers.Height - 5 && lbLayers.TopIndex != lbLayers.Items.Count - 1)
             {
-                int num3 = lbLayers.TopIndex + 1;
-                lbLayers.TopIndex = num3;
+                lbLayers.TopIndex = lbLayers.TopIndex + 1;
             }
         }
 
@@ -942,10 +917,9 @@ namespace ArtWaver
 
             if (itemIndex != -1 && itemIndex != ListBox.NoMatches)
             {
-                int dragingLayerIndex = m_DragingLayerIndex;
-                if (itemIndex != dragingLayerIndex)
+                if (itemIndex != m_DragingLayerIndex)
                 {
-                    MoveLayer(dragingLayerIndex, itemIndex);
+                    MoveLayer(m_DragingLayerIndex, itemIndex);
                     m_DragingLayerIndex = -1;
                 }
             }
@@ -954,8 +928,7 @@ namespace ArtWaver
         private void lbLayers_MouseDown(object sender, MouseEventArgs e)
         {
             Point point = new Point(e.X, e.Y);
-            var locPoint = point;
-            int index = lbLayers.IndexFromPoint(locPoint);
+            int index = lbLayers.IndexFromPoint(point);
             this.lbLayers.SelectedIndex = index == ListBox.NoMatches ? -1 : index;
             m_DragingLayerIndex = lbLayers.SelectedIndex;
             this.SetupLayerManagementButtons();
@@ -967,16 +940,14 @@ namespace ArtWaver
                 return;
             ctrls.LayerList lb = sender as ctrls.LayerList;
             var point = new Point(e.X, e.Y);
-            var locPoint = point;
-            int lviItemIndex = lb.IndexFromPoint(locPoint);
-            if (lviItemIndex < 0)
+            int itemIndex = lb.IndexFromPoint(point);
+            if (itemIndex < 0)
                 return;
-            int dragingLayerIndex = m_DragingLayerIndex;
-            if (lviItemIndex == dragingLayerIndex)
+            if (itemIndex == m_DragingLayerIndex)
                 return;
 
-            lb.SelectedIndex = dragingLayerIndex;
-            int num1 = (int)lb.DoDragDrop(lviItemIndex, DragDropEffects.Move);
+            lb.SelectedIndex = m_DragingLayerIndex;
+            lb.DoDragDrop(itemIndex, DragDropEffects.Move);
         }
 
         private void lbLayers_MouseUp(object sender, MouseEventArgs e)
@@ -1107,7 +1078,7 @@ namespace ArtWaver
                 return;
             SettingsHolder.Instance.LastOpenedProject = str;
             m_WorkerOperation = WorkerOperation.OPERATION_OPEN;
-            int num = (int)PDialog.ShowDialog();
+            PDialog.ShowDialog();
         }
 
         private void aboutToolStripMenuItem_Click(object sender, EventArgs e)
@@ -1225,13 +1196,13 @@ namespace ArtWaver
 
             m_WorkerOperation = WorkerOperation.OPERATION_UPDATEFILTERS;
 
-            int num = (int)PDialog.ShowDialog();
+            PDialog.ShowDialog();
             if (!UPDialog.HasUpdates() || UPDialog.ShowDialog() != DialogResult.OK)
                 return;
 
             m_WorkerOperation = WorkerOperation.OPERATION_LOADFILTERS;
 
-            int num2 = (int)PDialog.ShowDialog();
+            PDialog.ShowDialog();
         }
 
         private void startupdialogToolStripMenuItem_Click(object sender, EventArgs e)
@@ -1294,8 +1265,7 @@ namespace ArtWaver
                         if (!File.Exists(loadname))
                         {
                             Bitmap bm = new Bitmap(e.Current.ToString());
-                            IntPtr imageCallbackData = new IntPtr(0);
-                            i = bm.GetThumbnailImage(30, 30, null, imageCallbackData);
+                            i = bm.GetThumbnailImage(30, 30, null, IntPtr.Zero);
                             bm.Dispose();
                             i.Save(loadname);
                         }
