@@ -117,12 +117,12 @@ namespace ArtWaver
 
 		public override unsafe bool Merge(Action_Base Action)
 		{
-			Action_LayerNameChanged changedThis =Action as Action_LayerNameChanged;
-			if ((null != changedThis) && (this.m_LayerIndex == changedThis.m_LayerIndex))
+			Action_LayerNameChanged later =Action as Action_LayerNameChanged;
+			if ((null != later) && (this.m_LayerIndex == later.m_LayerIndex))
 			{
 				// This action keeps its old name and takes the later new name, so A→B followed by
 				// B→C becomes A→C.
-				Module1.AssignWideString(this.m_NewName, changedThis.m_NewName);
+				Module1.AssignWideString(this.m_NewName, later.m_NewName);
 				return true;
 			}
 			return false;

@@ -63,12 +63,12 @@ namespace ArtWaver
 
 		public override bool Merge(Action_Base Action)
 		{
-			Action_LayerPositionChanged changedThis =Action as Action_LayerPositionChanged;
+			Action_LayerPositionChanged later =Action as Action_LayerPositionChanged;
 			// Merges only consecutive chained moves, so 2→5 followed by 5→1 becomes 2→1. A chain
 			// ending where it began stays as a move onto the same position.
-			if ((null != changedThis) && (this.m_NewPosition == changedThis.m_OldPosition))
+			if ((null != later) && (this.m_NewPosition == later.m_OldPosition))
 			{
-				this.m_NewPosition = changedThis.m_NewPosition;
+				this.m_NewPosition = later.m_NewPosition;
 				return true;
 			}
 			return false;

@@ -39,8 +39,7 @@ namespace ArtWaver
 				{
 					RectangleF destRect;
 					RectangleF sourceRect;
-					int bitmapHeight = height;
-					bitmap = new Bitmap(rectRight - rectLeft, bitmapHeight);
+					bitmap = new Bitmap(rectRight - rectLeft, height);
 					Graphics graphics =Graphics.FromImage(bitmap);
 					top =*((int*) (((long) imageRect) +4));
 					left =*((int*) imageRect);
@@ -54,9 +53,8 @@ namespace ArtWaver
 					return new FileInfo(str);
 				}
 			}
-			Bitmap bitmap2 =this.m_EditingMask;
 			path =Path.GetTempFileName();
-			bitmap2.Save(path, ImageFormat.Png);
+			this.m_EditingMask.Save(path, ImageFormat.Png);
 			return new FileInfo(path);
 		}
 

@@ -38,17 +38,17 @@ namespace ArtWaver
 
 		public ImageDialog()
 		{
-			bool flag5 =false;
+			bool initialized =false;
 			try
 			{
 				InitializeComponent();
-				flag5 =true;
+				initialized =true;
 			}
 			finally
 			{
 				// If InitializeComponent throws, the form is disposed before the exception leaves
 				// the constructor, so half-built controls are released.
-				if (!flag5)
+				if (!initialized)
 				{
 					base.Dispose(true);
 				}
@@ -57,11 +57,11 @@ namespace ArtWaver
 
 		private void DisposeComponents()
 		{
-			Container container1 = this.components;
+			Container container = this.components;
 
-			if (container1 !=null)
+			if (container !=null)
 			{
-				container1.Dispose();
+				container.Dispose();
 			}
 		}
 
@@ -356,10 +356,8 @@ namespace ArtWaver
 		{
 			// sourcew and sourceh must lie within 10..10000, since NumericUpDown throws
 			// ArgumentOutOfRangeException for a Value outside Minimum..Maximum.
-			decimal num1 = (decimal) this.sourcew;
-			decimal num2 = (decimal) this.sourceh;
-			this.nWidth.Value = num1;
-			this.nHeight.Value = num2;
+			this.nWidth.Value = this.sourcew;
+			this.nHeight.Value = this.sourceh;
 		}
 
 		private void checkBox1_CheckedChanged(Object sender,EventArgs e)
