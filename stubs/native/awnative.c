@@ -1,5 +1,5 @@
 /* Stand-in for the native libraries the editor's imports named (the C++ runtime's operator
- * new/delete, the MSVC runtime and Win32 calls the jobs make). Built by the build with gcc into
+ * new/delete, the MSVC runtime and Win32 calls the editor makes). Built by the build with gcc into
  * the program's folder as libawnative.so.
  *
  * The editor keeps native addresses in 32-bit fields, so every block from new lies below 2 GiB:

@@ -200,7 +200,7 @@ namespace ArtWaver
 
         public unsafe MainForm(CScene* pScene, string openfile)
         {
-            bool enableExceptionSemanticsRestoreVariable = false;
+            bool constructed = false;
             try
             {
                 m_pScene = pScene;
@@ -212,7 +212,7 @@ namespace ArtWaver
 
                 if (!CreateEngine())
                 {
-                    enableExceptionSemanticsRestoreVariable = true;
+                    constructed = true;
                     return;
                 }
 
@@ -226,33 +226,33 @@ namespace ArtWaver
                 m_MouseY = 0;
                 m_bDrawingMask = false;
 
-                sAreaInt* ptr1 = (sAreaInt*)Module1.@new(16u);
-                bool enableExceptionSemantics = false;
-                sAreaInt* ptr2;
+                sAreaInt* block = (sAreaInt*)Module1.@new(16u);
+                bool cleared = false;
+                sAreaInt* rect;
 
                 try
                 {
-                    if (ptr1 != null)
+                    if (block != null)
                     {
-                        *(int*)((IntPtr)ptr1 + 12) = 0;
-                        *(int*)((IntPtr)ptr1 + 8) = 0;
-                        *(int*)((IntPtr)ptr1 + 4) = 0;
-                        *(int*)ptr1 = 0;
-                        ptr2 = ptr1;
+                        *(int*)((IntPtr)block + 12) = 0;
+                        *(int*)((IntPtr)block + 8) = 0;
+                        *(int*)((IntPtr)block + 4) = 0;
+                        *(int*)block = 0;
+                        rect = block;
                     }
                     else
                     {
-                        ptr2 = null;
+                        rect = null;
                     }
-                    enableExceptionSemantics = true;
+                    cleared = true;
                 }
                 finally
                 {
-                    if (!enableExceptionSemantics)
-                        Module1.delete(ptr1);
+                    if (!cleared)
+                        Module1.delete(block);
                 }
 
-                MaskDirtyRect = ptr2;
+                MaskDirtyRect = rect;
                 plView.plBox.MouseUp += new MouseEventHandler(plView_MouseUp);
                 plView.plBox.MouseMove += new MouseEventHandler(plView_MouseMove);
                 plView.plBox.MouseDown += new MouseEventHandler(plView_MouseDown);
@@ -285,11 +285,11 @@ namespace ArtWaver
 
                 SetupViewPanelButtons();
                 SetupLayerManagementButtons();
-                enableExceptionSemanticsRestoreVariable = true;
+                constructed = true;
             }
             finally
             {
-                if (!enableExceptionSemanticsRestoreVariable)
+                if (!constructed)
                     base.Dispose(true);
             }
         }
