@@ -82,7 +82,7 @@ namespace Tests.ArtWaver
 				Assert.Equal(255, Grey(editor, 0, 10, 20));
 				Assert.Equal("Undo: paint mask", editor.Get<ToolStripMenuItem>("tsbUndo").Text);
 				editor.Get<ToolStripButton>("bnEraser").Checked = false;
-				editor.Get<ToolStripComboBox>("cbZoom").SelectedItem = "100%";
+				editor.Get<ToolStripComboBox>("cbZoom").SelectedItem = SettingsHolder.Instance.Zoom100;
 				Stroke(editor, OnView(editor, 15, 10), OnView(editor, 15, 10));
 				Assert.Equal(255, Grey(editor, 0, 15, 10));
 				editor.Call("tsbUndo_Click", null, null);
