@@ -95,7 +95,7 @@ namespace ArtWaver
 
         private void SetCaption(string filename)
         {
-            Text = "Solleren ArtWaver RC2" + " :: ";
+            Text = "Solleren ArtWaver RC2 :: ";
             if (string.IsNullOrEmpty(filename))
             {
                 Text += "noname.arw";
