@@ -184,7 +184,7 @@ internal unsafe partial class Module1
         ConstructMapConstIterator(&it, (TreeNodeBase._Node*)*(int*)head, (ParamTree*)from);
         for (; MapIteratorNode(&it) != head; MapIteratorNext(&it))
         {
-            *MapValueAt((int)map, (NativeNarrowString*)((byte*)MapIteratorNode(&it) + 12)) = *(sVector4*)((byte*)MapIteratorNode(&it) + 40);
+            *MapValueAt((int)map, MapNodeKey(MapIteratorNode(&it))) = *(sVector4*)((byte*)MapIteratorNode(&it) + 40);
         }
     }
 
@@ -364,7 +364,7 @@ internal unsafe partial class Module1
                     for (ConstructMapConstIterator(&it, (TreeNodeBase._Node*)*(int*)head, (ParamTree*)(layer + 36)); MapIteratorNode(&it) != head; MapIteratorNext(&it))
                     {
                         sVector4* v = (sVector4*)((byte*)MapIteratorNode(&it) + 40);
-                        writer.Write(NarrowToString((NativeNarrowString*)((byte*)MapIteratorNode(&it) + 12)));
+                        writer.Write(NarrowToString(MapNodeKey(MapIteratorNode(&it))));
                         writer.Write(v->x);
                         writer.Write(v->y);
                         writer.Write(v->z);

@@ -338,7 +338,6 @@ internal unsafe partial class Module1
     private static TreeNodeBase._Node* Parent(TreeNodeBase._Node* node) { return (TreeNodeBase._Node*)*(int*)((byte*)node + 4); }
     private static TreeNodeBase._Node* Right(TreeNodeBase._Node* node) { return (TreeNodeBase._Node*)*(int*)((byte*)node + 8); }
     private static bool IsNil(TreeNodeBase._Node* node) { return *(sbyte*)((byte*)node + 57) != 0; }
-    private static NativeNarrowString* Key(TreeNodeBase._Node* node) { return (NativeNarrowString*)((byte*)node + 12); }
 
     internal static TreeNodeBase._Node* NewMapNode(ParamTree* self)
     {
@@ -360,7 +359,7 @@ internal unsafe partial class Module1
         TreeNodeBase._Node* best = head;
         for (TreeNodeBase._Node* node = Parent(head); !IsNil(node);)
         {
-            if (!NarrowStringLess(Key(node), key))
+            if (!NarrowStringLess(MapNodeKey(node), key))
             {
                 best = node;
                 node = Left(node);
@@ -370,7 +369,7 @@ internal unsafe partial class Module1
                 node = Right(node);
             }
         }
-        return best == head || NarrowStringLess(key, Key(best)) ? head : best;
+        return best == head || NarrowStringLess(key, MapNodeKey(best)) ? head : best;
     }
 
     /// <summary>
@@ -389,14 +388,14 @@ internal unsafe partial class Module1
             for (TreeNodeBase._Node* node = Parent(head); !IsNil(node); node = addLeft ? Left(node) : Right(node))
             {
                 parent = node;
-                addLeft = NarrowStringLess(key, Key(node));
+                addLeft = NarrowStringLess(key, MapNodeKey(node));
             }
             found = NewMapNode(self);
             *(int*)found = (int)head;
             *(int*)((byte*)found + 4) = (int)parent;
             *(int*)((byte*)found + 8) = (int)head;
-            ConstructEmptyString(Key(found), 1);
-            AssignChars(Key(found), NarrowStringToChars(key), *(int*)((byte*)key + 20), 1);
+            ConstructEmptyString(MapNodeKey(found), 1);
+            AssignChars(MapNodeKey(found), NarrowStringToChars(key), *(int*)((byte*)key + 20), 1);
             ConstructVector4((sVector4*)((byte*)found + 40), 0f);
             if (parent == head)
             {
